@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using JsonFx.Json;
-using DG.Tweening;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using SimpleJSON;

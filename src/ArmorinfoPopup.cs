@@ -1,4 +1,3 @@
-using BansheeGz.BGDatabase;
 using System;
 using UnityEngine;
 

@@ -485,7 +485,7 @@ public class BlackSmith : MonoBehaviour {
             
             // Reloading the scene rebuilds every panel from fresh data, which replaces the local
             // experience update above.
-            SceneManager.LoadScene("Blacksmith");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Blacksmith");
         }
         else {
             blackSmith.showPopup.Show("인벤토리 공간이 부족합니다.",(bool ok) => {
@@ -543,7 +543,7 @@ public class BlackSmith : MonoBehaviour {
             lbRankCurrentExp.text = rank_current_exp.Comma3Format();
             pbRankGage.value = rank_current_exp / rank_next_exp;
             
-            SceneManager.LoadScene("Blacksmith");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Blacksmith");
         }
         else {
             blackSmith.showPopup.Show("인벤토리 공간이 부족합니다.",(bool ok) => {

@@ -515,7 +515,7 @@ public class BlackSmith_Info : MonoBehaviour
 
         yield return StartCoroutine(user.Set_BS_BlackSmith(param));
 
-        SceneManager.LoadScene("Blacksmith");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Blacksmith");
     }
     #endregion
 
@@ -670,7 +670,7 @@ public class BlackSmith_Info : MonoBehaviour
 
         yield return StartCoroutine(user.Set_BS_BlackSmith(param));
 
-        SceneManager.LoadScene("Blacksmith");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Blacksmith");
     }
     #endregion
 

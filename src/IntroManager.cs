@@ -56,7 +56,7 @@ public class IntroManager : SceneClass
         PlayGamesPlatform.Activate();
 
         init();
-        showPopup.Init();
+        showPopup.InitPopup();
     }
 
     private void init()
@@ -91,11 +91,11 @@ public class IntroManager : SceneClass
         }
         else if (PlayerPrefs.GetInt("SFX").Equals(1))
         {
-            soundManager.SetUseBGM(true);
+            soundManager.SetUseSound(true);
         }
         else
         {
-            soundManager.SetUseBGM(false);
+            soundManager.SetUseSound(false);
         }
     }
 

@@ -34,7 +34,7 @@ public class LoadManager : SceneClass
     {
         bdFramework.coinDataManager.UserData();
         yield return new WaitForSeconds(0.3f);  //서버 딜레이 때문에 잠시 대기 1초는 못기다림
-        async_operation = SceneManager.LoadSceneAsync(strSceneName);
+        async_operation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(strSceneName);
         async_operation.allowSceneActivation = false;
         // With allowSceneActivation false, progress stops at 0.9, so this loop ends once loading
         // is done but before activation.

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class PopUpManager : MonoBehaviour 
 {
+	public static class PopupType { public const int GOLD = 1; }
 
 	public static PopUpManager Instance;
 	string PopState;

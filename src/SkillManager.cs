@@ -1,5 +1,4 @@
 using UnityEngine;
-using BDFramework;
 
 /// <summary>
 /// Drives a skill use from the stat block of the character at the given index in

@@ -28,7 +28,7 @@ public class SocialScene : SceneClass
 
         friendSystem.Init(this);
         postSystem.Init();
-        showPopup.Init();
+        showPopup.InitPopup();
         viewOn();
     }
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using TelriLinKakao;
-using Defines;
 
 public class UserLvUpdate : MonoBehaviour
 {

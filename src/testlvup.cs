@@ -1,5 +1,3 @@
-using Defines;
-using TelriLinKakao;
 using UnityEngine;
 
 public class testlvup : MonoBehaviour
