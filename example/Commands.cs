@@ -55,7 +55,7 @@ public static class Commands
         }
         catch (Exception e)
         {
-            return "error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+            return "error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e) + "\n";
         }
         return "unknown command: " + words[0] + " (send, type, wait, key escape, show, quit)";
     }

@@ -71,11 +71,21 @@ public class MarketSystem : SceneClass
         armorinfoPopup.Init();
         showPopup.InitPopup();
         marketPopup.Init(this, WeaponAtlas, ArmorAtlas);
-        marketInven.Init(this, WeaponAtlas, ArmorAtlas);
 
         marketInven.gameObject.SetActive(false);
         ChangeTap(TAPTYPE.FIND);
         PostCountRefresh();
+        StartCoroutine(_InvenInit());
+    }
+
+    // 가방은 아이템 테이블(ItemData)의 무기, 방어구를 받은 뒤에 채운다.
+    IEnumerator _InvenInit()
+    {
+        while (ItemData.Instance == null || ItemData.Instance._item_armor.Count == 0)
+        {
+            yield return null;
+        }
+        marketInven.Init(this, WeaponAtlas, ArmorAtlas);
     }
 
     void Update()
@@ -222,6 +232,7 @@ public class MarketSystem : SceneClass
                 }
 
                 GameObject g = NGUITools.AddChild(ItemGrid.gameObject, MarketItemPrefab);
+                g.SetActive(true);
                 MarketItem item = g.GetComponent<MarketItem>();
                 item.Init(info, this);
                 if (eTapType.Equals(TAPTYPE.ADD))
@@ -313,21 +324,27 @@ public class MarketSystem : SceneClass
         buyItemInfo = info;
     }
 
-    // 판매 중인지 확인하고 산다: 판매 완료 표시, 물품은 우편함으로, 골드 차감.
+    // 판매 중인지 확인하고 산다: 물품은 우편함으로 (골드 차감), 그리고 판매 완료 표시.
     public void Get_SellCheck(int itemID, MarketItemInfo info)
     {
         user.Get_SellCheck(itemID, (string code) =>
         {
             if (!code.Equals("success"))
             {
-                showPopup.Show("이미 판매된 물품입니다.", null, null);
+                showPopup.Show("이미 판매되었거나 등록 기간이 끝난 물품입니다.", null, null);
                 MarketListRefresh();
                 return;
             }
 
-            user.Set_MarketSell(itemID, (string sell) =>
+            user.Set_MarketPurchaseOK(info, 1, (string result) =>
             {
-                user.Set_MarketPurchaseOK(info, 1, (string result) =>
+                if (!result.Equals("success"))
+                {
+                    showPopup.Show("골드가 부족합니다", null, null);
+                    return;
+                }
+
+                user.Set_MarketSell(itemID, (string sell) =>
                 {
                     ServerData.gold -= info.ItemPrice;
                     postCount++;
@@ -344,8 +361,11 @@ public class MarketSystem : SceneClass
     {
         user.Set_MarketPurchaseOK(info, type, (string code) =>
         {
-            postCount++;
-            showPopup.Show(info.ItemName + "을(를) 우편함으로 보냈습니다.", null, null);
+            if (code.Equals("success"))
+            {
+                postCount++;
+                showPopup.Show(info.ItemName + "을(를) 우편함으로 보냈습니다.", null, null);
+            }
             MarketListRefresh();
         });
     }
@@ -355,8 +375,11 @@ public class MarketSystem : SceneClass
     {
         user.Set_MarketSendGold(gold, buyUserName, (string code) =>
         {
-            postCount++;
-            showPopup.Show("판매 대금 " + Constants.GetThousandCommaText(gold) + " 골드를 우편함으로 보냈습니다.", null, null);
+            if (code.Equals("success"))
+            {
+                postCount++;
+                showPopup.Show("판매 대금 " + Constants.GetThousandCommaText(gold) + " 골드를 우편함으로 보냈습니다.", null, null);
+            }
             MarketListRefresh();
         });
     }

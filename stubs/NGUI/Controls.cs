@@ -23,9 +23,14 @@ public class UIInput : MonoBehaviour
     }
 }
 
-/// <summary>A check box. startsActive is the inspector's value; a toggle that starts on runs onChange in Start.</summary>
+/// <summary>
+/// A check box, or a radio button when group is not 0: turning one on turns off the others of its group.
+/// startsActive is the inspector's value; a toggle that starts on runs onChange in Start. A tap (OnClick) turns
+/// it on (a check box: flips it).
+/// </summary>
 public class UIToggle : MonoBehaviour
 {
+    public int group;
     public bool startsActive;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     bool mValue;
@@ -39,6 +44,9 @@ public class UIToggle : MonoBehaviour
             if (!started) { startsActive = value; return; }
             if (mValue == value) return;
             mValue = value;
+            if (value && group != 0)
+                foreach (UIToggle other in FindObjectsOfType<UIToggle>())
+                    if (other != this && other.group == group) other.value = false;
             EventDelegate.Execute(onChange);
         }
     }
@@ -49,6 +57,8 @@ public class UIToggle : MonoBehaviour
         mValue = startsActive;
         if (mValue) EventDelegate.Execute(onChange);
     }
+
+    void OnClick() { value = group != 0 || !value; }
 }
 
 public class UIProgressBar : MonoBehaviour

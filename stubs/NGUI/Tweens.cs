@@ -12,7 +12,7 @@ public abstract class UITweener : MonoBehaviour
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
 
     public Method method = Method.Linear;
-    public AnimationCurve animationCurve;
+    public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
     public float delay;
     public float duration = 1f;
     public GameObject eventReceiver;
@@ -72,7 +72,7 @@ public abstract class UITweener : MonoBehaviour
     void Sample(float f)
     {
         float v = Ease(f);
-        OnUpdate(animationCurve != null ? animationCurve.Evaluate(v) : v);
+        OnUpdate(animationCurve.Evaluate(v));
     }
 
     float Ease(float f)

@@ -1,4 +1,6 @@
 // Stands in for Unity's built-in components: colliders, Camera, renderers, audio (state only; nothing is drawn or heard).
+using System;
+
 namespace UnityEngine
 {
     public partial class Collider : Component { }
@@ -58,7 +60,7 @@ namespace UnityEngine
             {
                 if (!playing) return pausedTime;
                 float t = Time.time - startedAt;
-                return length > 0f ? (loop ? t % length : Mathf.Min(t, length)) : 0f;
+                return length > 0f ? (loop ? t % length : Math.Min(t, length)) : 0f;
             }
             set
             {

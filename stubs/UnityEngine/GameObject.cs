@@ -82,7 +82,7 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (c && type.IsInstanceOfType(c)) return c;
-            if (lenient && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
+            if (lenient && !destroyed && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
                 && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour))
                 return Placeholders.AddFilled(this, type);
             return null;
@@ -93,13 +93,11 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type) { return InChildren(type, false).FirstOrDefault(); }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return InChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 
         public T GetComponentInParent<T>() { return GetComponentsInParent<T>(false).FirstOrDefault(); }
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
 
         public T[] GetComponentsInParent<T>(bool includeInactive)
         {

@@ -8,17 +8,18 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>Finds a method by name on the most-derived type first (private ones too) and calls it; a thrown exception is printed, as Unity does.</summary>
-    internal static class Messages
+    internal static partial class Messages
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> cache = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> cache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 
         /// <summary>The methods named so on the first type of the chain that declares one, those taking no arguments first.</summary>
         internal static MethodInfo[] Find(Type type, string name)
         {
-            KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+            Dictionary<string, MethodInfo[]> byName;
+            if (!cache.TryGetValue(type, out byName)) cache[type] = byName = new Dictionary<string, MethodInfo[]>();
             MethodInfo[] found;
-            if (cache.TryGetValue(key, out found)) return found;
+            if (byName.TryGetValue(name, out found)) return found;
             found = new MethodInfo[0];
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
@@ -26,8 +27,7 @@ namespace UnityEngine
                     .OrderBy(m => m.GetParameters().Length).ToArray();
                 if (here.Length > 0) { found = here; break; }
             }
-            cache[key] = found;
-            return found;
+            return byName[name] = found;
         }
 
         /// <summary>Calls the message without arguments (or with its one parameter's default); null when the script has no such method.</summary>
@@ -89,7 +89,7 @@ namespace UnityEngine
         }
     }
 
-    internal static class Coroutines
+    internal static partial class Coroutines
     {
         static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -98,7 +98,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (owner.gameObject != null && !owner.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             Coroutine co = new Coroutine { owner = owner, routine = routine };
@@ -162,9 +162,9 @@ namespace UnityEngine
         }
     }
 
-    internal static class Invokes
+    internal static partial class Invokes
     {
-        class Entry
+        partial class Entry
         {
             internal MonoBehaviour owner;
             internal string method;

@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Object (names, Unity's null test, Instantiate, Destroy, Find), ScriptableObject and the script attributes.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -62,23 +61,12 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.dontDestroy = true;
         }
 
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static Object FindObjectOfType(Type type) { return Player.Find(type, true).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
         /// <summary>The live objects of that type on active GameObjects.</summary>
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            List<Object> found = new List<Object>();
-            foreach (GameObject go in Player.AllObjects)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
-                foreach (Component c in go.components)
-                    if (c && type.IsInstanceOfType(c)) found.Add(c);
-            }
-            return found.ToArray();
-        }
+        public static Object[] FindObjectsOfType(Type type) { return Player.Find(type, false).ToArray(); }
     }
 
     /// <summary>A data asset that lives outside any scene.</summary>

@@ -35,18 +35,34 @@ namespace UnityEngine
         /// <summary>Every live GameObject, inactive ones included, in creation order (not prefabs or blank assets).</summary>
         public static IList<GameObject> AllObjects { get { return objects.ToArray(); } }
 
+        /// <summary>The live objects of that type on active GameObjects, in creation order (FindObjectsOfType).</summary>
+        internal static IEnumerable<Object> Find(Type type, bool first)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (Component c in go.components)
+                    if (c && type.IsInstanceOfType(c)) found.Add(c);
+                if (first && found.Count > 0) break;
+            }
+            return found;
+        }
+
         /// <summary>Input.GetKeyDown(key) is true during the next frame only.</summary>
         public static void PressKey(KeyCode key) { pressed.Add(key); }
 
         /// <summary>Runs frames of 1/30 s (at least one) until the given real seconds have passed.</summary>
         public static void Step(float seconds)
         {
+            double left = seconds;
             do
             {
-                float dt = Math.Min(1f / 30f, seconds);
+                float dt = (float)Math.Min(1.0 / 30.0, left);
                 Frame(dt);
-                seconds -= dt;
-            } while (seconds > 1e-6f);
+                left -= 1.0 / 30.0;
+            } while (left > 1e-5);
         }
 
         /// <summary>One frame of dt real seconds (Time.deltaTime = dt * Time.timeScale).</summary>

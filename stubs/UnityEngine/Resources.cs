@@ -33,7 +33,6 @@ namespace UnityEngine
             return Cached(path + ":" + type.FullName, () => Blank(type, Path.GetFileName(path)));
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).OfType<T>().ToArray(); }
         public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
         /// <summary>Every file in the folder, sorted by name, each loaded as by Load; a "name.asset" file holding a type name gives a blank asset of that type.</summary>
@@ -67,7 +66,7 @@ namespace UnityEngine
             return o;
         }
 
-        /// <summary>A blank asset: a component lives on a hidden inactive object of its own, a GameObject is an empty prefab.</summary>
+        /// <summary>A blank asset: a component lives on a hidden inactive object of its own, a GameObject is an empty (lenient) prefab.</summary>
         internal static Object Blank(Type type, string name)
         {
             if (type.IsAbstract || type.IsInterface || !typeof(Object).IsAssignableFrom(type)) return null;
@@ -84,7 +83,9 @@ namespace UnityEngine
                 {
                     Player.buildingAsset = wasAsset;
                 }
-                return type == typeof(GameObject) ? (Object)go : go.AddComponent(type);
+                if (type == typeof(GameObject)) return go;
+                go.activeSelfField = false;
+                return go.AddComponent(type);
             }
             Object o = (Object)Activator.CreateInstance(type, true);
             o.name = name;

@@ -8,7 +8,7 @@
 //   : Types    components to add, by simple or full type name (game scripts or engine/plug-in types).
 //   | settings set on whichever component of the object declares the field (or settable property):
 //              field=3         an array/List field gets 3 elements; engine-object elements are placeholders,
-//                              children named <field>0, <field>1, ...
+//                              children named <field>0, <field>1, ... (an int list takes the values instead)
 //              field=@a/b      a reference to the object at that path (the component of the field's type on it,
 //                              added if missing); a list: field=@a,@b
 //              field=text      a string, number, bool or enum; "quoted text" may hold spaces; a Vector2/3 or
@@ -16,8 +16,9 @@
 //   Lines starting with '#' and blank lines are comments.
 // After the build, every script's still-null serialized reference to an engine object gets a blank placeholder
 // (see Placeholders): the game script of that type if the file names exactly one after ':', else the child named
-// after the field (made if missing); a blank asset for asset types. Objects built here and their placeholders are lenient (Transform.Find/GetChild and
-// GetComponent make what is missing). Then the scripts of active objects wake in file order.
+// after the field (made if missing); a blank asset for asset types. Objects built here and their placeholders are
+// lenient (Transform.Find/GetChild and GetComponent make what is missing). Then the scripts of active objects wake
+// in file order.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +28,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    internal static class SceneFile
+    internal static partial class SceneFile
     {
         /// <summary>Builds the lines; returns the first root. A prefab (asset) never wakes.</summary>
         internal static GameObject Build(string[] lines, bool asset)
@@ -238,7 +239,7 @@ namespace UnityEngine
     }
 
     /// <summary>Blank stand-ins for the scene content a file does not spell out.</summary>
-    internal static class Placeholders
+    internal static partial class Placeholders
     {
         const int MaxDepth = 4;
         /// <summary>Components that are assets in Unity (an atlas, a font, skeleton data): blank assets, not children.</summary>

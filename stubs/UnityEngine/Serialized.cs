@@ -10,7 +10,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    internal static class Serialized
+    internal static partial class Serialized
     {
         static readonly Dictionary<Type, FieldInfo[]> serialized = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<Type, FieldInfo[]> copied = new Dictionary<Type, FieldInfo[]>();
