@@ -58,6 +58,21 @@ public static class Game
 
     public static string Screen { get { return Commands.Show(); } }
 
+    /// <summary>Past the splash, agrees to the terms and signs in as a guest.</summary>
+    public static string SignInAsGuest()
+    {
+        return Run("wait 12", "send IntroManager ChoiceCheck Agree Disagree Agree", "send IntroManager Okay",
+            "wait 2", "send IntroManager guestLogin", "wait 2");
+    }
+
+    /// <summary>A new device signed in with the given nickname, arrived in the lobby.</summary>
+    public static string EnterLobby(string nickname)
+    {
+        Start();
+        return SignInAsGuest() + Run("type InputBox " + nickname, "send NickNameManager NicknameCheck", "wait 1",
+            "send PopUpManager ChoiceYes", "wait 6");
+    }
+
     /// <summary>The server's state of the user signed in on this device.</summary>
     public static UserState User
     {
