@@ -37,8 +37,8 @@ public static class Commands
                     if (words.Length < 3) return "usage: send <object> <method> [arg ...]";
                     return Send(words[1], words[2], line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Skip(3).ToArray());
                 case "type":
-                    if (words.Length < 3) return "usage: type <object> <text>";
-                    return Type(words[1], line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries)[2]);
+                    if (words.Length < 2) return "usage: type <object> [text]";
+                    return Type(words[1], words.Length < 3 ? "" : line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries)[2]);
                 case "wait":
                     Wait(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
                     return "";
@@ -60,10 +60,14 @@ public static class Commands
         return "unknown command: " + words[0] + " (send, type, wait, key escape, show, quit)";
     }
 
-    /// <summary>A GameObject by name (active ones first), or the object of a script of that type name.</summary>
+    /// <summary>A GameObject by name (active ones first), or the object of a script of that type name; "name[n]" is
+    /// the n-th active object of that name in screen (hierarchy) order, as a card in a grid.</summary>
     public static GameObject Find(string name)
     {
         var all = Player.AllObjects.Where(o => o != null).ToList();
+        int open = name.LastIndexOf('['), n;
+        if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out n))
+            return all.Where(o => o.name == name.Substring(0, open) && o.activeInHierarchy).OrderBy(o => Place(o.transform)).ElementAtOrDefault(n - 1);
         return all.FirstOrDefault(o => o.name == name && o.activeInHierarchy)
             ?? all.FirstOrDefault(o => o.name == name)
             ?? all.FirstOrDefault(o => o.GetComponents<MonoBehaviour>().Any(c => c != null && c.GetType().Name == name));
@@ -75,7 +79,7 @@ public static class Commands
         if (go == null) return "no object " + objectName;
         foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>().Where(c => c != null))
         {
-            if (script.GetType().Name != objectName && go.name != objectName) continue;
+            if (script.GetType().Name != objectName && go.name != objectName && !objectName.StartsWith(go.name + "[")) continue;
             for (System.Type t = script.GetType(); t != null; t = t.BaseType)
             {
                 MethodInfo method = t.GetMethods(AnyMethod | BindingFlags.DeclaredOnly)
@@ -127,6 +131,11 @@ public static class Commands
                 if (label.enabled && !string.IsNullOrEmpty(label.text))
                     sb.Append(PathOf(go.transform)).Append(": ").Append(label.text.Replace("\n", "\\n")).Append('\n');
         return sb.ToString();
+    }
+
+    static string Place(Transform t)
+    {
+        return t.parent == null ? "" : Place(t.parent) + t.parent.Cast<Transform>().ToList().IndexOf(t).ToString("D5");
     }
 
     static string PathOf(Transform t)

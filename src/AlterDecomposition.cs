@@ -98,7 +98,7 @@ public class AlterDecomposition : MonoBehaviour
 			lb_R_Sum.text = DefineClass.Comma3Format(rare_count * 4);
 			lb_N_Sum.text = DefineClass.Comma3Format(normal_count);
 
-			puzzle_sum = int.Parse(lb_L_Sum.text) + int.Parse(lb_H_Sum.text) + int.Parse(lb_R_Sum.text) + int.Parse(lb_N_Sum.text);
+			puzzle_sum = DefineClass.RemoveCommaFormat(lb_L_Sum.text) + DefineClass.RemoveCommaFormat(lb_H_Sum.text) + DefineClass.RemoveCommaFormat(lb_R_Sum.text) + DefineClass.RemoveCommaFormat(lb_N_Sum.text);
 			lbDecomposition.text = DefineClass.Comma3Format(puzzle_sum);
 		}
 	}

@@ -478,7 +478,7 @@ public class AlterUpgrade : MonoBehaviour {
       param += "&reward=character&total_time=86400&grade=" + current_grade;
     }
     else if (current_grade.Equals("2")) {
-      param += "&reward=character&total_time=2592000&grade=" + current_grade;
+      param += "&reward=character&total_time=259200&grade=" + current_grade;
     }
     yield return StartCoroutine(user.Set_AU_Upgrade(param));
     UnityEngine.SceneManagement.SceneManager.LoadScene("Altar");

@@ -1899,11 +1899,12 @@ public class BattleManager : MonoBehaviour {
             // 광역 공격기
             Singleton<GameManager>.Instance.bdFramework.soundManager.PlaySFX("sound_character_all_hit", false);
             Singleton<GameManager>.Instance.bdFramework.soundManager.PlaySFX("sound_monster_damage", false);
+            int AllDmg = (int)GetFinalDamage();
             for (int i = 0; i < 3; i++) {
                 if (c_BattleEnemy[i].hp <= 0) {
                     c_BattleEnemy[i].hp = 0;
                 } else {
-                    c_BattleEnemy[i].hp = c_BattleEnemy[i].hp - DefdecreaseDamage(i, (int)GetFinalDamage());
+                    c_BattleEnemy[i].hp = c_BattleEnemy[i].hp - DefdecreaseDamage(i, AllDmg);
                     BattleEffect(i, 1, true, condition);
 
                     SkillBattleEffect(i, SaveSkillName);
@@ -2041,11 +2042,6 @@ public class BattleManager : MonoBehaviour {
                 if (c_BattleEnemy[i].hp <= 0) {
                     c_BattleEnemy[i].hp = 0;
                 } else {
-                    // The attack loops in BattleStart and SkillDealStart call DefdecreaseDamage(i,
-                    // GetFinalDamage()). DefdecreaseDamage stores its own result, so in an area
-                    // attack each later enemy is reduced again from the previous enemy's
-                    // already-reduced value. Example: raw 200 against Def 350 on two enemies gives
-                    // 100, then 50.
                     c_BattleEnemy[i].hp = c_BattleEnemy[i].hp - DefdecreaseDamage(i, (int)GetFinalDamage());
                     // Accumulated damage is read after DefdecreaseDamage has run, so it records
                     // the post-defence amount.
@@ -2056,11 +2052,12 @@ public class BattleManager : MonoBehaviour {
             }
         } else if (ChaNomalAtkType == 1) {
             // 광역 공격기
+            int AllDmg = (int)GetFinalDamage();
             for (int i = 0; i < 3; i++) {
                 if (c_BattleEnemy[i].hp <= 0) {
                     c_BattleEnemy[i].hp = 0;
                 } else {
-                    c_BattleEnemy[i].hp = c_BattleEnemy[i].hp - DefdecreaseDamage(i, (int)GetFinalDamage());
+                    c_BattleEnemy[i].hp = c_BattleEnemy[i].hp - DefdecreaseDamage(i, AllDmg);
                     setAccDmg(Charnum, (int)GetFinalDamage());
                     BattleEffect(i, 1);
                 }
@@ -2385,9 +2382,7 @@ public class BattleManager : MonoBehaviour {
     //전체 캐릭 궁게이지 상승 스킬
     public void AllCharExGuageAdd(int AddGuage) {
 
-        // The check here is > 0 and not >= 0, so a hero at position 0 gets no gauge boost. The
-        // heal functions above use >= 0.
-        if (Constants.CharPos_0 > 0 &&
+        if (Constants.CharPos_0 >= 0 &&
             _gameSceneMgr._Character[Constants.CharPos_0].gameObject.activeSelf == true) {
             c_BattleCharacter[Constants.CharLocation_0].FeverGauge =
                 c_BattleCharacter[Constants.CharLocation_0].FeverGauge + AddGuage;
@@ -2421,7 +2416,7 @@ public class BattleManager : MonoBehaviour {
         float twoHp = 0;
         float thrHp = 0;
 
-        if (Constants.CharPos_0 > 0 &&
+        if (Constants.CharPos_0 >= 0 &&
             _gameSceneMgr._Character[Constants.CharPos_0].gameObject.activeSelf == true) {
             oneHp = _gameSceneMgr._Character[Constants.CharPos_0].transform.Find("Hp").GetComponent<UISprite>().fillAmount;
         }
@@ -2483,18 +2478,16 @@ public class BattleManager : MonoBehaviour {
             //공격력 증가
             case 0:
                 if (SaveIndex == Constants.CharLocation_0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].str > 0) {
-                    // buffValue / 100 is integer division, so the bonus is 0 for values below 100
-                    // and whole multiples above that. Example: buffValue 50 gives atk = str, and
-                    // 150 gives atk = 2 * str. The value is always rebuilt from the base stat, so
-                    // buffs of this kind do not stack.
+                    // The value is always rebuilt from the base stat, so buffs of this kind do
+                    // not stack.
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].str + c_BattleCharacter[SaveIndex].str * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].str + c_BattleCharacter[SaveIndex].str * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].str + c_BattleCharacter[SaveIndex].str * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].str + c_BattleCharacter[SaveIndex].str * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].str + c_BattleCharacter[SaveIndex].str * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].str + c_BattleCharacter[SaveIndex].str * (buffValue / 100f);
                 }
                 _gameSceneMgr.strbuffEnd(
                     SaveIndex, buffTime);
@@ -2503,13 +2496,13 @@ public class BattleManager : MonoBehaviour {
             case 1:
                 if (SaveIndex == Constants.CharLocation_0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].dex > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].dex + c_BattleCharacter[SaveIndex].dex * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].dex + c_BattleCharacter[SaveIndex].dex * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].dex > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].dex + c_BattleCharacter[SaveIndex].dex * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].dex + c_BattleCharacter[SaveIndex].dex * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].dex > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].dex + c_BattleCharacter[SaveIndex].dex * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].dex + c_BattleCharacter[SaveIndex].dex * (buffValue / 100f);
                 }
                 _gameSceneMgr.dexbuffEnd(
                     SaveIndex, buffTime);
@@ -2517,13 +2510,13 @@ public class BattleManager : MonoBehaviour {
             case 2:
                 if (SaveIndex == Constants.CharLocation_0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].intel > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].intel + c_BattleCharacter[SaveIndex].intel * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].intel + c_BattleCharacter[SaveIndex].intel * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].intel > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].intel + c_BattleCharacter[SaveIndex].intel * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].intel + c_BattleCharacter[SaveIndex].intel * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].intel > 0) {
                     c_BattleCharacter[SaveIndex].atk =
-                        c_BattleCharacter[SaveIndex].intel + c_BattleCharacter[SaveIndex].intel * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].intel + c_BattleCharacter[SaveIndex].intel * (buffValue / 100f);
                 }
                 _gameSceneMgr.intelbuffEnd(
                     SaveIndex, buffTime);
@@ -2537,17 +2530,17 @@ public class BattleManager : MonoBehaviour {
                     // pre-buff value myHp is passed so the end handler can restore it.
                     _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp =
                         _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp +
-                        _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp * (buffValue / 100);
+                        _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp > 0) {
                     myHp = _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp;
                     _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp =
                         _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp +
-                        _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp * (buffValue / 100);
+                        _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp > 0) {
                     myHp = _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp;
                     _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp =
                         _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp +
-                        _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp * (buffValue / 100);
+                        _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp * (buffValue / 100f);
                 }
 
                 _gameSceneMgr.hpbuffEnd(
@@ -2559,13 +2552,13 @@ public class BattleManager : MonoBehaviour {
                     // Defence, evade, hat, accuracy and crit buffs multiply the current value, not
                     // a base. Applying one again compounds it.
                     c_BattleCharacter[SaveIndex].def =
-                        c_BattleCharacter[SaveIndex].def + c_BattleCharacter[SaveIndex].def * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].def + c_BattleCharacter[SaveIndex].def * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
                     c_BattleCharacter[SaveIndex].def =
-                        c_BattleCharacter[SaveIndex].def + c_BattleCharacter[SaveIndex].def * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].def + c_BattleCharacter[SaveIndex].def * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
                     c_BattleCharacter[SaveIndex].def =
-                        c_BattleCharacter[SaveIndex].def + c_BattleCharacter[SaveIndex].def * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].def + c_BattleCharacter[SaveIndex].def * (buffValue / 100f);
                 }
                 _gameSceneMgr.defbuffEnd(
                     SaveIndex, buffTime);
@@ -2574,13 +2567,13 @@ public class BattleManager : MonoBehaviour {
             case 5:
                 if (SaveIndex == Constants.CharLocation_0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].evade > 0) {
                     c_BattleCharacter[SaveIndex].evade =
-                        c_BattleCharacter[SaveIndex].evade + c_BattleCharacter[SaveIndex].evade * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].evade + c_BattleCharacter[SaveIndex].evade * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
                     c_BattleCharacter[SaveIndex].evade =
-                        c_BattleCharacter[SaveIndex].evade + c_BattleCharacter[SaveIndex].evade * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].evade + c_BattleCharacter[SaveIndex].evade * (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
                     c_BattleCharacter[SaveIndex].evade =
-                        c_BattleCharacter[SaveIndex].evade + c_BattleCharacter[SaveIndex].evade * (buffValue / 100);
+                        c_BattleCharacter[SaveIndex].evade + c_BattleCharacter[SaveIndex].evade * (buffValue / 100f);
                 }
                 _gameSceneMgr.evadebuffEnd(
                     SaveIndex, buffTime);
@@ -2590,15 +2583,15 @@ public class BattleManager : MonoBehaviour {
                 if (SaveIndex == Constants.CharLocation_0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hat > 0) {
                     c_BattleCharacter[SaveIndex].hat =
                         c_BattleCharacter[SaveIndex].hat + c_BattleCharacter[SaveIndex].hat *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
                     c_BattleCharacter[SaveIndex].hat =
                         c_BattleCharacter[SaveIndex].hat + c_BattleCharacter[SaveIndex].hat *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
                     c_BattleCharacter[SaveIndex].hat =
                         c_BattleCharacter[SaveIndex].hat + c_BattleCharacter[SaveIndex].hat *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 }
                 _gameSceneMgr.hatbuffEnd(
                     SaveIndex, buffTime);
@@ -2608,15 +2601,15 @@ public class BattleManager : MonoBehaviour {
                 if (SaveIndex == Constants.CharLocation_0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].accuracy > 0) {
                     c_BattleCharacter[SaveIndex].accuracy =
                         c_BattleCharacter[SaveIndex].accuracy + c_BattleCharacter[SaveIndex].accuracy *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
                     c_BattleCharacter[SaveIndex].accuracy =
                         c_BattleCharacter[SaveIndex].accuracy + c_BattleCharacter[SaveIndex].accuracy *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
                     c_BattleCharacter[SaveIndex].accuracy =
                         c_BattleCharacter[SaveIndex].accuracy + c_BattleCharacter[SaveIndex].accuracy *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 }
                 _gameSceneMgr.accbuffEnd(
                     SaveIndex, buffTime);
@@ -2626,15 +2619,15 @@ public class BattleManager : MonoBehaviour {
                 if (SaveIndex == Constants.CharLocation_0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].cri > 0) {
                     c_BattleCharacter[SaveIndex].cri =
                         c_BattleCharacter[SaveIndex].cri + c_BattleCharacter[SaveIndex].cri *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
                     c_BattleCharacter[SaveIndex].cri =
                         c_BattleCharacter[SaveIndex].cri + c_BattleCharacter[SaveIndex].cri *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 } else if (SaveIndex == Constants.CharLocation_2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
                     c_BattleCharacter[SaveIndex].cri =
                         c_BattleCharacter[SaveIndex].cri + c_BattleCharacter[SaveIndex].cri *
-                        (buffValue / 100);
+                        (buffValue / 100f);
                 }
                 _gameSceneMgr.cribuffEnd(
                     SaveIndex, buffTime);
@@ -2645,8 +2638,7 @@ public class BattleManager : MonoBehaviour {
     public void AllBuff(int type, int buffValue, int buffTime, int exCheck = 0)
     {
         if (exCheck == 0) {
-            // This checks > 0, so a hero at position 0 is left out of party buffs.
-            if (Constants.CharPos_0 > 0) {
+            if (Constants.CharPos_0 >= 0) {
                 Singleton<EffectManager>.Instance.HoldEffect(
               _gameSceneMgr._Character[Constants.CharPos_0].GetComponent<Transform>(), EffectManager.TYPE.EF_01_BUFF_DARKGREEN);
             }
@@ -2660,7 +2652,7 @@ public class BattleManager : MonoBehaviour {
             }
         } else if (exCheck == 1) {
             // 궁버프 
-            if (Constants.CharPos_0 > 0) {
+            if (Constants.CharPos_0 >= 0) {
                 Singleton<EffectManager>.Instance.HoldEffect(
               _gameSceneMgr._Character[Constants.CharPos_0].GetComponent<Transform>(), EffectManager.TYPE.EF_01_BUFF_GREEN);
             }
@@ -2678,12 +2670,12 @@ public class BattleManager : MonoBehaviour {
             //공격력 증가
             case 0:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].str > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].str + c_BattleCharacter[i].str * (buffValue / 100);
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].str > 0) {
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].str + c_BattleCharacter[i].str * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].str + c_BattleCharacter[i].str * (buffValue / 100);
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].str + c_BattleCharacter[i].str * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].str + c_BattleCharacter[i].str * (buffValue / 100);
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].str + c_BattleCharacter[i].str * (buffValue / 100f);
                     }
                 }
                 // -1 tells the end handler that the buff covers the whole party and not a single
@@ -2693,24 +2685,24 @@ public class BattleManager : MonoBehaviour {
 
             case 1:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].dex > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].dex + c_BattleCharacter[i].dex * (buffValue / 100);
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].dex > 0) {
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].dex + c_BattleCharacter[i].dex * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].dex > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].dex + c_BattleCharacter[i].dex * (buffValue / 100);
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].dex + c_BattleCharacter[i].dex * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].dex > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].dex + c_BattleCharacter[i].dex * (buffValue / 100);
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].dex + c_BattleCharacter[i].dex * (buffValue / 100f);
                     }
                 }
                 _gameSceneMgr.dexbuffEnd(-1, buffTime);
                 break;
             case 2:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].intel > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].intel + c_BattleCharacter[i].intel * (buffValue / 100);
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].intel > 0) {
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].intel + c_BattleCharacter[i].intel * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].intel > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].intel + c_BattleCharacter[i].intel * (buffValue / 100);
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].intel + c_BattleCharacter[i].intel * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].intel > 0) {
-                        c_BattleCharacter[i].atk = c_BattleCharacter[i].intel + c_BattleCharacter[i].intel * (buffValue / 100);
+                        c_BattleCharacter[i].atk = c_BattleCharacter[i].intel + c_BattleCharacter[i].intel * (buffValue / 100f);
                     }
                 }
                 _gameSceneMgr.intelbuffEnd(-1, buffTime);
@@ -2720,21 +2712,21 @@ public class BattleManager : MonoBehaviour {
                 // Each hero's hp before the buff is kept by slot. Slots that are skipped stay 0.
                 float[] myHp = new float[3];
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp > 0) {
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp > 0) {
                         myHp[i] = _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp;
                         _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp =
                             _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp +
-                            _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp * (buffValue / 100);
+                            _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hp * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp > 0) {
                         myHp[i] = _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp;
                         _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp =
                             _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp +
-                            _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp * (buffValue / 100);
+                            _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].hp * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp > 0) {
                         myHp[i] = _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp;
                         _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp =
                             _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp +
-                            _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp * (buffValue / 100);
+                            _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].hp * (buffValue / 100f);
                     }
                 }
 
@@ -2743,12 +2735,12 @@ public class BattleManager : MonoBehaviour {
                 break;
             case 4:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].def > 0) {
-                        c_BattleCharacter[i].def = c_BattleCharacter[i].def + c_BattleCharacter[i].def * (buffValue / 100);
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].def > 0) {
+                        c_BattleCharacter[i].def = c_BattleCharacter[i].def + c_BattleCharacter[i].def * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
-                        c_BattleCharacter[i].def = c_BattleCharacter[i].def + c_BattleCharacter[i].def * (buffValue / 100);
+                        c_BattleCharacter[i].def = c_BattleCharacter[i].def + c_BattleCharacter[i].def * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
-                        c_BattleCharacter[i].def = c_BattleCharacter[i].def + c_BattleCharacter[i].def * (buffValue / 100);
+                        c_BattleCharacter[i].def = c_BattleCharacter[i].def + c_BattleCharacter[i].def * (buffValue / 100f);
                     }
                 }
                 _gameSceneMgr.defbuffEnd(-1, buffTime);
@@ -2756,12 +2748,12 @@ public class BattleManager : MonoBehaviour {
             //회피
             case 5:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].evade > 0) {
-                        c_BattleCharacter[i].evade = c_BattleCharacter[i].evade + c_BattleCharacter[i].evade * (buffValue / 100);
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].evade > 0) {
+                        c_BattleCharacter[i].evade = c_BattleCharacter[i].evade + c_BattleCharacter[i].evade * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
-                        c_BattleCharacter[i].evade = c_BattleCharacter[i].evade + c_BattleCharacter[i].evade * (buffValue / 100);
+                        c_BattleCharacter[i].evade = c_BattleCharacter[i].evade + c_BattleCharacter[i].evade * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
-                        c_BattleCharacter[i].evade = c_BattleCharacter[i].evade + c_BattleCharacter[i].evade * (buffValue / 100);
+                        c_BattleCharacter[i].evade = c_BattleCharacter[i].evade + c_BattleCharacter[i].evade * (buffValue / 100f);
                     }
                 }
                 _gameSceneMgr.evadebuffEnd(-1, buffTime);
@@ -2769,12 +2761,12 @@ public class BattleManager : MonoBehaviour {
             // 모자
             case 6:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hat > 0) {
-                        c_BattleCharacter[i].hat = c_BattleCharacter[i].hat + c_BattleCharacter[i].hat * (buffValue / 100);
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].hat > 0) {
+                        c_BattleCharacter[i].hat = c_BattleCharacter[i].hat + c_BattleCharacter[i].hat * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
-                        c_BattleCharacter[i].hat = c_BattleCharacter[i].hat + c_BattleCharacter[i].hat * (buffValue / 100);
+                        c_BattleCharacter[i].hat = c_BattleCharacter[i].hat + c_BattleCharacter[i].hat * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
-                        c_BattleCharacter[i].hat = c_BattleCharacter[i].hat + c_BattleCharacter[i].hat * (buffValue / 100);
+                        c_BattleCharacter[i].hat = c_BattleCharacter[i].hat + c_BattleCharacter[i].hat * (buffValue / 100f);
                     }
                 }
                 _gameSceneMgr.hatbuffEnd(-1, buffTime);
@@ -2782,15 +2774,15 @@ public class BattleManager : MonoBehaviour {
             //명중
             case 7:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].accuracy > 0) {
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].accuracy > 0) {
                         c_BattleCharacter[i].accuracy =
-                    c_BattleCharacter[i].accuracy + c_BattleCharacter[i].accuracy * (buffValue / 100);
+                    c_BattleCharacter[i].accuracy + c_BattleCharacter[i].accuracy * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
                         c_BattleCharacter[i].accuracy =
-                    c_BattleCharacter[i].accuracy + c_BattleCharacter[i].accuracy * (buffValue / 100);
+                    c_BattleCharacter[i].accuracy + c_BattleCharacter[i].accuracy * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
                         c_BattleCharacter[i].accuracy =
-                    c_BattleCharacter[i].accuracy + c_BattleCharacter[i].accuracy * (buffValue / 100);
+                    c_BattleCharacter[i].accuracy + c_BattleCharacter[i].accuracy * (buffValue / 100f);
                     }
                 }
                 _gameSceneMgr.accbuffEnd(-1, buffTime);
@@ -2798,12 +2790,12 @@ public class BattleManager : MonoBehaviour {
             //치명
             case 8:
                 for (int i = 0; i < 3; i++) {
-                    if (Constants.CharPos_0 > 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].cri > 0) {
-                        c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100);
+                    if (Constants.CharPos_0 >= 0 && i == 0 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_0].cri > 0) {
+                        c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100f);
                     } else if (Constants.CharPos_1 > 0 && i == 1 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_1].str > 0) {
-                        c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100);
+                        c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100f);
                     } else if (Constants.CharPos_2 > 0 && i == 2 && _gameSceneMgr.characterMgr.c_Character[Constants.CharPos_2].str > 0) {
-                        c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100);
+                        c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100f);
                     }
                 }
                 // The crit buff ends through the accuracy end handler.

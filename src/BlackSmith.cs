@@ -157,8 +157,9 @@ public class BlackSmith : MonoBehaviour {
         if(blackSmith.isClick) { return; }
         blackSmith.isClick = true;
 
-        // At level 10 or above the method returns early and does nothing else.
+        // At level 10 or above the method releases the click lock and does nothing else.
         if(rank_lv >= 10) {
+            blackSmith.isClick = false;
             return;
         }
 

@@ -83,7 +83,6 @@ public class CharaterSceneManger : SceneClass
                     Information.SetActive(true);
                     Inventory.SetActive(false);
                     _char_info.Set_Info(charCode);
-                    PopUpManager.Instance.ShowPopup(2, null, "장비를 장착하였습니다.");
                 }
             });
         });
@@ -102,7 +101,6 @@ public class CharaterSceneManger : SceneClass
                 if (character.Equals("success"))
                 {
                     _char_but.But_ALL(Top1.gameObject);
-                    PopUpManager.Instance.ShowPopup(2, null, "소환석 " + value + "개를 획득하였습니다.");
                 }
             });
         });
@@ -116,11 +114,7 @@ public class CharaterSceneManger : SceneClass
         user.Set_leader(code, (string result) =>
         {
             ServerData.user_character = code;
-            if (code == _char_info._code)
-            {
-                _char_info.star.spriteName = "star_on_icon";
-            }
-            PopUpManager.Instance.ShowPopup(2, null, "대표 캐릭터로 설정하였습니다.");
+            _char_info.star.spriteName = "star_on_icon";
         });
     }
 

@@ -757,8 +757,7 @@ public class EnemySkill : MonoBehaviour
                 NewGameSceneMgr.instance.b_RightDown = true;
             }
 
-            // The literal 3 is the condition id passed to condiEnd for stun.
-            condiEnd(Getcharindex(OriIndex), 3);
+            condiEnd(Getcharindex(OriIndex), (int)Enums.ConditionType.Condition_Sturn);
             Debug.Log("스턴이 끝났다");
         }
     }
@@ -816,8 +815,7 @@ public class EnemySkill : MonoBehaviour
             if (Getcharindex(OriIndex) == Constants.CharLocation_2)
                 NewGameSceneMgr.instance._RNoteDown();
 
-            // The literal 4 is the condition id passed to condiEnd for fear.
-            condiEnd(Getcharindex(OriIndex), 4);
+            condiEnd(Getcharindex(OriIndex), (int)Enums.ConditionType.Condition_Fear);
         }
 
          
@@ -1119,6 +1117,8 @@ public class EnemySkill : MonoBehaviour
         {
             yield return new WaitForSeconds(AtkSpeed);
             yield return new WaitForSeconds(castingtime);
+            if (Getcharindex(OriIndex) < 0)
+                continue;
             
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp =
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp -

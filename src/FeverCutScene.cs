@@ -118,8 +118,8 @@ public class FeverCutScene : MonoBehaviour {
             case "character_013_A_U": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_013_A_U); break;
 
             case "character_014_S_R": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_014_S_R); break;
-            case "character_014_S_U": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_014_S_R); break;
-            case "character_014_S_L": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_014_S_R); break;
+            case "character_014_S_U": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_014_S_U); break;
+            case "character_014_S_L": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_014_S_L); break;
 
             case "character_015_A_R": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_015_A_R); break;
             case "character_015_A_U": _cutscenemanager.CutScenePlay(CutSceneManager.TYPE.CH_015_A_U); break;

@@ -337,7 +337,7 @@ public class FriendSystem : Page {
         user.Set_Delete_Friend(friend.friend_id, null);
         if(dicFriend.ContainsKey(TAP.RECEIVE))
         {
-            dicFriend[TAP.RECEIVE].RemoveAt(friend.indexNum);
+            dicFriend[TAP.RECEIVE].Remove(friend);
         }
         Destroy(friend.gameObject);
         gridTap[(int)TAP.RECEIVE].enabled = true;
@@ -357,7 +357,7 @@ public class FriendSystem : Page {
                        {
                            if (dicFriend.ContainsKey(TAP.RECEIVE))
                            {
-                               dicFriend[TAP.RECEIVE].RemoveAt(friend.indexNum);
+                               dicFriend[TAP.RECEIVE].Remove(friend);
                            }
                            Destroy(friend.gameObject);
                        }

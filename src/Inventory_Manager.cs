@@ -104,7 +104,6 @@ public class Inventory_Manager : SceneClass
         type = "armor";
         Ranking_up = true;
         list_but.spriteName = "up_list";
-        _inventory_Button.click_Item = null;
 
         if (_inventory_Button.click_Item != null)
         {

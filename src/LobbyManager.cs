@@ -52,37 +52,37 @@ public class LobbyManager : SceneClass
 		// has none of is set to 0. This assumes Get_AllAbility has already filled allAbility.
 		user.Get_Ability (delegate(bool ok) {
 			if (ok) {		
-				if (user.userAbility ["power"].Count > 0) {
+				if (user.userAbility ["power"].AsInt > 0) {
 					GameData.ability_power = user.allAbility [(int)user.userAbility ["power"].AsInt] ["power"].AsInt;
 				} else {
 					GameData.ability_power = 0;
 				}
-				if (user.userAbility ["agility"].Count > 0) {
+				if (user.userAbility ["agility"].AsInt > 0) {
 					GameData.ability_agility = user.allAbility [(int)user.userAbility ["agility"].AsInt] ["agility"].AsInt;
 				} else {
 					GameData.ability_agility = 0;
 				}
-				if (user.userAbility ["intellect"].Count > 0) {
+				if (user.userAbility ["intellect"].AsInt > 0) {
 					GameData.ability_intellect = user.allAbility [(int)user.userAbility ["intellect"].AsInt] ["intellect"].AsInt;
 				} else {
 					GameData.ability_intellect = 0;
 				}
-				if (user.userAbility ["percent"].Count > 0) {
+				if (user.userAbility ["percent"].AsInt > 0) {
 					GameData.ability_percent = user.allAbility [(int)user.userAbility ["percent"].AsInt] ["percent"].AsInt;
 				} else {
 					GameData.ability_percent = 0;
 				}
-				if (user.userAbility ["damage"].Count > 0) {
+				if (user.userAbility ["damage"].AsInt > 0) {
 					GameData.ability_damage = user.allAbility [(int)user.userAbility ["damage"].AsInt] ["damage"].AsInt;
 				} else {
 					GameData.ability_damage = 0;
 				}
-				if (user.userAbility ["health"].Count > 0) {
+				if (user.userAbility ["health"].AsInt > 0) {
 					GameData.ability_health = user.allAbility [(int)user.userAbility ["health"].AsInt] ["health"].AsInt;
 				} else {
 					GameData.ability_health = 0;
 				}
-				if (user.userAbility ["defense"].Count > 0) {
+				if (user.userAbility ["defense"].AsInt > 0) {
 					GameData.ability_defense = user.allAbility [(int)user.userAbility ["defense"].AsInt] ["defense"].AsInt;
 				} else {
 					GameData.ability_defense = 0;

@@ -450,4 +450,14 @@ public class MapControl : MonoBehaviour
             PopUpManager.Instance.ShowPopup(PopUp_Type.OK, null, "게임을 시작할수 없습니다.");
         }
     }
+
+    /// <summary>
+    /// Confirm of the unsaved placement prompt: goes on with the saved party, dropping the placement.
+    /// </summary>
+    private void BatchSkip()
+    {
+        ServerData.NowMyEpisode = PlayerPrefs.GetInt("EpisodeNum");
+        ServerData.NowMyStage = PlayerPrefs.GetInt("StageNum");
+        LobbyManager.Instance.NextPage();
+    }
 }

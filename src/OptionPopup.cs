@@ -34,11 +34,11 @@ public class OptionPopup : Popup
         {
             PlayerPrefs.SetInt("SFX",1);
         }
-        if(PlayerPrefs.GetInt("NOTICE").Equals(null))
+        if(!PlayerPrefs.HasKey("NOTICE"))
         {
             PlayerPrefs.SetInt("NOTICE",1);
         }
-        if (PlayerPrefs.GetInt("EVENT").Equals(null))
+        if (!PlayerPrefs.HasKey("EVENT"))
         {
             PlayerPrefs.SetInt("EVENT", 1);
         }

@@ -93,7 +93,7 @@ public class SkillManager : MonoBehaviour
 		}
 		else if (ExSkillbuff1.Equals(SkillManager.CharBuff.c_Dex))
 		{
-			Buff(CharBuff.c_Def, ExSkillbuff_type, (int)ExSkillbuff1_value, (int)ExSkillbuff_time);
+			Buff(CharBuff.c_Dex, ExSkillbuff_type, (int)ExSkillbuff1_value, (int)ExSkillbuff_time);
 		}
 		else if (ExSkillbuff1.Equals(SkillManager.CharBuff.c_Int))
 		{
@@ -134,7 +134,7 @@ public class SkillManager : MonoBehaviour
 			// The combined attack entry makes three separate Buff calls with the same value, so
 			// the buff sound plays three times.
 			Buff(CharBuff.c_Str, ExSkillbuff_type, (int)ExSkillbuff1_value, (int)ExSkillbuff_time);
-			Buff(CharBuff.c_Def, ExSkillbuff_type, (int)ExSkillbuff1_value, (int)ExSkillbuff_time);
+			Buff(CharBuff.c_Dex, ExSkillbuff_type, (int)ExSkillbuff1_value, (int)ExSkillbuff_time);
 			Buff(CharBuff.c_Int, ExSkillbuff_type, (int)ExSkillbuff1_value, (int)ExSkillbuff_time);
 		}
 
@@ -145,7 +145,7 @@ public class SkillManager : MonoBehaviour
 		}
 		else if (ExSkillbuff2.Equals(SkillManager.CharBuff.c_Dex))
 		{
-			Buff(CharBuff.c_Def, ExSkillbuff_type, (int)ExSkillbuff2_value, (int)ExSkillbuff_time);
+			Buff(CharBuff.c_Dex, ExSkillbuff_type, (int)ExSkillbuff2_value, (int)ExSkillbuff_time);
 		}
 		else if (ExSkillbuff2.Equals(SkillManager.CharBuff.c_Int))
 		{
@@ -182,7 +182,7 @@ public class SkillManager : MonoBehaviour
 		else if (ExSkillbuff2.Equals(SkillManager.CharBuff.c_Attack))
 		{
 			Buff(CharBuff.c_Str, ExSkillbuff_type, (int)ExSkillbuff2_value, (int)ExSkillbuff_time);
-			Buff(CharBuff.c_Def, ExSkillbuff_type, (int)ExSkillbuff2_value, (int)ExSkillbuff_time);
+			Buff(CharBuff.c_Dex, ExSkillbuff_type, (int)ExSkillbuff2_value, (int)ExSkillbuff_time);
 			Buff(CharBuff.c_Int, ExSkillbuff_type, (int)ExSkillbuff2_value, (int)ExSkillbuff_time);
 		}
 
@@ -193,7 +193,7 @@ public class SkillManager : MonoBehaviour
 		}
 		else if (ExSkillbuff3.Equals(SkillManager.CharBuff.c_Dex))
 		{
-			Buff(CharBuff.c_Def, ExSkillbuff_type, (int)ExSkillbuff3_value, (int)ExSkillbuff_time);
+			Buff(CharBuff.c_Dex, ExSkillbuff_type, (int)ExSkillbuff3_value, (int)ExSkillbuff_time);
 		}
 		else if (ExSkillbuff3.Equals(SkillManager.CharBuff.c_Int))
 		{
@@ -230,7 +230,7 @@ public class SkillManager : MonoBehaviour
 		else if (ExSkillbuff3.Equals(SkillManager.CharBuff.c_Attack))
 		{
 			Buff(CharBuff.c_Str, ExSkillbuff_type, (int)ExSkillbuff3_value, (int)ExSkillbuff_time);
-			Buff(CharBuff.c_Def, ExSkillbuff_type, (int)ExSkillbuff3_value, (int)ExSkillbuff_time);
+			Buff(CharBuff.c_Dex, ExSkillbuff_type, (int)ExSkillbuff3_value, (int)ExSkillbuff_time);
 			Buff(CharBuff.c_Int, ExSkillbuff_type, (int)ExSkillbuff3_value, (int)ExSkillbuff_time);
 		}
 	}
@@ -318,7 +318,7 @@ public class SkillManager : MonoBehaviour
 			}
 			else if (skillbuff1.Equals(1))
 			{
-				Buff(CharBuff.c_Def, skillbuff_type, (int)skillbuff1_value, (int)skillbuff_time);
+				Buff(CharBuff.c_Dex, skillbuff_type, (int)skillbuff1_value, (int)skillbuff_time);
 			}
 			else if (skillbuff1.Equals(2))
 			{
@@ -357,7 +357,7 @@ public class SkillManager : MonoBehaviour
 			{
 				// Value 10 applies three buffs and plays three buff sounds.
 				Buff(CharBuff.c_Str, skillbuff_type, (int)skillbuff1_value, (int)skillbuff_time);
-				Buff(CharBuff.c_Def, skillbuff_type, (int)skillbuff1_value, (int)skillbuff_time);
+				Buff(CharBuff.c_Dex, skillbuff_type, (int)skillbuff1_value, (int)skillbuff_time);
 				Buff(CharBuff.c_Int, skillbuff_type, (int)skillbuff1_value, (int)skillbuff_time);
 			}
 
@@ -367,7 +367,7 @@ public class SkillManager : MonoBehaviour
 			}
 			else if (skillbuff2.Equals(1))
 			{
-				Buff(CharBuff.c_Def, skillbuff_type, (int)skillbuff2_value, (int)skillbuff_time);
+				Buff(CharBuff.c_Dex, skillbuff_type, (int)skillbuff2_value, (int)skillbuff_time);
 			}
 			else if (skillbuff2.Equals(2))
 			{
@@ -404,7 +404,7 @@ public class SkillManager : MonoBehaviour
 			else if (skillbuff2.Equals(10))
 			{
 				Buff(CharBuff.c_Str, skillbuff_type, (int)skillbuff2_value, (int)skillbuff_time);
-				Buff(CharBuff.c_Def, skillbuff_type, (int)skillbuff2_value, (int)skillbuff_time);
+				Buff(CharBuff.c_Dex, skillbuff_type, (int)skillbuff2_value, (int)skillbuff_time);
 				Buff(CharBuff.c_Int, skillbuff_type, (int)skillbuff2_value, (int)skillbuff_time);
 			}
 
@@ -414,7 +414,7 @@ public class SkillManager : MonoBehaviour
 			}
 			else if (skillbuff3.Equals(1))
 			{
-				Buff(CharBuff.c_Def, skillbuff_type, (int)skillbuff3_value, (int)skillbuff_time);
+				Buff(CharBuff.c_Dex, skillbuff_type, (int)skillbuff3_value, (int)skillbuff_time);
 			}
 			else if (skillbuff3.Equals(2))
 			{
@@ -451,7 +451,7 @@ public class SkillManager : MonoBehaviour
 			else if (skillbuff3.Equals(10))
 			{
 				Buff(CharBuff.c_Str, skillbuff_type, (int)skillbuff3_value, (int)skillbuff_time);
-				Buff(CharBuff.c_Def, skillbuff_type, (int)skillbuff3_value, (int)skillbuff_time);
+				Buff(CharBuff.c_Dex, skillbuff_type, (int)skillbuff3_value, (int)skillbuff_time);
 				Buff(CharBuff.c_Int, skillbuff_type, (int)skillbuff3_value, (int)skillbuff_time);
 			}
 		}
@@ -487,7 +487,7 @@ public class SkillManager : MonoBehaviour
 			}
 			else if (skillbuff1_.Equals(SkillManager.CharBuff.c_Dex))
 			{
-				Buff(CharBuff.c_Def, skillbuff_type_, (int)skillbuff1_value_, (int)skillbuff_time_);
+				Buff(CharBuff.c_Dex, skillbuff_type_, (int)skillbuff1_value_, (int)skillbuff_time_);
 			}
 			else if (skillbuff1_.Equals(SkillManager.CharBuff.c_Int))
 			{
@@ -524,7 +524,7 @@ public class SkillManager : MonoBehaviour
 			else if (skillbuff1_.Equals(SkillManager.CharBuff.c_Attack))
 			{
 				Buff(CharBuff.c_Str, skillbuff_type_, (int)skillbuff1_value_, (int)skillbuff_time_);
-				Buff(CharBuff.c_Def, skillbuff_type_, (int)skillbuff1_value_, (int)skillbuff_time_);
+				Buff(CharBuff.c_Dex, skillbuff_type_, (int)skillbuff1_value_, (int)skillbuff_time_);
 				Buff(CharBuff.c_Int, skillbuff_type_, (int)skillbuff1_value_, (int)skillbuff_time_);
 			}
 
@@ -534,7 +534,7 @@ public class SkillManager : MonoBehaviour
 			}
 			else if (skillbuff2_.Equals(SkillManager.CharBuff.c_Dex))
 			{
-				Buff(CharBuff.c_Def, skillbuff_type_, (int)skillbuff2_value_, (int)skillbuff_time_);
+				Buff(CharBuff.c_Dex, skillbuff_type_, (int)skillbuff2_value_, (int)skillbuff_time_);
 			}
 			else if (skillbuff2_.Equals(SkillManager.CharBuff.c_Int))
 			{
@@ -571,7 +571,7 @@ public class SkillManager : MonoBehaviour
 			else if (skillbuff2_.Equals(SkillManager.CharBuff.c_Attack))
 			{
 				Buff(CharBuff.c_Str, skillbuff_type_, (int)skillbuff2_value_, (int)skillbuff_time_);
-				Buff(CharBuff.c_Def, skillbuff_type_, (int)skillbuff2_value_, (int)skillbuff_time_);
+				Buff(CharBuff.c_Dex, skillbuff_type_, (int)skillbuff2_value_, (int)skillbuff_time_);
 				Buff(CharBuff.c_Int, skillbuff_type_, (int)skillbuff2_value_, (int)skillbuff_time_);
 			}
 
@@ -581,7 +581,7 @@ public class SkillManager : MonoBehaviour
 			}
 			else if (skillbuff3_.Equals(SkillManager.CharBuff.c_Dex))
 			{
-				Buff(CharBuff.c_Def, skillbuff_type_, (int)skillbuff3_value_, (int)skillbuff_time_);
+				Buff(CharBuff.c_Dex, skillbuff_type_, (int)skillbuff3_value_, (int)skillbuff_time_);
 			}
 			else if (skillbuff3_.Equals(SkillManager.CharBuff.c_Int))
 			{
@@ -618,7 +618,7 @@ public class SkillManager : MonoBehaviour
 			else if (skillbuff3_.Equals(SkillManager.CharBuff.c_Attack))
 			{
 				Buff(CharBuff.c_Str, skillbuff_type_, (int)skillbuff3_value_, (int)skillbuff_time_);
-				Buff(CharBuff.c_Def, skillbuff_type_, (int)skillbuff3_value_, (int)skillbuff_time_);
+				Buff(CharBuff.c_Dex, skillbuff_type_, (int)skillbuff3_value_, (int)skillbuff_time_);
 				Buff(CharBuff.c_Int, skillbuff_type_, (int)skillbuff3_value_, (int)skillbuff_time_);
 			}
 		}

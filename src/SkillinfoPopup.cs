@@ -1,53 +1,33 @@
 using UnityEngine;
 
 /// <summary>
-/// Popup listing one hero's skills from CharacterData: icon, type, name and description per slot.
+/// Popup listing one hero's skills from CharacterData: the four the detail panel shows as icons
+/// (평타1, 액티브1, 액티브2, 궁극기), one slot each with its Img, Type, Name and Info children.
 /// Slots fill in table order; unused slots are hidden.
 /// </summary>
 public class SkillinfoPopup : Popup
 {
 	[SerializeField]
 	private GameObject[] skillSlot;
-	[SerializeField]
-	private UISprite[] skillImg;
-	[SerializeField]
-	private UILabel[] skillType_Label;
-	[SerializeField]
-	private UILabel[] skillName_Label;
-	[SerializeField]
-	private UILabel[] skillInfo_Label;
-
-	public override void Init ()
-	{
-		base.Init ();
-	}
-	public override void Close ()
-	{
-		base.Close ();
-	}
 
 	public void Show(string _code)
 	{
-		for (int i = 0; i < skillSlot.Length; i++) {
-			skillSlot [i].SetActive (false);
-		}
-
 		int slot = 0;
-		for (int i = 0; i < CharacterData.Instance._character_skill.Count && slot < skillSlot.Length; i++) {
+		for (int i = 0; i < CharacterData.Instance._character_skill.Count; i++) {
 			CharacterData.character_skill skill = CharacterData.Instance._character_skill [i];
-			if (skill.code != _code) {
-				continue;
-			}
 			string spriteType = SkillSpriteType (skill.type1);
-			if (spriteType == null) {
+			if (skill.code != _code || spriteType == null || slot >= skillSlot.Length) {
 				continue;
 			}
-			skillImg [slot].spriteName = _code.Split ('_') [1] + spriteType;
-			skillType_Label [slot].text = skill.type1;
-			skillName_Label [slot].text = "[ffb445]" + skill.skill_name;
-			skillInfo_Label [slot].text = skill.info;
+			skillSlot [slot].transform.Find ("Img").GetComponent<UISprite> ().spriteName = _code.Split ('_') [1] + spriteType;
+			skillSlot [slot].transform.Find ("Type").GetComponent<UILabel> ().text = skill.type1;
+			skillSlot [slot].transform.Find ("Name").GetComponent<UILabel> ().text = skill.skill_name;
+			skillSlot [slot].transform.Find ("Info").GetComponent<UILabel> ().text = skill.info;
 			skillSlot [slot].SetActive (true);
 			slot++;
+		}
+		for (; slot < skillSlot.Length; slot++) {
+			skillSlot [slot].SetActive (false);
 		}
 		base.Show ();
 	}

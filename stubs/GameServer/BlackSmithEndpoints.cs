@@ -230,6 +230,13 @@ namespace StandInServer
             return next;
         }
 
+        /// <summary>The next level, with its speed-up items (bs_rank.tsv reward_*, as Rank_LevelUpPopup shows them).</summary>
+        void RankUp(UserState u)
+        {
+            Row r = Tables["bs_rank"].Find("level", (++u.SmithLevel).ToString());
+            foreach (string code in new[] { "item_m_26", "item_m_27" }) u.AddCount(u.Materials, code, r.Int("reward_" + code));
+        }
+
         [Route("/BlackSmith/Set_BS_Instant_RankComplete")]
         Reply SetBsInstantRankComplete(Req req)
         {
@@ -238,7 +245,7 @@ namespace StandInServer
             int dia = req.Int("dia");
             if (next == null || dia < DiaFor(next.Int("rankup_time")) || dia > u.Dia || StartRankUp(u) == null) return Fail();
             u.Dia -= dia;
-            u.SmithLevel++;
+            RankUp(u);
             return OK(RankState(u));
         }
 
@@ -258,7 +265,7 @@ namespace StandInServer
             UserState u = UserOf(req);
             if (u == null || u.RankJob == null || !Pay(u, u.RankJob, req.Int("dia"))) return Fail();
             u.RankJob = null;
-            u.SmithLevel++;
+            RankUp(u);
             return OK(RankState(u));
         }
 

@@ -53,7 +53,8 @@ namespace StandInServer
             return Ok(new JObj { { "item_list", Json.Columns(rows, "id", "code", "armor") } });
         }
 
-        /// <summary>The user's materials joined to the material table for name, type, info and rating.</summary>
+        /// <summary>The user's materials joined to the material table for name, type, info and rating (as the word the info
+        /// popup colours by).</summary>
         [Route("/Inventory/Get_item")]
         Reply GetItem(Req req)
         {
@@ -62,7 +63,7 @@ namespace StandInServer
             var rows = u.Materials.Select(m =>
             {
                 Row t = Tables["materials"].Find("code", m.Code) ?? new Row();
-                return new JObj { { "code", m.Code }, { "name", t.Str("name") }, { "type", t.Str("type") }, { "info", t.Str("info") }, { "rating", t.Str("rating") }, { "count", m.Count } };
+                return new JObj { { "code", m.Code }, { "name", t.Str("name") }, { "type", t.Str("type") }, { "info", t.Str("info") }, { "rating", new[] { "일반", "희귀", "영웅", "전설" }[t.Int("rating")] }, { "count", m.Count } };
             });
             return Ok(new JObj { { "item_list", Json.Columns(rows, "code", "name", "type", "info", "rating", "count") } });
         }
@@ -178,17 +179,17 @@ namespace StandInServer
             return Ok("success");
         }
 
-        /// <summary>Enhancing spends the sent gems (item_m_04..07); each gem adds its table "enhance" value to the stats.</summary>
+        /// <summary>Decomposing destroys the item (taking it off whoever wears it) for the gems the client names by its grade
+        /// (item_m_04..07).</summary>
         [Route("/Inventory/Deco_Weapon")]
         Reply DecoWeapon(Req req)
         {
             UserState u = UserOf(req);
             WeaponItem w = u == null ? null : u.Weapons.FirstOrDefault(x => x.Id.ToString() == req["item_id"]);
             if (w == null) return Fail();
-            int gain;
-            if (!SpendGems(u, req, out gain)) return Fail("not enough materials");
-            w.MinDamage += gain;
-            w.MaxDamage += gain;
+            Unequip(u, w.Code, false);
+            u.Weapons.Remove(w);
+            GainGems(u, req);
             return Ok(w.Id.ToString());
         }
 
@@ -198,23 +199,16 @@ namespace StandInServer
             UserState u = UserOf(req);
             ArmorItem a = u == null ? null : u.Armors.FirstOrDefault(x => x.Id.ToString() == req["item_id"]);
             if (a == null) return Fail();
-            int gain;
-            if (!SpendGems(u, req, out gain)) return Fail("not enough materials");
-            a.Armor += gain;
+            Unequip(u, a.Code, true);
+            u.Armors.Remove(a);
+            GainGems(u, req);
             return Ok(a.Id.ToString());
         }
 
-        bool SpendGems(UserState u, Req req, out int gain)
+        void GainGems(UserState u, Req req)
         {
-            gain = 0;
-            string[] gems = { "item_m_04", "item_m_05", "item_m_06", "item_m_07" };
-            if (gems.Any(g => req.Int(g) < 0 || u.Count(u.Materials, g) < req.Int(g))) return false;
-            foreach (string g in gems)
-            {
-                u.AddCount(u.Materials, g, -req.Int(g));
-                gain += req.Int(g) * Tables["materials"].Find("code", g).Int("enhance");
-            }
-            return true;
+            foreach (string g in new[] { "item_m_04", "item_m_05", "item_m_06", "item_m_07" })
+                u.AddCount(u.Materials, g, Math.Max(0, req.Int(g)));
         }
 
         [Route("/Inventory/sale_weapon")]
@@ -312,15 +306,14 @@ namespace StandInServer
             return Ok("success");
         }
 
-        /// <summary>Dismantles a character into summon stones; it leaves the party (and the leader) first.</summary>
+        /// <summary>Dismantles a character that is not in the party into summon stones; a leader hands the role on.</summary>
         [Route("/Character/Gain_Summoner")]
         Reply GainSummoner(Req req)
         {
             UserState u = UserOf(req);
             OwnedCharacter c = u == null ? null : u.Character(req["char_code"]);
-            if (c == null) return Fail();
+            if (c == null || u.Party.Contains(c.Code)) return Fail();
             u.Characters.Remove(c);
-            for (int i = 0; i < 3; i++) if (u.Party[i] == c.Code) u.Party[i] = "";
             if (u.Leader == c.Code) u.Leader = u.Characters.Count > 0 ? u.Characters[0].Code : "";
             u.Summoner += Math.Max(0, req.Int("value"));
             return Ok(u.Summoner.ToString());

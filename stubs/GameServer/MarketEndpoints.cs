@@ -19,7 +19,7 @@ namespace StandInServer
     {
         public readonly List<Listing> Listings = new List<Listing>();
 
-        Listing NewListing(UserState seller, string code, int min, int max, int defence, int price)
+        public Listing NewListing(UserState seller, string code, int min, int max, int defence, int price)
         {
             JObj info = ItemInfo(code);
             var l = new Listing

@@ -87,7 +87,8 @@ namespace StandInServer
                 bool resting = f.Use == 1 && f.ResetAt > Now;
                 JObj row = Profile(other, new JObj { { "type", f.Type }, { "user_id", u.Id.ToString() }, { "friend_id", other.Id.ToString() } });
                 row.Add("friend_use", resting ? 1 : 0);
-                row.Add("friend_resettime", resting ? (int)(f.ResetAt - Now).TotalSeconds : 0);
+                // Seconds since the rest ends, negative while resting: the stage helper counts down from its negation.
+                row.Add("friend_resettime", resting ? (int)(Now - f.ResetAt).TotalSeconds : 0);
                 rows.Add(row);
             }
             return Ok(rows);

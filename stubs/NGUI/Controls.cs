@@ -1,5 +1,6 @@
 // Stands in for NGUI's controls and layout (UIInput, UIToggle, UIProgressBar, UIButton, UIEventTrigger, UICamera, UIGrid, UIScrollView, UIDragScrollView, UICenterOnChild, NGUITools).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>A text box; a new value shows on its label and runs onChange.</summary>
@@ -96,13 +97,42 @@ public class UIEventTrigger : MonoBehaviour
     void OnPress(bool pressed) { EventDelegate.Execute(pressed ? onPress : onRelease); }
 }
 
-/// <summary>The UI camera. lastHit is what the last touch hit; the host sets it with Hit before sending a touch.</summary>
+/// <summary>The UI camera. lastHit is what the last touch hit; the host sets it with Hit before sending a touch.
+/// Press/Release/Tap are a finger at a world point (x, y): the object whose active, enabled 2D box collider holds the
+/// point gets OnPress(true), then on release OnPress(false) and OnClick, as NGUI sends them.</summary>
 public class UICamera : MonoBehaviour
 {
     public bool useMouse = true;
     public bool useTouch = true;
+    GameObject touched;
 
     public static RaycastHit lastHit { get; set; }
+
+    public void Press(float x, float y)
+    {
+        touched = null;
+        foreach (GameObject go in Player.AllObjects)
+        {
+            BoxCollider2D box = go ? go.components.OfType<BoxCollider2D>().FirstOrDefault() : null;
+            if (box == null || !box.enabled || !go.activeInHierarchy) continue;
+            Vector3 s = go.transform.lossyScale, c = go.transform.position + Vector3.Scale(s, box.offset);
+            if (System.Math.Abs(x - c.x) * 2 <= box.size.x * s.x && System.Math.Abs(y - c.y) * 2 <= box.size.y * s.y) touched = go;
+        }
+        if (touched != null) touched.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+    }
+
+    public void Release()
+    {
+        if (touched != null) touched.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        if (touched != null) touched.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        touched = null;
+    }
+
+    public void Tap(float x, float y)
+    {
+        Press(x, y);
+        Release();
+    }
 
     public static void Hit(Collider collider)
     {

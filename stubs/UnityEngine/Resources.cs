@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.Resources: files under Player.ResourcesFolder (src/Resources copied beside the program).
-// <path>.txt/.json/.csv/.bytes gives a TextAsset, <path>.prefab the prefab (see SceneFile.cs), anything else a blank
+// <path>.txt/.json/.csv/.bytes gives a TextAsset, <path>.prefab the prefab (see SceneFile.cs), <path>.asset holding a
+// type name a blank asset of that type (skeleton data), anything else a blank
 // asset of the requested type named after the path's last part, so art is never needed.
 using System;
 using System.Collections.Generic;
@@ -28,6 +29,11 @@ namespace UnityEngine
             {
                 GameObject prefab = (GameObject)Cached(path + ".prefab", () => SceneFile.Build(File.ReadAllLines(file + ".prefab"), true));
                 return type.IsAssignableFrom(typeof(GameObject)) ? prefab : prefab.GetComponent(type);
+            }
+            if (File.Exists(file + ".asset"))
+            {
+                Type assetType = Serialized.FindType(File.ReadAllText(file + ".asset").Trim());
+                if (assetType != null && type.IsAssignableFrom(assetType)) return Cached(path + ".asset", () => Blank(assetType, Path.GetFileName(path)));
             }
             if (type == typeof(Object)) type = path.StartsWith("Atlas/") ? Serialized.FindType("UIAtlas") ?? typeof(GameObject) : typeof(GameObject);
             return Cached(path + ":" + type.FullName, () => Blank(type, Path.GetFileName(path)));

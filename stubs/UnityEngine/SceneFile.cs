@@ -11,6 +11,9 @@
 //                              children named <field>0, <field>1, ... (an int list takes the values instead)
 //              field=@a/b      a reference to the object at that path (the component of the field's type on it,
 //                              added if missing); a list: field=@a,@b
+//              field=Prefabs/x a reference to the asset at that Resources path (a prefab file)
+//              field=@a/b.Method  an NGUI event list entry (onClick, onChange): that method of a script on a/b, its
+//                              object parameters given this object (a toggle wired to BtnTag(self))
 //              field=text      a string, number, bool or enum; "quoted text" may hold spaces; a Vector2/3 or
 //                              Color is written 1,2,3. A list of plain values: field=a,b,c
 //   Lines starting with '#' and blank lines are comments.
@@ -211,9 +214,10 @@ namespace UnityEngine
                 foreach (object item in items) list.Add(item);
                 return list;
             }
+            if (type == typeof(EventDelegate)) return Wire(value, go, resolve);
             if (typeof(Object).IsAssignableFrom(type))
             {
-                if (!value.StartsWith("@")) { Debug.LogError("Scene file: " + name + " needs @path"); return null; }
+                if (!value.StartsWith("@")) return Resources.Load(value, type);
                 return Placeholders.On(type, resolve(value.Substring(1)), 0);
             }
             if (type == typeof(string)) return value;
@@ -226,6 +230,22 @@ namespace UnityEngine
                 return new Color(v[0], v[1], v[2], value.Count(ch => ch == ',') >= 3 ? v[3] : 1f);
             }
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>An NGUI event entry @path.Method: that method of a script on the object at path; its object parameters
+        /// are the entry's own object (a toggle wired to BtnTag(self)).</summary>
+        static EventDelegate Wire(string value, GameObject go, Func<string, GameObject> resolve)
+        {
+            int dot = value.LastIndexOf('.');
+            string name = value.Substring(dot + 1);
+            MethodInfo method = null;
+            MonoBehaviour target = resolve(value.Substring(1, dot - 1)).GetComponents<MonoBehaviour>().First(m =>
+                (method = m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(x => x.Name == name).OrderByDescending(x => x.GetParameters().Length).FirstOrDefault()) != null);
+            EventDelegate call = new EventDelegate(target, name);
+            ParameterInfo[] ps = method.GetParameters();
+            for (int i = 0; i < ps.Length; i++) call.parameters[i].obj = Placeholders.On(ps[i].ParameterType, go, 0);
+            return call;
         }
 
         /// <summary>A list element: an engine object gets a placeholder child named name; a plain value its blank.</summary>
