@@ -26,11 +26,11 @@ public class MapTests
         return u;
     }
 
-    /// <summary>World map, episode 1, the stage popup of 1-stage, then the party page.</summary>
-    static void PartyPage(int stage = 1)
+    /// <summary>World map, episode 1, the stage popup of 1-1, then the party page.</summary>
+    static void PartyPage()
     {
         Game.Run("send LobbyManager NextPage", "wait 1", "send MapControl TouchMap Episode_0", "wait 1",
-            "send MapControl OnclickedStage Stage_" + (stage - 1), "wait 1", "send MapControl StageInfoButtons Next_Button", "wait 1");
+            "send MapControl OnclickedStage Stage_0", "wait 1", "send MapControl StageInfoButtons Next_Button", "wait 1");
     }
 
     /// <summary>What NGUI sends a button on a tap: press, release, click.</summary>
@@ -53,7 +53,7 @@ public class MapTests
             "send MapControl OnclickedStage Stage_0", "wait 1");
         Assert.Contains("StageInfo/Episode: 에피소드 1-1", Game.Screen);
         Assert.Contains("StageInfo/Story: 론디니움 왕국 변방", Game.Screen);
-        Assert.Equal(new[] { "item_m_04/", "item_m_04/" }, Sprites("ItemGrid").Select(s => s.Split('/')[0] + "/").ToArray());
+        Assert.Equal(new[] { "item_m_04/", "item_m_04/" }, Sprites("ItemGrid"));
         Assert.Equal(new[] { "m0001/normal_ilne" }, Sprites("MonsterGrid"));
 
         Game.Run("send MapControl StageInfoButtons Next_Button", "wait 1", "send Item(Clone) OnClickInvenItem");

@@ -183,4 +183,142 @@ public class SocialTests
         Assert.Equal(new[] { 11000, 550, 30, 3, 0 }, Locked(() => new[] { me.Gold, me.Dia, me.Summoner, me.Count(me.Materials, "item_m_05"), me.Mails.Count }));
         Assert.Contains(Locked(() => me.Weapons.ToList()), w => w.Code == "weapon_sword_02");
     }
+
+    /// <summary>The market row (send target) whose item name is shown as given.</summary>
+    static string Row(string itemName)
+    {
+        var names = Game.Screen.Split('\n').Where(l => l.Contains("/MarketItem(Clone)/lbName: ")).ToList();
+        return "MarketItem(Clone)[" + (names.FindIndex(l => l.EndsWith(": " + itemName)) + 1) + "]";
+    }
+
+    static Mail LastMail(UserState u) { return Locked(() => u.Mails.Last()); }
+
+    [Fact]
+    public void TheMarketListsOtherPlayersItemsAndABuyIsMailed()
+    {
+        Game.EnterLobby(Nick("손님"));
+        UserState me = Game.User;
+        Open("btnMarket");
+        Assert.Contains("/MarketItem(Clone)/lbPrice: 5,000", Game.Screen);
+        Game.Run("send " + Row("강철 검") + " OnClikcItemObject", "wait 0.5");
+        Assert.Contains("weaponinfoPopup/MinMax_Label: 최소 15 ~  최대 21", Game.Screen);
+        Game.Run("send Market OnClickBuyBtn", "wait 0.5");
+        Assert.Contains("marketPopup/Infos3: [FFC445FF]5000[-][FFFFFFFF] G[-]", Game.Screen);
+        Game.Run("send marketPopup OnClickPurchaseBtn", "wait 0.5");
+        Assert.Contains("popup/Popup/lblText: 구매가 완료되었습니다.\\n우편함을 확인해주세요.", Game.Screen);
+        Assert.Contains("lbGold: 5,000", Game.Screen);
+        Assert.DoesNotContain("강철 검", Game.Screen);
+        Assert.Equal(5000, Locked(() => me.Gold));
+        Assert.Equal(new[] { "weapon_sword_02", "철벽수호자" }, new[] { LastMail(me).ItemCode, LastMail(me).PostUserName });
+        Assert.Equal(me.Nickname, Locked(() => Game.Server.Listings.Single(l => l.ItemName == "강철 검").BuyUsername));
+    }
+
+    [Fact]
+    public void BuyingNeedsGoldRoomInTheMailboxAndAnUnsoldItem()
+    {
+        Game.EnterLobby(Nick("빈손"));
+        UserState me = Game.User;
+        Open("btnMarket");
+        string[] buy = { "wait 0.5", "send Market OnClickBuyBtn", "wait 0.5", "send marketPopup OnClickPurchaseBtn", "wait 0.5" };
+        Game.Run(new[] { "send " + Row("요정의 활") + " OnClikcItemObject" }.Concat(buy).ToArray());
+        Assert.Contains("popup/Popup/lblText: 골드가 부족합니다", Game.Screen);
+
+        Listing shield;
+        lock (Game.Server.Sync) shield = Game.Server.NewListing(Seed("9004"), "weapon_shield_01", 2, 3, 0, 100);
+        Game.Run("send popup BtnOk", "wait 0.5", "send Market OnClickTap_Add", "wait 0.5", "send Market OnClickTap_Find", "wait 0.5");
+        lock (Game.Server.Sync) shield.Sell = 1;
+        Game.Run(new[] { "send " + Row("나무 방패") + " OnClikcItemObject" }.Concat(buy).ToArray());
+        Assert.Contains("popup/Popup/lblText: 이미 판매되었거나 등록 기간이 끝난 물품입니다.", Game.Screen);
+
+        lock (Game.Server.Sync) while (Game.Server.MailsOf(me).Count < 10) Game.Server.SendMail(me, new Mail { ItemCode = "item_m_01", Gold = 1 });
+        Back(Settings.Get("device_id"));
+        Open("btnMarket");
+        Game.Run(new[] { "send " + Row("사냥꾼의 갑옷") + " OnClikcItemObject" }.Concat(buy).ToArray());
+        Assert.Contains("popup/Popup/lblText: 우편함이 가득 찼습니다. 우편함 정리 후 다시 시도해주세요", Game.Screen);
+        Assert.Equal(new[] { 10000, 10 }, Locked(() => new[] { me.Gold, me.Mails.Count }));
+    }
+
+    [Fact]
+    public void ListingNeedsAnItemAndAPriceAndTheBuyersGoldReachesTheSellerAtEightyPercent()
+    {
+        Game.EnterLobby(Nick("장인"));
+        string seller = Settings.Get("device_id");
+        UserState me = Game.User;
+        Open("btnMarket");
+        Game.Run("send Market OnClickTap_Add", "wait 0.5", "send Market OnClickItemAddPage", "wait 0.5", "send marketInven OnClickAddBtn", "wait 0.5");
+        Assert.Contains("popup/Popup/lblText: 판매할 아이템을 선택해주세요", Game.Screen);
+        string[] pick = { "send popup BtnOk", "wait 0.5", "send InvenItem(Clone)[1] OnclickItem", "wait 0.5", "send marketInven OnClickAddBtn", "wait 0.5" };
+        Game.Run(pick.Concat(new[] { "send marketPopup OnClickAddItemBtn", "wait 0.5" }).ToArray());
+        Assert.Contains("popup/Popup/lblText: 가격을 입력해주세요", Game.Screen);
+        Game.Run(pick.Concat(new[] { "type PriceInput 1000", "send marketPopup OnClickAddItemBtn", "wait 0.5" }).ToArray());
+        Assert.Contains("popup/Popup/lblText: 낡은 검을(를) 거래소에 등록합니다.", Game.Screen);
+        Assert.Contains("/MarketItem(Clone)/lbPrice: 1,000", Game.Screen);
+        Listing listing = Locked(() => Game.Server.Listings.Single(l => l.SellerId == me.Id));
+        Assert.Equal(new object[] { "weapon_sword_01", 1000 }, new object[] { listing.ItemCode, listing.Price });
+        Assert.DoesNotContain(Locked(() => me.Weapons.ToList()), w => w.Code == "weapon_sword_01");
+
+        Game.EnterLobby(Nick("단골"));
+        string buyer = Game.User.Nickname;
+        Open("btnMarket");
+        Game.Run("send " + Row("낡은 검") + " OnClikcItemObject", "wait 0.5", "send Market OnClickBuyBtn", "wait 0.5", "send marketPopup OnClickPurchaseBtn", "wait 0.5");
+        Assert.Equal(9000, Locked(() => Game.User.Gold));
+
+        Back(seller);
+        Open("btnMarket");
+        Game.Run("send Market OnClickTap_Add", "wait 0.5");
+        Assert.Contains("/MarketItem(Clone)/lbTime: 판매 완료", Game.Screen);
+        Game.Run("send MarketItem(Clone) OnClickItemAddCancel", "wait 0.5");
+        Assert.Contains("popup/Popup/lblText: 판매 대금 800 골드를 우편함으로 보냈습니다.", Game.Screen);
+        Assert.Equal(new object[] { 800, buyer }, new object[] { LastMail(me).Gold, LastMail(me).PostUserName });
+        Assert.DoesNotContain(Locked(() => Game.Server.Listings.ToList()), l => l.SellerId == me.Id);
+    }
+
+    [Fact]
+    public void ACancelledOrExpiredListingIsMailedBackAndAnExpiredOneIsNotForSale()
+    {
+        Game.EnterLobby(Nick("노점"));
+        string seller = Settings.Get("device_id");
+        UserState me = Game.User;
+        lock (Game.Server.Sync)
+        {
+            Game.Server.NewListing(me, "armor_light_01", 0, 0, 20, 700);
+            Game.Server.NewListing(me, "weapon_staff_01", 5, 9, 0, 900).ListedAt -= TimeSpan.FromHours(74);
+        }
+        Game.EnterLobby(Nick("구경"));
+        Open("btnMarket");
+        Assert.Contains("lbName: 가죽 갑옷", Game.Screen);
+        Assert.DoesNotContain("견습 지팡이", Game.Screen);
+
+        Back(seller);
+        Open("btnMarket");
+        Game.Run("send Market OnClickTap_Add", "wait 0.5");
+        Assert.Contains("/MarketItem(Clone)/lbTime: 등록기간 만료", Game.Screen);
+        Game.Run("send " + Row("견습 지팡이") + " OnClickItemAddCancel", "wait 0.5");
+        Assert.Contains("popup/Popup/lblText: 견습 지팡이을(를) 우편함으로 보냈습니다.", Game.Screen);
+        Assert.Equal("weapon_staff_01", LastMail(me).ItemCode);
+        Game.Run("send popup BtnOk", "wait 1", "send " + Row("가죽 갑옷") + " OnClickItemAddCancel", "wait 0.5");
+        Assert.Contains("popup/Popup/lblText: 거래소에 등록된 물품을 취소 하시겠습니까?", Game.Screen);
+        Game.Run("send popup BtnOk", "wait 0.5");
+        Assert.Equal(new object[] { "armor_light_01", 20f }, new object[] { LastMail(me).ItemCode, LastMail(me).Defense });
+        Assert.DoesNotContain("lbName", Game.Screen);
+        Assert.DoesNotContain(Locked(() => Game.Server.Listings.ToList()), l => l.SellerId == me.Id);
+    }
+
+    [Fact]
+    public void PvpListsTheOtherPlayersWithAPopupAndNotices()
+    {
+        Game.EnterLobby(Nick("투사"));
+        Game.Run("send LobbyManager GotoPvP", "wait 6");
+        string screen = Game.Screen;
+        Assert.Contains("PvpScene/UserCash0: 10000", screen);
+        Assert.Contains("UserPvpItem(Clone)/rank: 1", screen);
+        Assert.Contains("UserPvpItem(Clone)/name: 철벽수호자", screen);
+        Assert.Contains("UserPvpItem(Clone)/total: 1480", screen);
+        Assert.DoesNotContain("name: " + Game.User.Nickname, screen);
+        Game.Run("send UserPvpItem(Clone)[1] OnClickItem", "wait 0.5");
+        Assert.Contains("userPopup/Popup/lbTitle: 유저 정보", Game.Screen);
+        Game.Run("send userPopup OnClikcOkBtn", "wait 0.5", "send PvpScene OnClickSNSBtn", "wait 0.5");
+        Assert.DoesNotContain("lbTitle", Game.Screen);
+        Assert.Contains("OneButton_Label: 아직 준비중 입니다.", Game.Screen);
+    }
 }

@@ -11,7 +11,7 @@
 //                              children named <field>0, <field>1, ... (an int list takes the values instead)
 //              field=@a/b      a reference to the object at that path (the component of the field's type on it,
 //                              added if missing); a list: field=@a,@b
-//              field=Prefabs/x a reference to the asset at that Resources path (a prefab file)
+//              field=Prefabs/x a reference to the asset at that Resources path (a prefab file); field=none keeps it empty
 //              field=@a/b.Method  an NGUI event list entry (onClick, onChange): that method of a script on a/b, its
 //                              object parameters given this object (a toggle wired to BtnTag(self))
 //              field=text      a string, number, bool or enum; "quoted text" may hold spaces; a Vector2/3 or
@@ -185,6 +185,7 @@ namespace UnityEngine
                 for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
                 {
                     FieldInfo f = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+                    if (f != null && value == "none") Placeholders.None.Add(new KeyValuePair<Component, string>(c, name));
                     if (f != null) { f.SetValue(c, Value(f.FieldType, value, go, name, resolve)); return; }
                 }
                 PropertyInfo p = c.GetType().GetProperty(name, flags);
@@ -217,7 +218,7 @@ namespace UnityEngine
             if (type == typeof(EventDelegate)) return Wire(value, go, resolve);
             if (typeof(Object).IsAssignableFrom(type))
             {
-                if (!value.StartsWith("@")) return Resources.Load(value, type);
+                if (!value.StartsWith("@")) return value == "none" ? null : Resources.Load(value, type);
                 return Placeholders.On(type, resolve(value.Substring(1)), 0);
             }
             if (type == typeof(string)) return value;
@@ -278,11 +279,14 @@ namespace UnityEngine
             foreach (FieldInfo f in Serialized.Fields(c.GetType()))
             {
                 if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(HideInInspector), true)) continue;
-                if ((Object)f.GetValue(c) != null) continue;
+                if ((Object)f.GetValue(c) != null || None.Contains(new KeyValuePair<Component, string>(c, f.Name))) continue;
                 Object value = For(f.FieldType, c.gameObject, f.Name, depth, c);
                 if (value != null) f.SetValue(c, value);
             }
         }
+
+        /// <summary>References a file sets to none: they stay empty, as an unassigned field in the inspector.</summary>
+        internal static readonly HashSet<KeyValuePair<Component, string>> None = new HashSet<KeyValuePair<Component, string>>();
 
         /// <summary>The components the file being built names after ':' (a script it names is not made again as a placeholder).</summary>
         internal static List<Component> Declared = new List<Component>();
