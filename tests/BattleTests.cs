@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>J17-J20: a stage played in GameScene, fever, results and the in-game options; then the battle rules.</summary>
 public class BattleTests
 {
-    /// <summary>From the lobby to stage 1-n with the starter party (the map helper's path).</summary>
+    /// <summary>From the lobby to stage 1-n with the saved (starter) party: the map and stage pages' path.</summary>
     static string[] MapPath(int stage)
     {
         return new[] { "send LobbyManager NextPage", "wait 1", "send MapControl TouchMap Episode_0", "wait 1",
@@ -76,6 +76,8 @@ public class BattleTests
         Assert.Equal(new[] { 0f, 0f, 0f }, Battle.c_BattleCharacter.Select(c => c.hp));
         Assert.Equal("0_0", Game.User.MaxEpStage);
         Assert.Equal(gold, Game.User.Gold);
+        Game.Run("send ResultInfoMgr GoToLobby", "wait 3");
+        Assert.Equal("LobbyScene", Player.SceneName);
     }
 
     [Fact]
@@ -86,13 +88,13 @@ public class BattleTests
         Game.Run("wait 5.5");
         float enemyHp = Battle.c_BattleEnemy[0].hp, def = Battle.c_BattleCharacter[0].def;
         Game.Run("send NewGameSceneMgr UseFeverButton C_1", "wait 0.1");
-        Assert.True(mgr._CharCutobj.activeSelf, "cut");
+        Assert.True(mgr._CharCutobj.activeSelf);
         SkeletonAnimation cutIn = UnityEngine.Object.FindObjectOfType<CutSceneManager>().GetComponentInChildren<SkeletonAnimation>();
         Assert.Equal("character_001_D_N_SkeletonData", cutIn.skeletonDataAsset.name);
         Game.Run("wait 2.5");
         Assert.DoesNotContain("Heroes/C_1/Fever_Label", Game.Screen);
         Assert.False(cutIn.gameObject.activeSelf);
-        Assert.True(Battle.c_BattleEnemy[0].hp < enemyHp, "hp " + enemyHp + " " + Battle.c_BattleEnemy[0].hp);
+        Assert.True(Battle.c_BattleEnemy[0].hp < enemyHp);
         Assert.Equal(0, Battle.c_BattleCharacter[0].FeverGauge);
         Assert.Equal(def * 1.5f, Battle.c_BattleCharacter[0].def);
     }
@@ -233,7 +235,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void SkillBuffsRaiseTheirOwnStatEvenUnderDoubleAndEndOnTime()
+    public void SkillBuffsUnderAHundredPercentRaiseTheirOwnStatAndEndOnTime()
     {
         EnterStage();
         var leon = Battle.c_BattleCharacter[0];
@@ -358,5 +360,24 @@ public class BattleTests
         Game.Run("send UICamera Press " + at, "wait 1.1", "send UICamera Release");
         Assert.False(block.gameObject.activeSelf);
         Assert.True(Battle.c_BattleEnemy.Sum(e => e.hp) < hp);
+    }
+
+    [Fact]
+    public void DroppedWeaponsArmourPiecesAndGemsAreStored()
+    {
+        var mgr = EnterStage();
+        ResultItemCtrl[] icons = mgr.Locker.GetComponentsInChildren<ResultItemCtrl>(true);
+        icons[0].Init(mgr, "weapon_sword_02", 1);
+        icons[1].Init(mgr, "armor_heavy_02", 1);
+        icons[2].Init(mgr, "character_012_A_N", 1);
+        icons[3].Init(mgr, "item_m_05", 3);
+        Game.Run("wait 1");
+        var user = Game.User;
+        WeaponItem weapon = user.Weapons.Single(w => w.Code == "weapon_sword_02");
+        Assert.InRange(weapon.MinDamage, 12, 16);
+        Assert.InRange(weapon.MaxDamage, 18, 22);
+        Assert.InRange(user.Armors.Single(a => a.Code == "armor_heavy_02").Armor, 54, 66);
+        Assert.Single(user.Puzzles, p => p.Code.StartsWith("character_012_A_N_"));
+        Assert.Equal(3, user.Count(user.Materials, "item_m_05"));
     }
 }

@@ -16,7 +16,7 @@ public class InventoryTests
         Game.Run("send LobbyManager " + button, "wait 3");
     }
 
-    static int Weapon(UserState u, string code) { return Game.Server.AddWeapon(u, code).Id; }
+    static int Item(UserState u, string code) { return code.StartsWith("weapon") ? Game.Server.AddWeapon(u, code).Id : Game.Server.AddArmor(u, code).Id; }
 
     static OwnedCharacter Hero(UserState u, string code)
     {
@@ -45,8 +45,8 @@ public class InventoryTests
         int legend = 0;
         Enter("InventoryButton", u =>
         {
-            Weapon(u, "weapon_sword_02");
-            legend = Weapon(u, "weapon_sword_04");
+            Item(u, "weapon_sword_02");
+            legend = Item(u, "weapon_sword_04");
             u.Materials.Insert(0, new Counted { Code = "item_m_05", Count = 2 });
         });
         Assert.Equal("Inventory", Player.SceneName);
@@ -77,7 +77,7 @@ public class InventoryTests
     public void J32_DecomposingAndSellingChangeTheBagAndASummonPackOpensFromIt()
     {
         int sword = 0, armour = 0;
-        Enter("InventoryButton", u => { sword = Weapon(u, "weapon_sword_02"); armour = Game.Server.AddArmor(u, "armor_heavy_02").Id; });
+        Enter("InventoryButton", u => { sword = Item(u, "weapon_sword_02"); armour = Item(u, "armor_heavy_02"); });
         Game.Run("send Inventory_Manager Item_Click_But " + sword, "send Inventory_Manager deco_but");
         Assert.Contains("TwoButton_Label: [ 무기 : [5682c3]강철 검[ffffff] ]\\n분해한 아이템은 복구할 수 없습니다.\\n분해하시겠습니까?\\n\\n마법가루 x 1", Game.Screen);
         Game.Run("send Okay_Button OnClick", "wait 1");
@@ -141,7 +141,7 @@ public class InventoryTests
     public void J34_EquippingSettingTheLeaderAndDecomposingAHeroIntoStones()
     {
         int sword = 0;
-        Enter("CharButton", u => { Hero(u, "character_010_D_R"); Hero(u, "character_012_A_R"); sword = Weapon(u, "weapon_sword_02"); });
+        Enter("CharButton", u => { Hero(u, "character_010_D_R"); Hero(u, "character_012_A_R"); sword = Item(u, "weapon_sword_02"); });
         Game.Run(FirstCard, "send Character_Button Character_Card_Information_But", "wait 1", "send Character_Button Inventory_But", "wait 0.5",
             "send Character_Button Item_Click_But " + sword, "send Character_Button Item_Add_But");
         Assert.Contains("TwoButton_Label: 현재 장비를 장착하시겠습니까?", Game.Screen);
@@ -172,20 +172,15 @@ public class InventoryTests
     {
         var prices = new[]
         {
-            Tuple.Create("weapon_sword_01", 400), Tuple.Create("weapon_shield_01", 400), Tuple.Create("weapon_staff_01", 720),
-            Tuple.Create("weapon_sword_02", 1600), Tuple.Create("weapon_staff_02", 2880), Tuple.Create("weapon_sword_03", 6400),
-            Tuple.Create("weapon_bow_03", 11520), Tuple.Create("weapon_sword_04", 25600), Tuple.Create("armor_light_02", 1600),
-            Tuple.Create("armor_robe_03", 6400), Tuple.Create("armor_heavy_04", 25600),
+            ("weapon_sword_01", 400), ("weapon_shield_01", 400), ("weapon_staff_01", 720), ("weapon_sword_02", 1600), ("weapon_staff_02", 2880),
+            ("weapon_sword_03", 6400), ("weapon_bow_03", 11520), ("weapon_sword_04", 25600),
+            ("armor_light_01", 400), ("armor_light_02", 1600), ("armor_robe_03", 6400), ("armor_heavy_04", 25600),
         };
-        int[] ids = new int[prices.Length];
-        Enter("InventoryButton", u =>
-        {
-            for (int i = 0; i < prices.Length; i++)
-                ids[i] = prices[i].Item1.StartsWith("weapon") ? Weapon(u, prices[i].Item1) : Game.Server.AddArmor(u, prices[i].Item1).Id;
-        });
+        int[] ids = null;
+        Enter("InventoryButton", u => ids = prices.Select(p => Item(u, p.Item1)).ToArray());
         for (int i = 0; i < prices.Length; i++)
         {
-            if (prices[i].Item1 == "armor_light_02") Game.Run("send Inventory_Manager gotoArmor", "wait 0.5");
+            if (i == 8) Game.Run("send Inventory_Manager gotoArmor", "wait 0.5");
             Game.Run("send Inventory_Manager Item_Click_But " + ids[i], "send Inventory_Manager sale_but");
             Assert.Contains("\\n\\n골드 x " + prices[i].Item2 + "\n", Game.Screen);
             Game.Run("send PopUpManager HidePopup");
@@ -195,17 +190,16 @@ public class InventoryTests
     [Fact]
     public void DecomposingGivesOneGemOfTheItemsGrade()
     {
-        string[] codes = { "weapon_sword_02", "weapon_sword_03", "weapon_sword_04", "armor_light_02", "armor_robe_03" };
-        int[] ids = new int[codes.Length];
-        Enter("InventoryButton", u => { for (int i = 0; i < codes.Length; i++) ids[i] = codes[i].StartsWith("weapon") ? Weapon(u, codes[i]) : Game.Server.AddArmor(u, codes[i]).Id; });
-        Game.Run("send Inventory_Manager Item_Click_But " + Game.User.Weapons[0].Id, "send Inventory_Manager deco_but", "send Okay_Button OnClick", "wait 1");
+        string[] codes = { "weapon_sword_01", "weapon_sword_02", "weapon_sword_03", "weapon_sword_04", "armor_light_02", "armor_heavy_04" };
+        int[] ids = null;
+        Enter("InventoryButton", u => ids = codes.Select(code => Item(u, code)).ToArray());
         for (int i = 0; i < codes.Length; i++)
         {
-            if (i == 3) Game.Run("send Inventory_Manager gotoArmor", "wait 0.5");
+            if (i == 4) Game.Run("send Inventory_Manager gotoArmor", "wait 0.5");
             Game.Run("send Inventory_Manager Item_Click_But " + ids[i], "send Inventory_Manager deco_but", "send Okay_Button OnClick", "wait 1");
         }
-        Assert.Equal(new[] { 6, 2, 2, 1 }, new[] { "item_m_04", "item_m_05", "item_m_06", "item_m_07" }.Select(Count));
-        Assert.Equal(3, Game.User.Weapons.Count);
+        Assert.Equal(new[] { 6, 2, 1, 2 }, new[] { "item_m_04", "item_m_05", "item_m_06", "item_m_07" }.Select(Count));
+        Assert.Equal(4, Game.User.Weapons.Count);
         Assert.Equal(2, Game.User.Armors.Count);
     }
 
@@ -216,7 +210,7 @@ public class InventoryTests
         Enter("CharButton", u =>
         {
             Hero(u, "character_010_D_R");
-            ids = new[] { Weapon(u, "weapon_sword_02"), Weapon(u, "weapon_shield_02"), Weapon(u, "weapon_staff_02"), Game.Server.AddArmor(u, "armor_heavy_02").Id };
+            ids = new[] { "weapon_sword_02", "weapon_shield_02", "weapon_staff_02", "armor_heavy_02" }.Select(code => Item(u, code)).ToArray();
         });
         Game.Run(FirstCard, "send Character_Button Character_Card_Information_But", "wait 1");
         OwnedCharacter bron = null;
