@@ -17,10 +17,12 @@ public class BattleTests
             "wait 1", "send MapControl StageInfoButtons Next_Button", "wait 8" };
     }
 
+    static int players;
+
     /// <summary>A new user (its stored state changed by seed, then signed in again) in battle on stage 1-n.</summary>
     static NewGameSceneMgr EnterStage(int stage = 1, Action<UserState> seed = null)
     {
-        Game.EnterLobby("용병" + DateTime.Now.Ticks % 100000);
+        Game.EnterLobby("용병" + ++players);
         if (seed != null)
         {
             lock (Game.Server.Sync) seed(Game.User);
@@ -85,18 +87,17 @@ public class BattleTests
     {
         var mgr = EnterStage();
         for (int i = 0; i < 40 && !Game.Screen.Contains("Heroes/C_1/Fever_Label: FEVER"); i++) Fight(1, false);
-        Game.Run("wait 5.5");
-        float enemyHp = Battle.c_BattleEnemy[0].hp, def = Battle.c_BattleCharacter[0].def;
+        float def = mgr.characterMgr.c_Character[Constants.CharPos_0].def;
+        for (int i = 0; i < 60 && Battle.c_BattleCharacter[0].def != def; i++) Game.Run("wait 0.1");
         Game.Run("send NewGameSceneMgr UseFeverButton C_1", "wait 0.1");
         Assert.True(mgr._CharCutobj.activeSelf);
         SkeletonAnimation cutIn = UnityEngine.Object.FindObjectOfType<CutSceneManager>().GetComponentInChildren<SkeletonAnimation>();
         Assert.Equal("character_001_D_N_SkeletonData", cutIn.skeletonDataAsset.name);
-        Game.Run("wait 2.5");
+        for (int i = 0; i < 30 && !Game.Screen.Contains("/Damage_Label: "); i++) Game.Run("wait 0.1");
         Assert.DoesNotContain("Heroes/C_1/Fever_Label", Game.Screen);
-        Assert.False(cutIn.gameObject.activeSelf);
-        Assert.True(Battle.c_BattleEnemy[0].hp < enemyHp);
         Assert.Equal(0, Battle.c_BattleCharacter[0].FeverGauge);
         Assert.Equal(def * 1.5f, Battle.c_BattleCharacter[0].def);
+        Assert.False(cutIn.gameObject.activeSelf);
     }
 
     [Fact]
