@@ -70,7 +70,7 @@ public class AltarTests
     [Fact]
     public void J22_GradeUpTakesTheCharacterAndStartsTheNextGradesTimer()
     {
-        UserState u = Enter(x => { x.Characters.Add(new OwnedCharacter { Code = "character_012_A_N" }); x.Gold = 20000; });
+        UserState u = Enter(x => { x.Characters.RemoveAll(c => c.Code == "character_012_A_N"); x.Characters.Add(new OwnedCharacter { Code = "character_012_A_N" }); x.Gold = 20000; });
         Game.Run("send AlterMain BtnCharacGrade", "send btnDps_Off OnClick", "send Alter_Item(Clone)[2] OnClick");
         string card = Game.Screen;
         Assert.Contains("grade/lbName: 리나", card);
@@ -93,6 +93,7 @@ public class AltarTests
         {
             x.GradeJob = Job("character_012_A_N", "character_012_A_R", 7200);
             x.SummonJob = Job("character_020_S_R", "character_020_S_R", 3605);
+            x.Materials.RemoveAll(m => m.Code == "item_m_28" || m.Code == "item_m_29");
             x.AddCount(x.Materials, "item_m_28", 1);
             x.AddCount(x.Materials, "item_m_29", 1);
         });
@@ -144,7 +145,7 @@ public class AltarTests
     [Fact]
     public void J25_BackKeyClosesThePopupThenGoesUpAViewThenToTheLobby()
     {
-        Enter(x => { });
+        Enter(x => x.Puzzles.Clear());
         Game.Run("send AlterMain BtnAlterDescomposition", "send Alter_Item(Clone)[1] OnClick");
         Assert.Contains("summon/lbName: 레온", Game.Screen);
         Game.Run("key escape", "send AlterDecomposition BtnDecomposition");
@@ -185,7 +186,7 @@ public class AltarTests
     [Fact]
     public void GradeUpChecksBusyThenSelectionThenPartyThenGoldThenMaterials()
     {
-        UserState u = Enter(x => { x.Characters.Add(new OwnedCharacter { Code = "character_009_A_R" }); x.Gold = 0; x.GradeJob = Job("character_012_A_N", "character_012_A_R", 3600); });
+        UserState u = Enter(x => { x.Characters.Add(new OwnedCharacter { Code = "character_009_A_R" }); x.Characters.RemoveAll(c => c.Code == "character_012_A_N"); x.Gold = 0; x.GradeJob = Job("character_012_A_N", "character_012_A_R", 3600); });
         string Upgrade(string card)
         {
             Game.Run("send AlterMain BtnCharacGrade", "send btnAll_Off OnClick", "send btnDps_Off OnClick");
@@ -234,6 +235,7 @@ public class AltarTests
         {
             Pieces(x, "character_010_D_N", 1, 2, 3, 4, 5, 6, 7, 8, 9);
             x.Characters.Add(new OwnedCharacter { Code = "character_010_D_N" });
+            x.Characters.RemoveAll(c => c.Code == "character_012_A_N");
             x.Characters.Add(new OwnedCharacter { Code = "character_012_A_N" });
             x.Characters.Add(new OwnedCharacter { Code = "character_012_A_R" });
             x.Gold = 25000;
@@ -259,7 +261,7 @@ public class AltarTests
     [Fact]
     public void FinishingEarlyNeedsAnItemOrEnoughDia()
     {
-        UserState u = Enter(x => { x.GradeJob = Job("character_012_A_N", "character_012_A_R", 3600); x.Dia = 0; });
+        UserState u = Enter(x => { x.GradeJob = Job("character_012_A_N", "character_012_A_R", 3600); x.Materials.RemoveAll(m => m.Code == "item_m_28"); x.Dia = 0; });
         Game.Run("send AlterMain BtnGradeShorten", "wait 0.5");
         Assert.Contains(Popup("아이템이 없습니다."), Game.Screen);
         Game.Run("send popup BtnOk", "wait 0.5", "send AlterMain BtnGradeInstant", "send popup BtnOk", "wait 1");

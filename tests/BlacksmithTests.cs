@@ -68,8 +68,8 @@ public class BlacksmithTests
         Assert.Equal(new object[] { "weapon_sword_01", 30, 10f }, new object[] { job.Code, job.TotalTime, job.RankExp });
         Assert.InRange(job.MinAtk, 7.2f, 8.8f);
         Assert.InRange(job.MaxAtk, 10.8f, 13.2f);
-        Assert.Equal(9500, u.Gold);
-        Assert.Equal(2, Iron(u));
+        Assert.Equal(29500, u.Gold);
+        Assert.Equal(12, Iron(u));
     }
 
     [Fact]
@@ -89,8 +89,8 @@ public class BlacksmithTests
         Assert.InRange(job.MaxAtk, 10.8f, 13.2f);
         Assert.DoesNotContain(u.Weapons, w => w.Code == "weapon_sword_01");
         Assert.Equal("-1", u.Character("character_001_D_N").Weapon1Code);
-        Assert.Equal(9600, u.Gold);
-        Assert.Equal(3, Iron(u));
+        Assert.Equal(29600, u.Gold);
+        Assert.Equal(13, Iron(u));
     }
 
     [Fact]
@@ -119,14 +119,14 @@ public class BlacksmithTests
         Assert.Contains(Popup("[ 무기 : [e3d3db]낡은 검[ffffff] ]\\n분해한 아이템은 복구할 수 없습니다.\\n분해하시겠습니까?\\n\\n철광석 x 1"), Game.Screen);
         Game.Run("send popup BtnOk", "wait 1");
         Assert.Contains(Popup("철광석 1개를 획득하였습니다."), Game.Screen);
-        Assert.Equal(6, Iron(u));
+        Assert.Equal(16, Iron(u));
         Assert.DoesNotContain(u.Weapons, w => w.Code == "weapon_sword_01");
         Game.Run("send popup BtnOk", "wait 1", "send Smith_Item(Clone)[1] OnClick");
         Assert.Contains("info/lbTitle: 견습 지팡이", Game.Screen);
         Game.Run("send BlackSmith_Info BtnSell");
         Assert.Contains("판매하시겠습니까?\\n\\n골드 x 720", Game.Screen);
         Game.Run("send popup BtnOk", "wait 1");
-        Assert.Equal(10720, u.Gold);
+        Assert.Equal(30720, u.Gold);
         Assert.DoesNotContain(u.Weapons, w => w.Code == "weapon_staff_01");
         Assert.DoesNotContain("info/lbTitle", Game.Screen);
     }
@@ -140,7 +140,7 @@ public class BlacksmithTests
         Assert.Contains("rank/Popup/item_m_04: 10", Game.Screen);
         Game.Run("send RankupPopup BtnRankUp", "wait 1");
         Assert.Equal(10, u.RankJob.TotalTime);
-        Assert.Equal(new[] { 0, 0 }, new[] { u.Gold, Iron(u) });
+        Assert.Equal(new[] { 20000, 10 }, new[] { u.Gold, Iron(u) });
         Assert.Equal(0f, u.SmithExp);
         Assert.Contains("main/lbRank: 0:0:", Game.Screen);
         Pass(10);
@@ -151,7 +151,7 @@ public class BlacksmithTests
         Assert.Contains("rank_Level/Popup/lbSlot_1_Count: X1", popup);
         Assert.Equal(2, u.SmithLevel);
         Assert.Null(u.RankJob);
-        Assert.Equal(1, u.Count(u.Materials, "item_m_26"));
+        Assert.Equal(2, u.Count(u.Materials, "item_m_26"));
         Game.Run("send Rank_LevelUpPopup BtnOK", "wait 0.5");
         Assert.Contains("main/lbRankLevel: 2", Game.Screen);
         Assert.Contains("main/lbSkill_1: 5%", Game.Screen);
@@ -177,9 +177,9 @@ public class BlacksmithTests
         Game.Run("send Smith_Item(Clone)[1] OnClick");
         Assert.Contains("info/goStuff/grid/Stuff_Item(Clone)/count: 2", Game.Screen);
         Game.Run("send BlackSmith_Info BtnMaking", "wait 2");
-        Assert.Equal(new[] { 28, 3 }, new[] { u.Making.TotalTime, Iron(u) });
+        Assert.Equal(new[] { 28, 13 }, new[] { u.Making.TotalTime, Iron(u) });
         Game.Run("send btnSmelting_Off OnClick", "send Smith_Item(Clone)[1] OnClick", "send BlackSmith_Info BtnSmelting", "wait 2");
-        Assert.Equal(new[] { 28, 2 }, new[] { u.Smelting.TotalTime, Iron(u) });
+        Assert.Equal(new[] { 28, 12 }, new[] { u.Smelting.TotalTime, Iron(u) });
     }
 
     [Fact]
@@ -202,7 +202,7 @@ public class BlacksmithTests
     [Fact]
     public void DiaOrASpeedUpItemFinishesAJobEarly()
     {
-        UserState u = Enter(x => x.AddCount(x.Materials, "item_m_27", 1));
+        UserState u = Enter(x => { x.Materials.RemoveAll(m => m.Code == "item_m_26" || m.Code == "item_m_27"); x.AddCount(x.Materials, "item_m_27", 1); });
         Forge();
         Game.Run("send BlackSmith BtnMakingInstant");
         Assert.Contains(Popup("1개의 다이아를 사용하여 완료하겠습니까?"), Game.Screen);
@@ -249,14 +249,14 @@ public class BlacksmithTests
         Assert.Contains("[ 방어구 : [5682c3]사냥꾼의 갑옷[ffffff] ]", Game.Screen);
         Assert.Contains("골드 x 1,600", Game.Screen);
         Game.Run("send popup BtnOk", "wait 1");
-        Assert.Equal(12000, u.Gold);
+        Assert.Equal(32000, u.Gold);
         Assert.DoesNotContain(u.Armors, a => a.Code == "armor_light_02");
     }
 
     [Fact]
     public void RankUpNeedsExpThenGoldThenMaterials()
     {
-        UserState u = Enter(x => x.Gold = 9999);
+        UserState u = Enter(x => { x.Gold = 9999; x.Materials.Clear(); });
         Game.Run("send BlackSmith BtnRank", "wait 0.5");
         Assert.Contains(Popup("경험치가 부족합니다. 경험치를 모두 채운 후 시도해주세요."), Game.Screen);
         Game.Run("send popup BtnOk");
@@ -280,7 +280,7 @@ public class BlacksmithTests
         Reenter(u, x => x.Dia = 500);
         Game.Run("send BlackSmith BtnRank", "wait 0.5", "send RankupPopup BtnRankUpInstant", "wait 1");
         Assert.Contains("rank_Level/Popup/lbRecipe: 희귀 무기 레시피", Game.Screen);
-        Assert.Equal(new[] { 2, 499, 0 }, new[] { u.SmithLevel, u.Dia, u.Gold });
+        Assert.Equal(new[] { 2, 499, 20000 }, new[] { u.SmithLevel, u.Dia, u.Gold });
         Game.Run("send Rank_LevelUpPopup BtnOK", "wait 0.5");
         Reenter(u, x => { x.SmithExp = 100; x.Gold = 24000; x.AddCount(x.Materials, "item_m_04", 24); x.AddCount(x.Materials, "item_m_05", 10); });
         Game.Run("send BlackSmith BtnRank", "wait 0.5", "send RankupPopup BtnRankUp", "wait 1", "send BlackSmith BtnRank");

@@ -66,7 +66,7 @@ public class InventoryTests
         Assert.Equal(new[] { "armor_light_01", "armor_light_01" }, Tiles());
 
         Game.Run("send Inventory_Manager gotoMeterial", "wait 0.5", "send Inventory_Manager Item_Click_But Inventory_Item(Clone)", "send Inventory_Manager info_but", "wait 0.5");
-        Assert.Equal(new[] { "item_m_05", "item_m_04", "item_m_17", "summons_pack" }, Tiles());
+        Assert.Equal(new[] { "item_m_05", "item_m_04", "item_m_17", "summons_pack", "item_m_26", "item_m_27", "item_m_28", "item_m_29" }, Tiles());
         string screen = Game.Screen;
         Assert.DoesNotContain("count_label", screen);
         Assert.Contains("materiaName_label: [97BDF9]마법 가루", screen);
@@ -109,7 +109,7 @@ public class InventoryTests
         Assert.Equal("Character", Player.SceneName);
         Assert.Equal(new[] { "character_010_D_R", "character_001_D_N", "character_002_S_N", "character_009_A_N" }, Cards().Take(4));
         Assert.Equal(Game.Server.Tables["characters"].Rows.Count, Cards().Length);
-        Assert.Equal(new[] { true, true, true, true, false }, Children("Card_Grid", t => t.GetComponent<SubEventTrigger>().enabled).Take(5));
+        Assert.Equal(new[] { true, true, true, true, true, false }, Children("Card_Grid", t => t.GetComponent<SubEventTrigger>().enabled).Take(6));
         Assert.Contains("char_name: 전사 브론", Game.Screen);
 
         Game.Run("send Character_Button But_Supporter Top4", "wait 2");
@@ -198,7 +198,7 @@ public class InventoryTests
             if (i == 4) Game.Run("send Inventory_Manager gotoArmor", "wait 0.5");
             Game.Run("send Inventory_Manager Item_Click_But " + ids[i], "send Inventory_Manager deco_but", "send Okay_Button OnClick", "wait 1");
         }
-        Assert.Equal(new[] { 6, 2, 1, 2 }, new[] { "item_m_04", "item_m_05", "item_m_06", "item_m_07" }.Select(Count));
+        Assert.Equal(new[] { 16, 2, 1, 2 }, new[] { "item_m_04", "item_m_05", "item_m_06", "item_m_07" }.Select(Count));
         Assert.Equal(4, Game.User.Weapons.Count);
         Assert.Equal(2, Game.User.Armors.Count);
     }
@@ -235,9 +235,9 @@ public class InventoryTests
         Enter("CharButton", u => { });
         Game.Run(FirstCard, "send Character_Button Character_Card_Disintegration_But");
         Assert.Contains("NoneButton_Label: 진영에 배치되어있는 캐릭터는 분해할수 없습니다.", Game.Screen);
-        Assert.Equal(3, Game.User.Characters.Count);
+        Assert.Equal(4, Game.User.Characters.Count);
 
-        Enter("CharButton", u => { u.Characters.RemoveRange(1, 2); u.Party = new[] { "", "", "" }; });
+        Enter("CharButton", u => { u.Characters.RemoveRange(1, 3); u.Party = new[] { "", "", "" }; });
         Game.Run(FirstCard, "send Character_Button Character_Card_Disintegration_But");
         Assert.Contains("TwoButton_Label: [ 캐릭터 카드 ]\\n마지막 남은 캐릭터이며\\n [ 레온 N ]\\n소환석 [ 10 ] 개를", Game.Screen);
     }

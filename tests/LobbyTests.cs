@@ -231,8 +231,8 @@ public class LobbyTests
         Assert.Contains(Game.User.Log, l => l.Contains("다이아 구입창\t현재 : 500 / 구입후 : 1050"));
         StandInStore.ApproveNextPurchase();
         Game.Run("send DiaShopPopup BtnOther other_3", "wait 0.5");
-        Assert.Contains("goTopBar/lbGold: 110,000", Game.Screen);
-        Assert.Equal(new[] { 110000, 2250 }, new[] { Game.User.Gold, Game.User.Dia });
+        Assert.Contains("goTopBar/lbGold: 130,000", Game.Screen);
+        Assert.Equal(new[] { 130000, 2250 }, new[] { Game.User.Gold, Game.User.Dia });
     }
 
     [Fact]
@@ -250,8 +250,8 @@ public class LobbyTests
         Assert.Contains("goList1/lbName_2: ", Game.Screen);
         var user = Game.User;
         Assert.Equal(0, user.Count(user.Materials, "summons_pack"));
-        Assert.True(user.Characters.Count == 5 || user.Summoner > 20);
-        Assert.Equal(3, user.Puzzles.Sum(p => p.Count));
+        Assert.True(user.Characters.Count == 6 || user.Summoner > 20);
+        Assert.Equal(12, user.Puzzles.Sum(p => p.Count));
     }
 
     [Fact]

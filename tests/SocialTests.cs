@@ -174,13 +174,13 @@ public class SocialTests
         Assert.Contains("Post_Item(Clone)/goLabel/lbTime: 167시간", screen);
 
         Game.Run("send btnGet[1] OnClick", "wait 0.5");
-        Assert.Contains("lbGold: 11,000", Game.Screen);
+        Assert.Contains("lbGold: 31,000", Game.Screen);
         Assert.DoesNotContain("1000골드", Game.Screen);
-        Assert.Equal(new[] { 11000, 4 }, Locked(() => new[] { me.Gold, me.Mails.Count }));
+        Assert.Equal(new[] { 31000, 4 }, Locked(() => new[] { me.Gold, me.Mails.Count }));
 
         Game.Run("wait 1", "send Post BtnAllGet", "wait 1");
         Assert.DoesNotContain("lbItemName", Game.Screen);
-        Assert.Equal(new[] { 11000, 550, 30, 3, 0 }, Locked(() => new[] { me.Gold, me.Dia, me.Summoner, me.Count(me.Materials, "item_m_05"), me.Mails.Count }));
+        Assert.Equal(new[] { 31000, 550, 30, 3, 0 }, Locked(() => new[] { me.Gold, me.Dia, me.Summoner, me.Count(me.Materials, "item_m_05"), me.Mails.Count }));
         Assert.Contains(Locked(() => me.Weapons.ToList()), w => w.Code == "weapon_sword_02");
     }
 
@@ -206,9 +206,9 @@ public class SocialTests
         Assert.Contains("marketPopup/Infos3: [FFC445FF]5000[-][FFFFFFFF] G[-]", Game.Screen);
         Game.Run("send marketPopup OnClickPurchaseBtn", "wait 0.5");
         Assert.Contains("popup/Popup/lblText: 구매가 완료되었습니다.\\n우편함을 확인해주세요.", Game.Screen);
-        Assert.Contains("lbGold: 5,000", Game.Screen);
+        Assert.Contains("lbGold: 25,000", Game.Screen);
         Assert.DoesNotContain("강철 검", Game.Screen);
-        Assert.Equal(5000, Locked(() => me.Gold));
+        Assert.Equal(25000, Locked(() => me.Gold));
         Assert.Equal(new[] { "weapon_sword_02", "철벽수호자" }, new[] { LastMail(me).ItemCode, LastMail(me).PostUserName });
         Assert.Equal(me.Nickname, Locked(() => Game.Server.Listings.Single(l => l.ItemName == "강철 검").BuyUsername));
     }
@@ -218,6 +218,8 @@ public class SocialTests
     {
         Game.EnterLobby(Nick("빈손"));
         UserState me = Game.User;
+        lock (Game.Server.Sync) me.Gold = 10000;
+        Back(Settings.Get("device_id"));
         Open("btnMarket");
         string[] buy = { "wait 0.5", "send Market OnClickBuyBtn", "wait 0.5", "send marketPopup OnClickPurchaseBtn", "wait 0.5" };
         Game.Run(new[] { "send " + Row("요정의 활") + " OnClikcItemObject" }.Concat(buy).ToArray());
@@ -261,7 +263,7 @@ public class SocialTests
         string buyer = Game.User.Nickname;
         Open("btnMarket");
         Game.Run("send " + Row("낡은 검") + " OnClikcItemObject", "wait 0.5", "send Market OnClickBuyBtn", "wait 0.5", "send marketPopup OnClickPurchaseBtn", "wait 0.5");
-        Assert.Equal(9000, Locked(() => Game.User.Gold));
+        Assert.Equal(29000, Locked(() => Game.User.Gold));
 
         Back(seller);
         Open("btnMarket");
@@ -310,7 +312,7 @@ public class SocialTests
         Game.EnterLobby(Nick("투사"));
         Game.Run("send LobbyManager GotoPvP", "wait 6");
         string screen = Game.Screen;
-        Assert.Contains("PvpScene/UserCash0: 10000", screen);
+        Assert.Contains("PvpScene/UserCash0: 30000", screen);
         Assert.Contains("UserPvpItem(Clone)/rank: 1", screen);
         Assert.Contains("UserPvpItem(Clone)/name: 철벽수호자", screen);
         Assert.Contains("UserPvpItem(Clone)/total: 1480", screen);
