@@ -140,57 +140,22 @@ public class CharaterSceneManger : SceneClass
         }
     }
 
+    // 장비 코드의 등급("0"~"3")을 N/R/U/L로 바꾼다. 표에 없는 코드는 N이다.
     public string Get_rating_armor(string code)
     {
-        for (int j = 0; j < ItemData.Instance._item_armor.Count; j++) //방어구 itemId 리스트로 정보가져오기
-        {
-            if (ItemData.Instance._item_armor[j].code.Equals(code))
-            {
-                if (ItemData.Instance._item_armor[j].rating.Equals("0"))
-                {
-                    return "N";
-                }
-                else if (ItemData.Instance._item_armor[j].rating.Equals("1"))
-                {
-                    return "R";
-                }
-                else if (ItemData.Instance._item_armor[j].rating.Equals("2"))
-                {
-                    return "U";
-                }
-                else if (ItemData.Instance._item_armor[j].rating.Equals("3"))
-                {
-                    return "L";
-                }
-            }
-        }
-        return "N";
+        ItemData.item_armor armor = ItemData.Instance._item_armor.Find(a => a.code.Equals(code));
+        return Rating(armor == null ? null : armor.rating);
     }
 
     public string Get_rating_weapon(string code)
     {
-        for (int i = 0; i < ItemData.Instance._item_weapon.Count; i++)
-        {
-            if (ItemData.Instance._item_weapon[i].Code.Equals(code))
-            {
-                if (ItemData.Instance._item_weapon[i].Grade.Equals("0"))
-                {
-                    return "N";
-                }
-                else if (ItemData.Instance._item_weapon[i].Grade.Equals("1"))
-                {
-                    return "R";
-                }
-                else if (ItemData.Instance._item_weapon[i].Grade.Equals("2"))
-                {
-                    return "U";
-                }
-                else if (ItemData.Instance._item_weapon[i].Grade.Equals("3"))
-                {
-                    return "L";
-                }
-            }
-        }
-        return "N";
+        ItemData.item_weapon weapon = ItemData.Instance._item_weapon.Find(w => w.Code.Equals(code));
+        return Rating(weapon == null ? null : weapon.Grade);
+    }
+
+    static string Rating(string grade)
+    {
+        int index = System.Array.IndexOf(new[] { "0", "1", "2", "3" }, grade);
+        return index < 0 ? "N" : "NRUL"[index].ToString();
     }
 }
