@@ -128,25 +128,10 @@ namespace StandInServer
             WriteString(sb, value.ToString());
         }
 
+        /// <summary>A JSON string, escaped as the SimpleJSON stand-in writes it.</summary>
         static void WriteString(StringBuilder sb, string s)
         {
-            sb.Append('"');
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default:
-                        if (c < 0x20) sb.Append("\\u").Append(((int)c).ToString("x4"));
-                        else sb.Append(c);
-                        break;
-                }
-            }
-            sb.Append('"');
+            sb.Append(((SimpleJSON.JSONNode)s).ToString());
         }
     }
 }
