@@ -37,6 +37,7 @@ public static class Program
             }
             if (line == null) { RunFor(FrameTime); continue; }
             Console.WriteLine("> " + line);
+            if (line.TrimStart().StartsWith("#")) continue;
             string output = Commands.Execute(line);
             if (output.Length > 0) Console.Write(output.EndsWith("\n") ? output : output + "\n");
         }
