@@ -61,10 +61,11 @@ public static class Commands
     }
 
     /// <summary>A GameObject by name (active ones first), or the object of a script of that type name; "name[n]" is
-    /// the n-th active object of that name in screen (hierarchy) order, as a card in a grid.</summary>
+    /// the n-th active object of that name in screen (hierarchy) order, as a card in a grid. Only what a scene or prefab
+    /// file places is found: the framework objects that the code makes itself are out of a tap's reach.</summary>
     public static GameObject Find(string name)
     {
-        var all = Player.AllObjects.Where(o => o != null).ToList();
+        var all = Player.AllObjects.Where(o => o != null && Player.Placed(o)).ToList();
         int open = name.LastIndexOf('['), n;
         if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out n))
             return all.Where(o => o.name == name.Substring(0, open) && o.activeInHierarchy).OrderBy(o => Place(o.transform)).ElementAtOrDefault(n - 1);

@@ -35,6 +35,9 @@ namespace UnityEngine
         /// <summary>Every live GameObject, inactive ones included, in creation order (not prefabs or blank assets).</summary>
         public static IList<GameObject> AllObjects { get { return objects.ToArray(); } }
 
+        /// <summary>Placed by a scene or prefab file (or a copy or placeholder of such), not made by code: what a tap can reach.</summary>
+        public static bool Placed(GameObject go) { return go.lenient; }
+
         /// <summary>The live objects of that type on active GameObjects, in creation order (FindObjectsOfType).</summary>
         internal static IEnumerable<Object> Find(Type type, bool first)
         {
