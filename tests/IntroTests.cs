@@ -112,4 +112,14 @@ public class IntroTests
         Assert.Equal("LobbyScene", Player.SceneName);
         Assert.Contains("lbNickName: " + nick, Game.Screen);
     }
+
+    [Fact]
+    public void ATapReachesWhatTheScenePlacesNeverTheFrameworkTheCodeMakes()
+    {
+        Game.EnterLobby("탭" + System.DateTime.Now.Ticks % 100000);
+        int dia = Game.User.Dia;
+        Assert.Equal("no object User", Game.Run("send User Set_MyGold 0 1000 0", "wait 1"));
+        Assert.Equal(dia, Game.User.Dia);
+        Assert.Equal("", Game.Run("send LobbyManager InventoryButton"));
+    }
 }

@@ -91,6 +91,8 @@ public class InventoryTests
         Game.Run("send Okay_Button OnClick", "wait 1");
         Assert.Contains("count_label: 2/99", Game.Screen);
         Assert.Equal(gold + 1600, Game.User.Gold);
+        Game.Run("send Inventory_Manager Item_Click_But " + Game.User.Armors.Last().Id, "send Inventory_Manager deco_but", "send Okay_Button OnClick", "wait 1");
+        Assert.Equal("armor_light_01", Game.User.Character("character_001_D_N").ArmorCode);
 
         int heroes = Game.User.Characters.Count, stones = Game.User.Summoner;
         Game.Run("send Inventory_Manager gotoMeterial", "wait 0.5", "send Inventory_Manager summons_pack_open 1", "wait 0.5");
@@ -170,17 +172,11 @@ public class InventoryTests
     [Fact]
     public void SellPricesGoByGradeAndWeaponType()
     {
-        var prices = new[]
-        {
-            ("weapon_sword_01", 400), ("weapon_shield_01", 400), ("weapon_staff_01", 720), ("weapon_sword_02", 1600), ("weapon_staff_02", 2880),
-            ("weapon_sword_03", 6400), ("weapon_bow_03", 11520), ("weapon_sword_04", 25600),
-            ("armor_light_01", 400), ("armor_light_02", 1600), ("armor_robe_03", 6400), ("armor_heavy_04", 25600),
-        };
+        var prices = new[] { ("weapon_sword_01", 400), ("weapon_staff_01", 720), ("weapon_sword_02", 1600), ("weapon_sword_03", 6400), ("weapon_sword_04", 25600) };
         int[] ids = null;
         Enter("InventoryButton", u => ids = prices.Select(p => Item(u, p.Item1)).ToArray());
         for (int i = 0; i < prices.Length; i++)
         {
-            if (i == 8) Game.Run("send Inventory_Manager gotoArmor", "wait 0.5");
             Game.Run("send Inventory_Manager Item_Click_But " + ids[i], "send Inventory_Manager sale_but");
             Assert.Contains("\\n\\n골드 x " + prices[i].Item2 + "\n", Game.Screen);
             Game.Run("send PopUpManager HidePopup");

@@ -235,9 +235,10 @@ namespace StandInServer
             return Ok(u.Gold.ToString());
         }
 
-        /// <summary>A sold item no longer equips anyone.</summary>
+        /// <summary>A sold item no longer equips anyone, unless another copy of it (the protocol names no worn row) stays worn.</summary>
         void Unequip(UserState u, string code, bool armor)
         {
+            if (armor ? u.Armors.Count(x => x.Code == code) > 1 : u.Weapons.Count(x => x.Code == code) > 1) return;
             foreach (OwnedCharacter c in u.Characters)
             {
                 if (armor && c.ArmorCode == code) { c.ArmorCode = OwnedCharacter.None; c.Armor = 0; }

@@ -97,7 +97,7 @@ public class UIEventTrigger : MonoBehaviour
     void OnPress(bool pressed) { EventDelegate.Execute(pressed ? onPress : onRelease); }
 }
 
-/// <summary>The UI camera. lastHit is what the last touch hit; the host sets it with Hit before sending a touch.
+/// <summary>The UI camera. lastHit is what the last touch hit.
 /// Press/Release/Tap are a finger at a world point (x, y): the object whose active, enabled 2D box collider holds the
 /// point gets OnPress(true), then on release OnPress(false) and OnClick, as NGUI sends them.</summary>
 public class UICamera : MonoBehaviour
@@ -132,13 +132,6 @@ public class UICamera : MonoBehaviour
     {
         Press(x, y);
         Release();
-    }
-
-    public static void Hit(Collider collider)
-    {
-        RaycastHit hit = new RaycastHit();
-        hit.collider = collider;
-        lastHit = hit;
     }
 }
 

@@ -7,23 +7,11 @@ public static class GooglePlayDownloader
 {
     public static bool RunningOnAndroid() { return true; }
 
-    /// <summary>The expansion folder, under the data folder.</summary>
-    public static string GetExpansionFilePath()
-    {
-        string path = Path.Combine(Application.persistentDataPath, "obb");
-        Directory.CreateDirectory(path);
-        return path;
-    }
+    /// <summary>The expansion folder, under the data folder; its files count as present.</summary>
+    public static string GetExpansionFilePath() { return Path.Combine(Application.persistentDataPath, "obb"); }
 
-    public static string GetMainOBBPath(string expansionFilePath) { return Present(expansionFilePath, "main.1.obb"); }
-    public static string GetPatchOBBPath(string expansionFilePath) { return Present(expansionFilePath, "patch.1.obb"); }
-
-    static string Present(string folder, string name)
-    {
-        string path = Path.Combine(folder, name);
-        if (!File.Exists(path)) File.WriteAllBytes(path, new byte[0]);
-        return path;
-    }
+    public static string GetMainOBBPath(string expansionFilePath) { return Path.Combine(expansionFilePath, "main.1.obb"); }
+    public static string GetPatchOBBPath(string expansionFilePath) { return Path.Combine(expansionFilePath, "patch.1.obb"); }
 
     public static void FetchOBB() { }
 }

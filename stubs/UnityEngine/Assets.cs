@@ -1,7 +1,6 @@
 // Stands in for Unity's asset types: Texture/Texture2D, TextAsset, AudioClip, Material, Sprite, AnimationCurve/Keyframe.
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Text;
 
 namespace UnityEngine
@@ -14,11 +13,10 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    /// <summary>Holds its pixels; LoadImage reads the size of PNG and JPEG data, EncodeToPNG writes a real PNG.</summary>
+    /// <summary>Keeps the image data it is given as it is: nothing is decoded or drawn, so the size stays as made.</summary>
     public partial class Texture2D : Texture
     {
-        Color[] pixels;
-        byte[] image;
+        byte[] image = new byte[0];
 
         /// <summary>A blank texture asset.</summary>
         internal Texture2D() : this(8, 8) { }
@@ -27,118 +25,21 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
-            Resize(width, height);
-            this.format = format;
+            this.width = width;
+            this.height = height;
         }
 
-        public TextureFormat format { get; private set; }
-
-        void Resize(int w, int h)
-        {
-            width = w;
-            height = h;
-            pixels = new Color[Math.Max(0, w * h)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            pixels[y * width + x] = color;
-            image = null;
-        }
+        public void SetPixel(int x, int y, Color color) { }
 
         public void Apply() { }
 
-        /// <summary>Takes PNG or JPEG data: the texture gets that image's size. False for other data.</summary>
         public bool LoadImage(byte[] data)
         {
-            int w, h;
-            if (!ImageSize(data, out w, out h)) return false;
-            Resize(w, h);
-            image = data;
-            return true;
+            image = data ?? new byte[0];
+            return image.Length > 0;
         }
 
-        internal static bool ImageSize(byte[] d, out int w, out int h)
-        {
-            w = h = 0;
-            if (d == null || d.Length < 24) return false;
-            if (d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
-            {
-                w = d[16] << 24 | d[17] << 16 | d[18] << 8 | d[19];
-                h = d[20] << 24 | d[21] << 16 | d[22] << 8 | d[23];
-                return true;
-            }
-            if (d[0] == 0xFF && d[1] == 0xD8)
-            {
-                for (int i = 2; i + 9 < d.Length;)
-                {
-                    if (d[i] != 0xFF) return false;
-                    int marker = d[i + 1], len = d[i + 2] << 8 | d[i + 3];
-                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-                    {
-                        h = d[i + 5] << 8 | d[i + 6];
-                        w = d[i + 7] << 8 | d[i + 8];
-                        return true;
-                    }
-                    i += 2 + len;
-                }
-            }
-            return false;
-        }
-
-        /// <summary>The loaded image as it came, else the pixels as an 8-bit RGBA PNG.</summary>
-        public byte[] EncodeToPNG()
-        {
-            if (image != null && image[0] == 0x89) return image;
-            MemoryStream raw = new MemoryStream();
-            for (int y = height - 1; y >= 0; y--)
-            {
-                raw.WriteByte(0);
-                for (int x = 0; x < width; x++)
-                {
-                    Color c = pixels[y * width + x];
-                    raw.WriteByte(ToByte(c.r)); raw.WriteByte(ToByte(c.g)); raw.WriteByte(ToByte(c.b)); raw.WriteByte(ToByte(c.a));
-                }
-            }
-            byte[] rawBytes = raw.ToArray();
-            MemoryStream z = new MemoryStream();
-            z.WriteByte(0x78); z.WriteByte(0x9C);
-            using (DeflateStream deflate = new DeflateStream(z, CompressionMode.Compress, true)) deflate.Write(rawBytes, 0, rawBytes.Length);
-            uint a = 1, b = 0;
-            foreach (byte v in rawBytes) { a = (a + v) % 65521; b = (b + a) % 65521; }
-            WriteBE(z, b << 16 | a);
-
-            MemoryStream png = new MemoryStream();
-            png.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }, 0, 8);
-            MemoryStream ihdr = new MemoryStream();
-            WriteBE(ihdr, (uint)width); WriteBE(ihdr, (uint)height);
-            ihdr.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
-            Chunk(png, "IHDR", ihdr.ToArray());
-            Chunk(png, "IDAT", z.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static byte ToByte(float f) { return (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255f); }
-
-        static void WriteBE(Stream s, uint v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
-
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            WriteBE(s, (uint)data.Length);
-            byte[] body = new byte[4 + data.Length];
-            Encoding.ASCII.GetBytes(type).CopyTo(body, 0);
-            data.CopyTo(body, 4);
-            s.Write(body, 0, body.Length);
-            uint crc = 0xFFFFFFFF;
-            foreach (byte v in body)
-            {
-                crc ^= v;
-                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-            }
-            WriteBE(s, ~crc);
-        }
+        public byte[] EncodeToPNG() { return image; }
     }
 
     public partial class TextAsset : Object

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
-        public int GetInstanceID() { return id; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && !this; }
         public override int GetHashCode() { return id; }

@@ -106,13 +106,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Tells every awake script that the application was paused or resumed.</summary>
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour mb in awake.ToArray())
-                if (mb) Messages.Call(mb, "OnApplicationPause", paused);
-        }
-
         /// <summary>Destroys everything (kept objects too), forgets loaded assets, resets time and the PlayerPrefs cache.</summary>
         public static void Reset()
         {

@@ -18,8 +18,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
@@ -54,7 +52,6 @@ namespace UnityEngine
     public static partial class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static partial class SystemInfo

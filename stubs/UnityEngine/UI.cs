@@ -4,6 +4,7 @@ namespace UnityEngine.UI
     public partial class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
     }
 
     public partial class Image : Graphic

@@ -82,7 +82,7 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(data); } }
         public float progress { get { return 1f; } }
 
-        /// <summary>The downloaded image; data that is no image gives Unity's 8x8 stand-in texture.</summary>
+        /// <summary>The downloaded data kept as an 8x8 texture (nothing is decoded).</summary>
         public Texture2D texture
         {
             get
