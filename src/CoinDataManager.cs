@@ -25,7 +25,7 @@ public class CoinDataManager : MonoBehaviour
     public CouponPopup couponPopup;
     public ShopGetPopup shopGetPopup;
     [SerializeField] OptionPopup optionPopup;
-    [SerializeField] DiaShopPopup diaShopPopup;
+    public DiaShopPopup diaShopPopup;
     [SerializeField] SocialPopup socialPopup;
 
     //로테이션 캐릭터 팩 (캐릭터 코드, 다이아 가격)

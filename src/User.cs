@@ -3149,7 +3149,7 @@ public class User : DefineClass
         {
             if (result != string.Empty)
             {
-                if (httpRequest.resultCode.Equals("success"))
+                if (httpRequest.resultCode.Equals("success") || httpRequest.resultCode.Equals("have"))
                 {
                     if (m_Check_Char_Callback != null)
                     {
