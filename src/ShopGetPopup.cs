@@ -569,6 +569,11 @@ public class ShopGetPopup : Popup
         // coinDataManager.
         string param = "&code=" + coinDataManager.RotationCharacCode + "&dia=" + coinDataManager.RotationCost;
         yield return StartCoroutine(user.Get_CharacterPack(param));
+        if (httpRequest.resultCode.Equals("dia"))
+        {
+            PopupShow("다이아가 부족합니다.", (bool ok) => { CloseSelf(); });
+            yield break;
+        }
         CharacterPackSetting();
         state = State.character;
         ViewOn();
