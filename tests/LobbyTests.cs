@@ -89,15 +89,16 @@ public class LobbyTests
     }
 
     [Fact]
-    public void BoostsShowTheirTimeAndAnExpiredOneIsDeleted()
+    public void ABoostBoughtInTheShopShowsItsTimeAndIsDeletedWhenItExpires()
     {
         Enter();
-        Seed(u =>
-        {
-            u.InApps.Add(new InAppItem { ItemName = "경험치 1일 부스트", BuyType = "day", Duration = 86400, BoughtAt = Game.Server.Now.AddSeconds(10 - 86400) });
-            u.InApps.Add(new InAppItem { ItemName = "골드 1일 부스트", BuyType = "day", Duration = 86400, BoughtAt = Game.Server.Now });
-        });
-        Game.Run("send LobbyManager GotoLoby", "wait 3");
+        Game.Run("send LobbyManager InAppButton", "wait 4", "send InAppScene BtnBoost", "wait 0.5");
+        Assert.Empty(Game.User.InApps);
+        StandInStore.ApproveNextPurchase();
+        Game.Run("send InAppScene BtnBoost", "wait 0.5");
+        Assert.Equal(new[] { "경험치 1일 부스트", "골드 1일 부스트" }, Game.User.InApps.Select(i => i.ItemName));
+        Seed(u => u.InApps[0].BoughtAt = Game.Server.Now.AddSeconds(10 - 86400));
+        Game.Run("key escape", "wait 4");
         Assert.Contains("goExpBoost/lbExpBoostTime: 00:00:0", Game.Screen);
         Assert.Contains("goGoldBoost/lbGoldBoostTime: 23:59:5", Game.Screen);
         Game.Run("wait 8");
@@ -229,33 +230,45 @@ public class LobbyTests
         Assert.Contains("goTopBar/lbDia: 1,050", Game.Screen);
         Assert.Equal(1050, Game.User.Dia);
         Assert.Contains(Game.User.Log, l => l.Contains("다이아 구입창\t현재 : 500 / 구입후 : 1050"));
+        Game.Run("send DiaShopPopup Close", "send LobbyManager InAppButton", "wait 4", "send InAppScene BtnPackage Package_2", "wait 0.5",
+            "send ShopGetPopup BtnCommon");
         StandInStore.ApproveNextPurchase();
-        Game.Run("send DiaShopPopup BtnOther other_3", "wait 0.5");
+        Game.Run("send ShopGetPopup BtnOk", "wait 0.5");
         Assert.Contains("goTopBar/lbGold: 130,000", Game.Screen);
         Assert.Equal(new[] { 130000, 2250 }, new[] { Game.User.Gold, Game.User.Dia });
     }
 
     [Fact]
-    public void PacksGiveTheRotationCharacterForDiaOrACharacterAndTwoPieces()
+    public void TheShopSellsTheRotationCharacterForDiaThenStonesAndSaysWhenDiaIsShort()
     {
         Enter();
-        Game.Run("send ShopGetPopup Show CharacterPack card 로테이션 - 0", "wait 0.5", "send ShopGetPopup BtnCommon", "wait 1");
-        Assert.Contains("goList2/lbRotName: 검사 리나", Game.Screen);
+        string Buy()
+        {
+            return Game.Run("send InAppScene BtnCharacterPack", "wait 0.5", "show", "send ShopGetPopup BtnCommon", "wait 1", "show",
+                "send ShopGetPopup BtnOk", "show", "wait 0.5");
+        }
+        Game.Run("send LobbyManager InAppButton", "wait 4");
+        string screen = Buy();
+        Assert.Contains("goList0/lbGoodsName: 검사 리나", screen);
+        Assert.Contains("goList2/lbRotName: 검사 리나", screen);
         Assert.NotNull(Game.User.Character("character_012_A_R"));
         Assert.Equal(200, Game.User.Dia);
-        Game.Run("send ShopGetPopup BtnOk", "wait 0.5", "send LobbyManager InventoryButton", "wait 3",
-            "send Inventory_Manager summons_pack_open 1", "wait 0.5");
-        Assert.Contains("lbGoodsInfo: 소환팩 1개 남았습니다.", Game.Screen);
-        Game.Run("send ShopGetPopup BtnCommon", "wait 1");
-        Assert.Contains("goList1/lbName_2: ", Game.Screen);
-        var user = Game.User;
-        Assert.Equal(0, user.Count(user.Materials, "summons_pack"));
-        Assert.True(user.Characters.Count == 6 || user.Summoner > 20);
-        Assert.Equal(12, user.Puzzles.Sum(p => p.Count));
+        Seed(u => u.Dia = 300);
+        screen = Buy();
+        Assert.Contains("goList0/lbGoodsInfo: 이미 보유한 캐릭터입니다.", screen);
+        Assert.Contains("goList6/lbInfo: 이미 보유한 캐릭터입니다. 소환석 40개를 획득 하였습니다.", screen);
+        Assert.Equal(new[] { 0, 60 }, new[] { Game.User.Dia, Game.User.Summoner });
+        screen = Game.Run("send ShopGetPopup BtnPopupOK", "wait 0.5", "send InAppScene BtnCharacterPack", "wait 0.5",
+            "send ShopGetPopup BtnCommon", "wait 1", "show");
+        Assert.Contains("goList6/lbInfo: 다이아가 부족합니다.", screen);
+        Assert.DoesNotContain("lbRotName", screen);
+        Game.Run("send ShopGetPopup BtnPopupOK", "wait 0.5");
+        Assert.DoesNotContain("shopGetPopup", Game.Screen);
+        Assert.Equal(new[] { 0, 60 }, new[] { Game.User.Dia, Game.User.Summoner });
     }
 
     [Fact]
-    public void PacksTurnOwnedCharactersIntoStonesWithANotice()
+    public void ASummonPackGivesACharacterAndTwoPiecesAndStonesForOwnedOnesWithANotice()
     {
         Enter();
         Seed(u =>
@@ -263,12 +276,15 @@ public class LobbyTests
             foreach (Row c in Game.Server.Tables["characters"].Rows)
                 if (u.Character(c.Str("code")) == null) u.Characters.Add(new OwnedCharacter { Code = c.Str("code") });
         });
-        Game.Run("send ShopGetPopup Show CharacterPack card 로테이션 - 0", "wait 0.5", "send ShopGetPopup BtnCommon", "wait 1",
-            "send ShopGetPopup BtnOk");
-        Assert.Contains("goList6/lbInfo: 이미 보유한 캐릭터입니다. 소환석 40개를 획득 하였습니다.", Game.Screen);
-        Assert.Equal(60, Game.User.Summoner);
-        Game.Run("send ShopGetPopup BtnPopupOK", "wait 0.5", "send LobbyManager InventoryButton", "wait 3",
-            "send Inventory_Manager summons_pack_open 1", "wait 0.5", "send ShopGetPopup BtnCommon", "wait 1", "send ShopGetPopup BtnOk");
+        Game.Run("send LobbyManager InventoryButton", "wait 3", "send Inventory_Manager summons_pack_open 1", "wait 0.5");
+        Assert.Contains("lbGoodsInfo: 소환팩 1개 남았습니다.", Game.Screen);
+        Game.Run("send ShopGetPopup BtnCommon", "wait 1");
+        Assert.Contains("goList1/lbName_2: ", Game.Screen);
+        var user = Game.User;
+        Assert.Equal(0, user.Count(user.Materials, "summons_pack"));
+        Assert.True(user.Summoner > 20);
+        Assert.Equal(12, user.Puzzles.Sum(p => p.Count));
+        Game.Run("send ShopGetPopup BtnOk");
         Assert.Contains("초과된 개수 만큼 자동 분해됩니다. 소환석 ", Game.Screen);
         Game.Run("send ShopGetPopup BtnPopupOK", "wait 0.5");
         Assert.DoesNotContain("shopGetPopup", Game.Screen);
