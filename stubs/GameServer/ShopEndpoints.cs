@@ -51,12 +51,13 @@ namespace StandInServer
             return Ok(req["item_name"]);
         }
 
+        /// <summary>The ownership check: success, with whether the user owns the character.</summary>
         [Route("/InAppShop/Check_Character")]
         Reply CheckCharacter(Req req)
         {
             UserState u = UserOf(req);
             if (u == null) return Fail();
-            return u.Character(req["item_code"]) == null ? Ok(false) : Code("have", true);
+            return Ok(u.Character(req["item_code"]) != null);
         }
 
         /// <summary>Opening a summon pack uses one (the client sends how many it had before).</summary>
