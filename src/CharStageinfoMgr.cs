@@ -67,7 +67,9 @@ public class CharStageinfoMgr : MonoBehaviour
     /// <summary>
     /// A tap on a list cell picks its character. A tap on a position places the picked character
     /// there (a character already placed moves, two placed characters swap), picks the one standing
-    /// there when nothing is picked, and takes it out of the party when it is tapped again.
+    /// there when nothing is picked, and takes it out of the party when it is tapped again. The two
+    /// positions of a column (k and k+3) hold one hero, as the battle's lanes do: a tap on the empty
+    /// one swaps with or replaces the hero on the other.
     /// </summary>
     void SaveSprite(GameObject spMainChar, GameObject choice)
     {
@@ -92,6 +94,13 @@ public class CharStageinfoMgr : MonoBehaviour
                 Choice(batchCode[slot], slot, choice);
             }
             return;
+        }
+
+        int twin = (slot + 3) % 6;
+        if (batchCode[slot] == null && batchCode[twin] != null && twin != selectSlot)
+        {
+            batchCode[slot] = batchCode[twin];
+            batchCode[twin] = null;
         }
 
         if (selectSlot == slot)
@@ -125,7 +134,8 @@ public class CharStageinfoMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the positions as the party: party1 to party3 in position order.
+    /// Saves the positions as the party by column, as the battle reads it: party k is the hero at
+    /// position k, else at k+3 (an empty code for an empty column).
     /// </summary>
     public void BtnBatchSave()
     {
@@ -137,15 +147,10 @@ public class CharStageinfoMgr : MonoBehaviour
 
         string[] party = { string.Empty, string.Empty, string.Empty };
         int[] partyPos = { 0, 0, 0 };
-        int count = 0;
-        for (int i = 0; i < batchCode.Length; i++)
+        for (int i = 0; i < MAX_PARTY; i++)
         {
-            if (batchCode[i] != null)
-            {
-                party[count] = batchCode[i];
-                partyPos[count] = i;
-                count++;
-            }
+            partyPos[i] = (batchCode[i] != null) ? i : i + 3;
+            party[i] = batchCode[partyPos[i]] ?? string.Empty;
         }
 
         GameManager.Instance.bdFramework.user.Set_Party(party[0], party[1], party[2], partyPos[0], partyPos[1], partyPos[2], null);

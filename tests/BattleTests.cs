@@ -36,7 +36,7 @@ public class BattleTests
 
     /// <summary>Rounds of play: a tap on every slot of the three lanes, then a hold on one lane's bottom block (a casting
     /// block fires when held); a hero whose fever label shows is tapped. Ends when the result shows.</summary>
-    static string Fight(int rounds, bool fever = true)
+    internal static string Fight(int rounds, bool fever = true)
     {
         string screen = Game.Screen;
         for (int r = 0; r < rounds && !screen.Contains("ResultItem/") && !screen.Contains("ResultPopup/"); r++)

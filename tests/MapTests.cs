@@ -79,12 +79,21 @@ public class MapTests
         Tap("Slot4");
         Game.Run("send CharStageinfoMgr BtnBatchSave", "wait 1");
         Assert.Contains("OneButton_Label: 진영배치가 저장되었습니다.", Game.Screen);
-        Assert.Equal(new[] { "character_001_D_N", "character_002_S_N", "character_009_A_N" }, u.Party);
-        Assert.Equal(new[] { 0, 1, 4 }, u.PartyPos);
-        Assert.Equal(4, ServerData.party3_pos);
+        Assert.Equal(new[] { "character_001_D_N", "character_009_A_N", "character_002_S_N" }, u.Party);
+        Assert.Equal(new[] { 0, 4, 2 }, u.PartyPos);
+        Assert.Equal(4, ServerData.party2_pos);
 
         Game.Run("send Okay_Button OnClick", "send MapControl StageInfoButtons Next_Button", "wait 6");
         Assert.Equal("GameScene", Player.SceneName);
+        var notes = UnityEngine.Object.FindObjectOfType<NewNotManager>();
+        Func<bool> kyleSkill = () => notes.Center_Note.Concat(notes.Reservation_Center_Note).Any(n => n.NoteImg.spriteName.StartsWith("009_A"));
+        for (int i = 0; i < 100 && !kyleSkill(); i++) Game.Run("wait 0.1");
+        Assert.True(kyleSkill());
+        for (int i = 0; i < 40 && !Game.Screen.Contains("Heroes/C_5/Fever_Label: FEVER"); i++) BattleTests.Fight(1, false);
+        Game.Run("send NewGameSceneMgr UseFeverButton C_5", "wait 0.1");
+        Assert.True(NewGameSceneMgr.instance._CharCutobj.activeSelf);
+        Assert.Equal("character_009_A_N_SkeletonData", UnityEngine.Object.FindObjectOfType<CutSceneManager>()
+            .GetComponentInChildren<Spine.Unity.SkeletonAnimation>().skeletonDataAsset.name);
     }
 
     [Theory]
@@ -134,9 +143,7 @@ public class MapTests
         PartyPage();
         Tap("character_010_D_N");
         Tap("Slot3");
-        Assert.Contains("OneButton_Label: 캐릭터는 최대 3명까지 배치할 수 있습니다.", Game.Screen);
-        Game.Run("send PopUpManager HidePopup");
-        foreach (string slot in new[] { "Slot0", "Slot0", "Slot1", "Slot1", "Slot2", "Slot2" }) Tap(slot);
+        foreach (string slot in new[] { "Slot3", "Slot3", "Slot1", "Slot1", "Slot2", "Slot2" }) Tap(slot);
         Game.Run("send CharStageinfoMgr BtnBatchSave");
         Assert.Contains("OneButton_Label: 캐릭터를 배치해주세요.", Game.Screen);
         Game.Run("send PopUpManager HidePopup", "send MapControl StageInfoButtons Next_Button");
