@@ -355,24 +355,38 @@ public class AbilityPopup : Popup {
 		
 		if (power > 0) {
 			GameData.ability_power   = user.allAbility[power]["power"].AsInt;
+		} else {
+			GameData.ability_power   = 0;
 		}
 		if (agility > 0) {
 			GameData.ability_agility = user.allAbility[agility]["agility"].AsInt;
+		} else {
+			GameData.ability_agility = 0;
 		}
 		if (intellect > 0) {
 			GameData.ability_intellect = user.allAbility[intellect]["intellect"].AsInt;
+		} else {
+			GameData.ability_intellect = 0;
 		}
 		if (percent > 0) {
 			GameData.ability_percent = user.allAbility[percent]["percent"].AsInt;
+		} else {
+			GameData.ability_percent = 0;
 		}
 		if (damage > 0) {
 			GameData.ability_damage  = user.allAbility[damage]["damage"].AsInt;
+		} else {
+			GameData.ability_damage  = 0;
 		}
 		if (health > 0) {
 			GameData.ability_health  = user.allAbility[health]["health"].AsInt;
+		} else {
+			GameData.ability_health  = 0;
 		}
 		if (defense > 0) {
 			GameData.ability_defense = user.allAbility[defense]["defense"].AsInt;
+		} else {
+			GameData.ability_defense = 0;
 		}
 		
 		Close();
