@@ -58,9 +58,8 @@ public class AltarMgr : MonoBehaviour {
 	
 	private void Init(){
 
-		// Runs after the flag check above, so the main panel ends up active even when flag 1 hid
-		// it.
-		_AltarMainBack.SetActive(true);
+		// Runs after the flag check above, so it keeps the main panel hidden when flag 1 hid it.
+		_AltarMainBack.SetActive(Constants.AltarButtonsFlag != 1);
 			
 		// These are MonoBehaviours created with new, so they are not attached to any GameObject
 		// and their Awake never runs from here.
