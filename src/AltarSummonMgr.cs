@@ -82,14 +82,14 @@ public class AltarSummonMgr : MonoBehaviour {
 	//캐릭터 소환
 	public void SummonButton()
 	{
-		// The final else can never run, because a name is either null or not null.
+		// The final else runs when a character is selected while a summon is in progress.
 		if(getTouchChar() == null){
 			PopUpManager.Instance.ShowPopup(2
 												, null
 												, "선택된 캐릭터가 없습니다."
 												, null
 												, null);
-		} else if(getTouchChar() != null) {
+		} else if(!_CharSummonBG.activeSelf) {
 			PopUpManager.Instance.ShowPopup(0
 												, "NormalSummon"
 												, "캐릭터소환을 하시겠습니까?"

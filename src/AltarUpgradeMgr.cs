@@ -174,14 +174,14 @@ public class AltarUpgradeMgr : MonoBehaviour {
 	//캐릭터 승급시
 	public void UpgradeButton()
 	{
-		// The last branch is unreachable, because the null and not-null checks cover every case.
+		// The last branch runs when a character is selected while an upgrade is in progress.
 		if(getTouchChar() == null){
 			PopUpManager.Instance.ShowPopup(2
 												, null
 												, "선택된 캐릭터가 없습니다."
 												, null
 												, null);
-		} else if(getTouchChar() != null) {
+		} else if(!_CharUpgradeBG.activeSelf) {
 			PopUpManager.Instance.ShowPopup(0
 												, "NormalUpgrade"
 												, "캐릭터 등급업을 진행하시겠습니까?"
