@@ -152,6 +152,7 @@ public class AlterMain : MonoBehaviour
 
 		if(grade_remain_time <= 0)
 		{
+			CancelInvoke("Second_To_Grade");
 			alter.Grade_Complete(0);
 		}
 	}
@@ -244,6 +245,7 @@ public class AlterMain : MonoBehaviour
 
 		if(summon_remain_time <= 0)
 		{
+			CancelInvoke("Second_To_Summon");
 			alter.Summon_Complete(0);
 		}
 	}

@@ -236,13 +236,14 @@ public class BlackSmith : MonoBehaviour {
         lbRank.text = hour+":"+min+":"+second;
 
         if(rank_remain_time <= 0) {
+            CancelInvoke("Second_To_Rank");
             StartCoroutine(Rank_After_Complete(0));           
         }
     }
 
     /// <summary>
-    /// _dia is 0 when the timer ran out on its own and the diamond count when the player paid. The
-    /// ticker is stopped only after the server replies.
+    /// _dia is 0 when the timer ran out on its own and the diamond count when the player paid. A
+    /// ticker that ran out stops itself before the request.
     /// </summary>
     private System.Collections.IEnumerator Rank_After_Complete(int _dia) {
         string param = "&dia="+_dia;
@@ -409,6 +410,7 @@ public class BlackSmith : MonoBehaviour {
         lbMakingTime.text = hour+":"+min+":"+second;
 
         if(making_remain_time <= 0) {
+            CancelInvoke("Second_To_Making");
             StartCoroutine(Making_Complete(0));           
         }
     }
@@ -426,6 +428,7 @@ public class BlackSmith : MonoBehaviour {
         lbSmeltingTime.text = hour+":"+min+":"+second;
 
         if(smelting_remain_time <= 0) {
+            CancelInvoke("Second_To_Smelting");
             StartCoroutine(Smelting_Complete(0));           
         }
     }
