@@ -187,8 +187,8 @@ public class BDFramework : DefineClass {
         if (loadFilename != string.Empty) {
             WWW www = new WWW ("file://" + loadFilename);
             while (!www.isDone) {
-                targetClip = www.GetAudioClip (false);
             }
+            targetClip = www.GetAudioClip (false);
         } else {
             targetClip = Resources.Load ("Sound/" + soundName, typeof(AudioClip)) as AudioClip;
         }
