@@ -85,6 +85,7 @@ public class BlackSmithMgr : MonoBehaviour {
 		// Reopens the tab saved in the static Constants.ItemButtonsFlag, so the scene comes back
 		// to the last tab used.
 		OnState(Constants.ItemButtonsFlag);
+		PrevBtnFlag = 0;
 	}
 
 	void Update () {
