@@ -285,7 +285,7 @@ public class BlackSmith_Info : MonoBehaviour
         scroll_Panel.clipOffset = Vector2.zero;
         scroll_Panel.transform.localPosition = new Vector3(0f, -40f, 0f);
 
-        if (grid.transform.childCount > 5)
+        if (grid.transform.childCount <= 5)
             scroll.enabled = false;
         else
             scroll.enabled = true;
