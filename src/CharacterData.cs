@@ -84,9 +84,13 @@ public class CharacterData : SceneClass
 
 	void Awake()
 	{
+		if (Instance != null && Instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		base.Awake();
-		// Each newly woken copy overwrites Instance, so the reference always points to the latest
-		// copy.
+		// Only the first woken copy is kept, so the reference always points to that copy.
 		DontDestroyOnLoad(this);
 		Instance = this;
 		Init();

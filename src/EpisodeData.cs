@@ -87,8 +87,13 @@ public class EpisodeData : SceneClass
 
 	void Awake()
 	{
+		if (Instance != null && Instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		base.Awake();
-		// Survives scene loads, so the tables are requested only when a new copy wakes.
+		// Survives scene loads, and only the first woken copy is kept, so the tables are requested once.
 		DontDestroyOnLoad(this);
 		Instance = this;
 		Init();

@@ -70,6 +70,11 @@ public class MonsterData : SceneClass
 
 	void Awake()
 	{
+		if (Instance != null && Instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		base.Awake();
 		// DontDestroyOnLoad keeps the table alive when scenes change.
 		DontDestroyOnLoad(this);
