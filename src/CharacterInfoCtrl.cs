@@ -62,11 +62,17 @@ public class CharacterInfoCtrl : MonoBehaviour
 			return;
 		}
 		CurrentExp += addExp;
-		if(CurrentExp >= MaxExp)
+		while(CurrentExp >= MaxExp && MaxExp > 0 && Level < Character_ExpData.Count)
 		{
 			Level ++;
 			CharLv.text = "Lv." + Level.ToString();
 			CurrentExp -= MaxExp;
+			exp_data = Character_ExpData.Find((Exp_class.char_exp item) =>
+				{
+					return item.lv.Equals(Level);
+				});
+			if(exp_data != null)
+				MaxExp = exp_data.exp;
 		}
 		for(int i=0; i<BeginsData.Instance._inventorData._character.Count; i++)
 			if(CharCode.Equals(BeginsData.Instance._inventorData._character[i].code))
