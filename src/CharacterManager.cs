@@ -250,10 +250,18 @@ public class CharacterManager : MonoBehaviour
             }
         }
 
-        // weapon_1 values are assigned and weapon_2 values are added. Because the main weapon's
-        // assignment would overwrite the off-hand's added bonus, this only works when the main
-        // weapon comes first in the table. If both codes are equal, the off-hand is skipped so the
-        // same weapon is not counted twice.
+        // The weapon totals are cleared first, then weapon_1 values are assigned and weapon_2
+        // values are added in a second loop, so table order does not matter. If both codes are
+        // equal, the off-hand is skipped so the same weapon is not counted twice.
+        c_CharacterEquip[ServerData.party1_pos].w_atkspeed = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statStr = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statDex = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statInt = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statHp = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statDef = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statCtr = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statAcc = 0;
+        c_CharacterEquip[ServerData.party1_pos].w_statDodge = 0;
         for( int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
         {
             if( c_CharacterEquip[ServerData.party1_pos].weapon_1_code == ItemData.Instance._item_weapon[j].Code)
@@ -277,6 +285,9 @@ public class CharacterManager : MonoBehaviour
                 c_CharacterEquip[ServerData.party1_pos].w_statDodge = ItemData.Instance._item_weapon[j].Stat_Dodge;
 
             }
+        }
+        for( int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
+        {
             // When no off-hand is set, weapon_2_code stays null and matches no table code, so
             // nothing is added.
             if ((c_CharacterEquip[ServerData.party1_pos].weapon_1_code != c_CharacterEquip[ServerData.party1_pos].weapon_2_code) && 
@@ -353,6 +364,15 @@ public class CharacterManager : MonoBehaviour
                 Debug.Log("c_CharacterEquip[ServerData.party2_pos].a_statDef =" + c_CharacterEquip[ServerData.party2_pos].a_statDef);
             }
         }
+        c_CharacterEquip[ServerData.party2_pos].w_atkspeed = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statStr = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statDex = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statInt = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statHp = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statDef = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statCtr = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statAcc = 0;
+        c_CharacterEquip[ServerData.party2_pos].w_statDodge = 0;
         for (int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
         {
             if (c_CharacterEquip[ServerData.party2_pos].weapon_1_code == ItemData.Instance._item_weapon[j].Code)
@@ -376,6 +396,9 @@ public class CharacterManager : MonoBehaviour
                 c_CharacterEquip[ServerData.party2_pos].w_statDodge = ItemData.Instance._item_weapon[j].Stat_Dodge;
 
             }
+        }
+        for (int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
+        {
             if ((c_CharacterEquip[ServerData.party2_pos].weapon_1_code != c_CharacterEquip[ServerData.party2_pos].weapon_2_code) &&
                 (c_CharacterEquip[ServerData.party2_pos].weapon_2_code == ItemData.Instance._item_weapon[j].Code))
             {
@@ -448,6 +471,15 @@ public class CharacterManager : MonoBehaviour
                 Debug.Log("c_CharacterEquip[ServerData.party3_pos].a_statDef =" + c_CharacterEquip[ServerData.party3_pos].a_statDef);
             }
         }
+        c_CharacterEquip[ServerData.party3_pos].w_atkspeed = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statStr = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statDex = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statInt = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statHp = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statDef = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statCtr = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statAcc = 0;
+        c_CharacterEquip[ServerData.party3_pos].w_statDodge = 0;
         for (int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
         {
             if (c_CharacterEquip[ServerData.party3_pos].weapon_1_code == ItemData.Instance._item_weapon[j].Code)
@@ -471,6 +503,9 @@ public class CharacterManager : MonoBehaviour
                 c_CharacterEquip[ServerData.party3_pos].w_statDodge = ItemData.Instance._item_weapon[j].Stat_Dodge;
 
             }
+        }
+        for (int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
+        {
             if ((c_CharacterEquip[ServerData.party3_pos].weapon_1_code != c_CharacterEquip[ServerData.party3_pos].weapon_2_code) &&
                 (c_CharacterEquip[ServerData.party3_pos].weapon_2_code == ItemData.Instance._item_weapon[j].Code))
             {
