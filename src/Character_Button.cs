@@ -98,6 +98,9 @@ public class Character_Button : MonoBehaviour
 	/// </summary>
 	public void But_ALL(GameObject g)
 	{
+		if (but_click)
+			return;
+		but_click = true;
 		g.GetComponent<BoxCollider2D>().enabled = false;
 		StartCoroutine(_But_ALL(g));		
 	}
@@ -107,6 +110,7 @@ public class Character_Button : MonoBehaviour
 		// Arrangement_Crid reads the lists.
 		yield return StartCoroutine (_charMgr._char_card.Set_Char_List());
 		yield return StartCoroutine (_charMgr._char_card.Arrangement_Crid (_charMgr._char_card.rating_ALL, _charMgr._char_card.Not_Charcter_ALL));
+		but_click = false;
 		g.GetComponent<BoxCollider2D>().enabled = true;
 
 		// This tab updates its sprites only after the rebuild; the other three tabs update them
@@ -119,6 +123,9 @@ public class Character_Button : MonoBehaviour
 	
 	public void But_Defender(GameObject g)
 	{
+		if (but_click)
+			return;
+		but_click = true;
 		g.GetComponent<BoxCollider2D>().enabled = false;
 		StartCoroutine(_But_Defender(g));
 		
@@ -131,11 +138,15 @@ public class Character_Button : MonoBehaviour
 	{
 		yield return StartCoroutine (_charMgr._char_card.Set_Char_List());
 		yield return StartCoroutine (_charMgr._char_card.Arrangement_Crid (_charMgr._char_card.rating_Defender, _charMgr._char_card.Not_Charcter_Defender));
+		but_click = false;
 		
 		g.GetComponent<BoxCollider2D>().enabled = true;
 	}
 	public void But_Attackerr(GameObject g)
 	{
+		if (but_click)
+			return;
+		but_click = true;
 		g.GetComponent<BoxCollider2D>().enabled = false;
 		StartCoroutine(_But_Attackerr(g));
 		
@@ -148,12 +159,16 @@ public class Character_Button : MonoBehaviour
 	{
 		yield return StartCoroutine (_charMgr._char_card.Set_Char_List());
 		yield return StartCoroutine (_charMgr._char_card.Arrangement_Crid (_charMgr._char_card.rating_Attacker, _charMgr._char_card.Not_Charcter_Attacker));
+		but_click = false;
 		
 		g.GetComponent<BoxCollider2D>().enabled = true;
 	}
 
 	public void But_Supporter(GameObject g)
 	{
+		if (but_click)
+			return;
+		but_click = true;
 		g.GetComponent<BoxCollider2D>().enabled = false;
 		StartCoroutine(_But_Supporter(g));
 		
@@ -166,6 +181,7 @@ public class Character_Button : MonoBehaviour
 	{
 		yield return StartCoroutine (_charMgr._char_card.Set_Char_List());
 		yield return StartCoroutine (_charMgr._char_card.Arrangement_Crid (_charMgr._char_card.rating_Supporter, _charMgr._char_card.Not_Charcter_Supporter));
+		but_click = false;
 		
 		g.GetComponent<BoxCollider2D>().enabled = true;
 	}
@@ -318,6 +334,8 @@ public class Character_Button : MonoBehaviour
 
 	public void Item_Add_But()
 	{
+		if (click_Item == null)
+			return;
 		string s = "현재 장비를 장착하시겠습니까?";
 		PopUpManager.Instance.ShowPopup(0,null,s,null,null,null,null);
 		PopUpManager.Instance.TwoButOk_envent(GetComponent<Character_Button>(),"Item_add");
@@ -345,6 +363,8 @@ public class Character_Button : MonoBehaviour
 
 	public void Star_But(GameObject g)
 	{
+		if (click_Char == null)
+			return;
 		_charMgr.Set_leader (click_Char.transform.Find("Code_Label").GetComponent<UILabel>().text);
 	}
 }
