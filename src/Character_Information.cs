@@ -295,9 +295,9 @@ public class Character_Information : MonoBehaviour
 		item_accuracy = 0;
 		item_armor = 0;
 		item_speed = 0;
-		// Weapon bonuses are summed only when slot 1 is filled. A weapon in slot 2 alone adds
-		// nothing.
-		if( _weapon_1_code != null )
+		// Weapon bonuses are summed when either weapon slot is filled. A weapon in slot 2 alone
+		// adds its own bonuses.
+		if( _weapon_1_code != null || _weapon_2_code != null )
 		{
 			// Float item stats are truncated by the int casts, but AtkSpeed is added as a float.
 			for( int i = 0;  i < ItemData.Instance._item_weapon.Count; i ++ )
