@@ -24,8 +24,8 @@ public class CreateManager : MonoBehaviour {
 	private int BreakCnt = 0;
 	private int SellCnt = 0;
 	/// <summary>
-	/// Item objects chosen for break or sell. A repeat tap adds the same object again, so Count can
-	/// exceed the number of distinct items.
+	/// Item objects chosen for break or sell. A repeat tap does not add the same object again, so
+	/// Count matches the number of distinct items.
 	/// </summary>
 	private List<GameObject> list_BreakSell_Item = new List<GameObject>();
 	//-------------------------------------------------
@@ -90,14 +90,14 @@ public class CreateManager : MonoBehaviour {
 	{
 		// Marks the slot selected through its parent's "Select" child.
 		gameObject.transform.parent.Find("Select").gameObject.SetActive(true);
-		list_BreakSell_Item.Add(gameObject);
+		if(!list_BreakSell_Item.Contains(gameObject))
+			list_BreakSell_Item.Add(gameObject);
 	}
 
 	public void SelectedItem(GameObject gameObject)
 	{
 		gameObject.SetActive(false);
-		// Removes the sibling "Item", matching the object added in BreakSellTouchItem. Remove
-		// drops only one copy.
+		// Removes the sibling "Item", matching the object added in BreakSellTouchItem.
 		list_BreakSell_Item.Remove(gameObject.transform.parent.Find("Item").gameObject);
 	}
 
@@ -148,11 +148,12 @@ public class CreateManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unhooks itself, so one No press clears only this subscription.
+	/// Unhooks itself and the Yes handler, so one No press clears this confirm's subscriptions.
 	/// </summary>
 	public void BreakSellNoButton()
 	{
 		ButtonManager.NoButtonFunc-=new ButtonManager.NoBtnDel(BreakSellNoButton);
+		ButtonManager.YesButtonFunc-=new ButtonManager.YesBtnDel(BreakSellYesButton);
 	}
 
 	/// <summary>
