@@ -656,10 +656,10 @@ public class EnemyBattleManager : MonoBehaviour
             tweenS.delay    = 0;
 			tweenS.method = UITweener.Method.BounceIn;
 			NewGameSceneMgr.instance._Character[Constants.CharPos_0].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 
-                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp / NewGameSceneMgr.instance.battleMgr.FirstCharAvrg;
+                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[charindex].hp / NewGameSceneMgr.instance.battleMgr.FirstCharAvrg;
             // Damage taken is the bar's full value minus current hp, so FirstCharAvrg 1000 and hp
             // 650 record 350.
-            NewGameSceneMgr.instance.battleMgr.L_AccureTaking = NewGameSceneMgr.instance.battleMgr.FirstCharAvrg - NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp;
+            NewGameSceneMgr.instance.battleMgr.L_AccureTaking = NewGameSceneMgr.instance.battleMgr.FirstCharAvrg - NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[charindex].hp;
         }
         else if (charindex == Constants.CharLocation_1)
         {
@@ -670,8 +670,8 @@ public class EnemyBattleManager : MonoBehaviour
             tweenS.delay    = 0;
 			tweenS.method = UITweener.Method.BounceIn;
 			NewGameSceneMgr.instance._Character[Constants.CharPos_1].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 
-                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp / NewGameSceneMgr.instance.battleMgr.SecondCharAvrg;
-            NewGameSceneMgr.instance.battleMgr.C_AccureTaking = NewGameSceneMgr.instance.battleMgr.SecondCharAvrg - NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp;
+                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[charindex].hp / NewGameSceneMgr.instance.battleMgr.SecondCharAvrg;
+            NewGameSceneMgr.instance.battleMgr.C_AccureTaking = NewGameSceneMgr.instance.battleMgr.SecondCharAvrg - NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[charindex].hp;
 		}
 		else if (charindex == Constants.CharLocation_2)
         {
@@ -682,8 +682,8 @@ public class EnemyBattleManager : MonoBehaviour
             tweenS.delay    = 0;
 			tweenS.method = UITweener.Method.BounceIn;
 			NewGameSceneMgr.instance._Character[Constants.CharPos_2].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 
-                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp / NewGameSceneMgr.instance.battleMgr.ThirdCharAvrg;
-            NewGameSceneMgr.instance.battleMgr.R_AccureTaking = NewGameSceneMgr.instance.battleMgr.ThirdCharAvrg - NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp;
+                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[charindex].hp / NewGameSceneMgr.instance.battleMgr.ThirdCharAvrg;
+            NewGameSceneMgr.instance.battleMgr.R_AccureTaking = NewGameSceneMgr.instance.battleMgr.ThirdCharAvrg - NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[charindex].hp;
 		}
 		
 		// PlayerDieChk runs after the bar update, so a member brought to 0 or below is removed in
@@ -714,7 +714,7 @@ public class EnemyBattleManager : MonoBehaviour
             tweenS.delay    = 0;
 			tweenS.method = UITweener.Method.BounceIn;
             NewGameSceneMgr.instance._Character[Constants.CharPos_0].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 
-                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp / NewGameSceneMgr.instance.battleMgr.FirstCharAvrg;
+                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[DataIndex].hp / NewGameSceneMgr.instance.battleMgr.FirstCharAvrg;
 		}
 		//Char - center
 		if (DataIndex == Constants.CharLocation_1)
@@ -727,7 +727,7 @@ public class EnemyBattleManager : MonoBehaviour
             tweenS.delay    = 0;
 			tweenS.method = UITweener.Method.BounceIn;
             NewGameSceneMgr.instance._Character[Constants.CharPos_1].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 
-                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp / NewGameSceneMgr.instance.battleMgr.SecondCharAvrg;
+                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[DataIndex].hp / NewGameSceneMgr.instance.battleMgr.SecondCharAvrg;
 		}
 		//Char - right
 		if (DataIndex == Constants.CharLocation_2)
@@ -740,7 +740,7 @@ public class EnemyBattleManager : MonoBehaviour
             tweenS.delay    = 0;
 			tweenS.method = UITweener.Method.BounceIn;
 			NewGameSceneMgr.instance._Character[Constants.CharPos_2].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 
-                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[CharNum].hp / NewGameSceneMgr.instance.battleMgr.ThirdCharAvrg;
+                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[DataIndex].hp / NewGameSceneMgr.instance.battleMgr.ThirdCharAvrg;
 		}
 
 		PlayerDieChk();
@@ -929,8 +929,7 @@ public class EnemyBattleManager : MonoBehaviour
 		CancelInvoke("HemorrhageInvoke");
 
 		// CharNum is shared by every condition. The latest application of any condition decides
-		// whose atk later ticks read and whose hp EnemyConditionAtkChk and EnemyAllAttackChk put
-		// on the bar.
+		// whose atk later ticks read.
 		CharNum = CharIndex;
         HemorrhageCnt = hemorrcnt;
 		// Each application adds one stack, up to 5, and shows the matching Cnt_ icon. The tick
@@ -954,7 +953,7 @@ public class EnemyBattleManager : MonoBehaviour
 		{
 			CancelInvoke("HemorrhageInvoke");
 			HemorrhageCnt		= 5;
-			HemorrhageIncrease	= 1;
+			HemorrhageIncrease	= 0;
 			
 			state = State.e_Idle;
 			CharCondiEnd(State.e_Hemorrhage);
@@ -1003,7 +1002,7 @@ public class EnemyBattleManager : MonoBehaviour
 		{
 			CancelInvoke("PoisonInvoke");
             PoisonCnt = 5;
-			PoisonIncrease = 1;
+			PoisonIncrease = 0;
 			
 			state = State.e_Idle;
 			CharCondiEnd(State.e_Poison);
