@@ -545,6 +545,7 @@ public class EnemySkill : MonoBehaviour
             HemorrhageIncrease = 5;
 
         NewGameSceneMgr.instance._Character[Getcharindex(OriIndex)].GetComponent<conditionMgr>().CondiCnt((int)Enums.ConditionType.Condition_Hemorrhage, HemorrhageIncrease);
+        CancelInvoke("HemorrhageInvoke");
         InvokeRepeating("HemorrhageInvoke", 1, 1);
 
         NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].def =
@@ -558,7 +559,7 @@ public class EnemySkill : MonoBehaviour
         // against def 10 removes 15 minus 10, which is 5 hp.
         NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp =
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp -
-            (NewGameSceneMgr.instance.battleMgr.c_BattleEnemy[index].atk * ((float)0.01 * HemorrhageIncrease) -
+            Mathf.Max(0f, NewGameSceneMgr.instance.battleMgr.c_BattleEnemy[index].atk * ((float)0.01 * HemorrhageIncrease) -
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].def);
 
         EnemycondiChk(OriIndex, (int)Enums.ConditionType.Condition_Hemorrhage);
@@ -586,6 +587,7 @@ public class EnemySkill : MonoBehaviour
 
         NewGameSceneMgr.instance._Character[Getcharindex(OriIndex)].GetComponent<conditionMgr>().CondiCnt((int)Enums.ConditionType.Condition_Poison, PoisonIncrease);
         
+        CancelInvoke("PoisonInvoke");
         InvokeRepeating("PoisonInvoke", 1, 1);
     }
     void PoisonInvoke()
@@ -607,20 +609,24 @@ public class EnemySkill : MonoBehaviour
             // Tick damage is atk times 1% per stack, minus def, the same formula as bleed.
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp =
               NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp -
-              (NewGameSceneMgr.instance.battleMgr.c_BattleEnemy[index].atk * ((float)0.01 * PoisonIncrease) -
+              Mathf.Max(0f, NewGameSceneMgr.instance.battleMgr.c_BattleEnemy[index].atk * ((float)0.01 * PoisonIncrease) -
               NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].def);
 
         EnemycondiChk(OriIndex, (int)Enums.ConditionType.Condition_Poison);
     }
 
     /// <summary>
-    /// A single-application condition. While active, repeated calls do nothing, so the hat cut is
-    /// never stacked.
+    /// A single-application condition. While active, repeated calls only keep the tick scheduled, so
+    /// the hat cut is never stacked.
     /// </summary>
     void Freezing()
     {
         if (FreezingIncrease > 0)
+        {
+            if (!IsInvoking("FrezzingInvoke"))
+                InvokeRepeating("FrezzingInvoke", 1, 1);
             return;
+        }
 
         FreezingIncrease++;
 
@@ -658,7 +664,11 @@ public class EnemySkill : MonoBehaviour
     void Burns()
     {
         if (BurnsIncrease > 0)
+        {
+            if (!IsInvoking("BurnsInvoke"))
+                InvokeRepeating("BurnsInvoke", 1, 1);
             return;
+        }
 
         BurnsIncrease++;        
 
@@ -672,6 +682,7 @@ public class EnemySkill : MonoBehaviour
             CancelInvoke("BurnsInvoke");
             BurnsCnt = -1;
             BurnsIncrease = 0;
+            condiEnd(Getcharindex(OriIndex), (int)Enums.ConditionType.Condition_Burns);
         }
         else
         {
@@ -679,7 +690,7 @@ public class EnemySkill : MonoBehaviour
             // against def 10 removes 20 hp.
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp =
                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp -
-               (NewGameSceneMgr.instance.battleMgr.c_BattleEnemy[index].atk * (float)0.1 -
+               Mathf.Max(0f, NewGameSceneMgr.instance.battleMgr.c_BattleEnemy[index].atk * (float)0.1 -
                NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].def);
 
             EnemycondiChk(OriIndex, (int)Enums.ConditionType.Condition_Burns);
@@ -769,7 +780,11 @@ public class EnemySkill : MonoBehaviour
     void Fear()
     {
         if (FearIncrease > 0)
+        {
+            if (!IsInvoking("FearInvoke"))
+                InvokeRepeating("FearInvoke", 1, 1);
             return;
+        }
 
         FearIncrease++;
 
@@ -1122,7 +1137,7 @@ public class EnemySkill : MonoBehaviour
             
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp =
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp -
-            (NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp * AtkPower -
+            Mathf.Max(0f, NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].hp * AtkPower -
             NewGameSceneMgr.instance.battleMgr.c_BattleCharacter[Getcharindex(OriIndex)].def);
         }
     }

@@ -167,6 +167,7 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
+        public static float Max(float a, float b) { return a > b ? a : b; }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
