@@ -526,6 +526,10 @@ public class GameSceneManager : SceneClass {
 					ServerData.user_exp = userexp.need_exp;
 				}
 
+				myfirstChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party1));
+				mysecondChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party2));
+				mythirdChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party3));
+
 				user.Set_Lv_Exp_Update(ServerData.party1, myfirstChar == null ? null : myfirstChar.lv.ToString(), myfirstChar == null ? null : myfirstChar.exp.ToString(),
 									   ServerData.party2, mysecondChar == null ? null : mysecondChar.lv.ToString(), mysecondChar == null ? null : mysecondChar.exp.ToString(),
 									   ServerData.party3, mythirdChar == null ? null : mythirdChar.lv.ToString(), mythirdChar == null ? null : mythirdChar.exp.ToString(), null);
@@ -541,6 +545,8 @@ public class GameSceneManager : SceneClass {
 				myfirstChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party1));
 				mysecondChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party2));
 				mythirdChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party3));
+
+				ItemRewardSet(stagedata);
 
 			} else {
 				UserDataText[0].text = ServerData.nickname;
@@ -740,7 +746,7 @@ public class GameSceneManager : SceneClass {
 		float Rate = 0;
 
 		if (!data.normal_count.Equals(0)) {
-			Rate = UnityEngine.Random.Range(1f, 11f);
+			Rate = UnityEngine.Random.Range(0f, 10f);
 			if (Rate <= (float)data.normal_percent / 10f && ServerData.inventory_material_max_count >= data.normal_count + ServerData.inventory_material_count) {
 				RewardInfo reward = new RewardInfo();
 				reward.name = "item_m_04";
@@ -751,7 +757,7 @@ public class GameSceneManager : SceneClass {
 		}
 
 		if (!data.rare_count.Equals(0)) {
-			Rate = UnityEngine.Random.Range(1f, 11f);
+			Rate = UnityEngine.Random.Range(0f, 10f);
 			if (Rate <= (float)data.rare_percent / 10f && ServerData.inventory_material_max_count >= data.rare_count + ServerData.inventory_material_count) {
 				RewardInfo reward = new RewardInfo();
 				reward.name = "item_m_05";
@@ -762,7 +768,7 @@ public class GameSceneManager : SceneClass {
 		}
 
 		if (!data.hero_count.Equals(0)) {
-			Rate = UnityEngine.Random.Range(1f, 11f);
+			Rate = UnityEngine.Random.Range(0f, 10f);
 			if (Rate <= (float)data.hero_percent / 10f && ServerData.inventory_material_max_count >= data.hero_count + ServerData.inventory_material_count) {
 				RewardInfo reward = new RewardInfo();
 				reward.name = "item_m_06";
@@ -773,7 +779,7 @@ public class GameSceneManager : SceneClass {
 		}
 
 		if (!data.legend_count.Equals(0)) {
-			Rate = UnityEngine.Random.Range(1f, 11f);
+			Rate = UnityEngine.Random.Range(0f, 10f);
 			if (Rate <= (float)data.legend_percent / 10f && ServerData.inventory_material_max_count >= data.legend_count + ServerData.inventory_material_count) {
 				RewardInfo reward = new RewardInfo();
 				if (_iStagenum.Equals(35)) {
@@ -822,7 +828,7 @@ public class GameSceneManager : SceneClass {
 		}
 
 		if (data.weapon_name.Contains("random")) {
-			Rate = UnityEngine.Random.Range(1f, 11f);
+			Rate = UnityEngine.Random.Range(0f, 10f);
 			string[] weapon_str = data.weapon_name.Split('_');
 
 			int index = 0;
@@ -840,7 +846,7 @@ public class GameSceneManager : SceneClass {
 			}
 
 			if (weapon_str.Length.Equals(3)) {
-				Rate = UnityEngine.Random.Range(1f, 11f);
+				Rate = UnityEngine.Random.Range(0f, 10f);
 				if (Rate <= float.Parse(weaponPercent[1]) / 10f && ServerData.inventory_weapon_max_count >= ServerData.inventory_weapon_count + 1) {
 					weapon_list = ItemData.Instance._item_weapon.FindAll(item => item.Grade.Equals(weapon_str[2]));
 					index = UnityEngine.Random.Range(0, weapon_list.Count);
@@ -870,7 +876,7 @@ public class GameSceneManager : SceneClass {
 		}
 
 		if (data.armor_name.Contains("random")) {
-			Rate = UnityEngine.Random.Range(1f, 11f);
+			Rate = UnityEngine.Random.Range(0f, 10f);
 			string[] armor_str = data.armor_name.Split('_');
 
 			int index = 0;
@@ -888,7 +894,7 @@ public class GameSceneManager : SceneClass {
 			}
 
 			if (armor_str.Length.Equals(3)) {
-				Rate = UnityEngine.Random.Range(1f, 11f);
+				Rate = UnityEngine.Random.Range(0f, 10f);
 				if (Rate <= float.Parse(armorPercent[1]) / 10f && ServerData.inventory_armor_max_count >= ServerData.inventory_armor_count + 1) {
 					armor_list = ItemData.Instance._item_armor.FindAll(item => item.rating.Equals(armor_str[2]));
 					index = UnityEngine.Random.Range(0, armor_list.Count);
@@ -904,7 +910,7 @@ public class GameSceneManager : SceneClass {
 
 		if (data.char_percent.Equals(100)) {
 			if (maxEpStage[0].Equals((_iEpisodenum - 1).ToString())) {
-				if (maxEpStage[1].Equals((_iStagenum - 1).ToString())) {
+				if (maxEpStage[1].Equals(_iStagenum.ToString())) {
 					RewardInfo reward = new RewardInfo();
 					reward.name = data.char_name;
 					reward.count = 1;
@@ -1290,15 +1296,15 @@ public class GameSceneManager : SceneClass {
 	//  노트 그룹따라 동작하는 방향
 	public void Left_Down() {
 		if (b_LeftDown.Equals(false))
-			StartCoroutine(Left_Note_Sort());
+			StartCoroutine("Left_Note_Sort");
 	}
 	public void Center_Down() {
 		if (b_CenterDown.Equals(false))
-			StartCoroutine(Center_Note_Sort());
+			StartCoroutine("Center_Note_Sort");
 	}
 	public void Right_Down() {
 		if (b_RightDown.Equals(false))
-			StartCoroutine(Right_Note_Sort());
+			StartCoroutine("Right_Note_Sort");
 	}
 
 	//  그룹 카운팅
@@ -1508,7 +1514,7 @@ public class GameSceneManager : SceneClass {
 			if (Down_Check.Equals(0)) {
 				b_LeftDown = false;
 				if (L_BlockFull.Equals(true)) {
-					StartCoroutine(L_Note_Down());
+					StartCoroutine("L_Note_Down");
 				}
 				break;
 			}
@@ -1538,7 +1544,7 @@ public class GameSceneManager : SceneClass {
 			if (Down_Check.Equals(0)) {
 				b_CenterDown = false;
 				if (C_BlockFull.Equals(true)) {
-					StartCoroutine(C_Note_Down());
+					StartCoroutine("C_Note_Down");
 				}
 				break;
 			}
@@ -1568,7 +1574,7 @@ public class GameSceneManager : SceneClass {
 			if (Down_Check.Equals(0)) {
 				b_RightDown = false;
 				if (R_BlockFull.Equals(true)) {
-					StartCoroutine(R_Note_Down());
+					StartCoroutine("R_Note_Down");
 				}
 				break;
 			}
@@ -1627,16 +1633,16 @@ public class GameSceneManager : SceneClass {
 	}
 
 	public void LeftNoteStop() {
-		StopCoroutine(L_Note_Down());
-		StopCoroutine(Left_Note_Sort());
+		StopCoroutine("L_Note_Down");
+		StopCoroutine("Left_Note_Sort");
 	}
 	public void CenterNoteStop() {
-		StopCoroutine(C_Note_Down());
-		StopCoroutine(Center_Note_Sort());
+		StopCoroutine("C_Note_Down");
+		StopCoroutine("Center_Note_Sort");
 	}
 	public void RightNoteStop() {
-		StopCoroutine(R_Note_Down());
-		StopCoroutine(Right_Note_Sort());
+		StopCoroutine("R_Note_Down");
+		StopCoroutine("Right_Note_Sort");
 	}
 
 	public void L_LongBlockInvokeOff() {
@@ -1759,30 +1765,30 @@ public class GameSceneManager : SceneClass {
 
 	public void NoteDown() {
 		if (!ServerData.party1.Equals(string.Empty)) {
-			StartCoroutine(L_Note_Down());
+			StartCoroutine("L_Note_Down");
 		}
 
 		if (!ServerData.party2.Equals(string.Empty)) {
-			StartCoroutine(C_Note_Down());
+			StartCoroutine("C_Note_Down");
 		}
 
 		if (!ServerData.party3.Equals(string.Empty)) {
-			StartCoroutine(R_Note_Down());
+			StartCoroutine("R_Note_Down");
 		}
 	}
 
 	public void _LNoteDown() {
-		StartCoroutine(L_Note_Down());
+		StartCoroutine("L_Note_Down");
 		b_LeftDown = true;
 	}
 
 	public void _CNoteDown() {
-		StartCoroutine(C_Note_Down());
+		StartCoroutine("C_Note_Down");
 		b_CenterDown = true;
 	}
 
 	public void _RNoteDown() {
-		StartCoroutine(R_Note_Down());
+		StartCoroutine("R_Note_Down");
 		b_RightDown = true;
 	}
 
@@ -1817,6 +1823,7 @@ public class GameSceneManager : SceneClass {
 				}
 			}
 
+			max_ep_stage[0] = Constants.MAX_EP_STAGE.Split('_')[0];
 			if (!PlayerPrefs.HasKey("MaxStKey")) {
 				PlayerPrefs.SetInt("MaxStKey", _iStagenum);
 				Constants.MAX_EP_STAGE = max_ep_stage[0] + '_' + PlayerPrefs.GetInt("MaxStKey").ToString();

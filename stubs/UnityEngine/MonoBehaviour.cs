@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.MonoBehaviour (coroutines, Invoke) and the yield instructions a coroutine waits on.
 using System.Collections;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -9,6 +10,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
 
+        /// <summary>Starts the named coroutine method of this script; StopCoroutine(name) stops it.</summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine co = StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+            if (co != null) co.methodName = methodName;
+            return co;
+        }
+
+        public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
@@ -29,6 +39,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal object waitFor;
         internal float resumeAt;
         internal bool done;
