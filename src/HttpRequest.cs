@@ -125,6 +125,10 @@ public class HttpRequest : DefineClass {
 
 	public IEnumerator _SendData (string url, Dictionary<string, string> param = null, Action<string> callback = null, string method = "POST") {
 		Log("HttpRequest(POST): " + url + "?" + param);
+		if (callback != null) {
+			callbackList.Add(callback);
+			keyList.Add (url);
+		}
 		yield return StartCoroutine (POST (url, param));
 	}
 
