@@ -84,6 +84,10 @@ public class ItemMgr : MonoBehaviour {
 		{
 			ItemSell.SetActive(true);
 		}
+		else
+		{
+			ItemManage.SetActive(true);
+		}
 	}
 
 	/// <summary>
