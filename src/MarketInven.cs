@@ -81,7 +81,7 @@ public class MarketInven : MonoBehaviour
 
     private void ChangeTapData()
     {
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < InvenItemDataList.Count; i++)
         {
             switch (eType)
             {
@@ -118,7 +118,7 @@ public class MarketInven : MonoBehaviour
 
     public void ResetItemCheck()
     {
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < InvenItemDataList.Count; i++)
         {
             InvenItemDataList[i].ResetCheckBox();
         }
