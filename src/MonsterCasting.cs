@@ -33,7 +33,7 @@ public class MonsterCasting : MonoBehaviour {
 	IEnumerator progress(float time)
 	{
 		
-		yield return new WaitForSeconds(Time.deltaTime);
+		yield return null;
 		float rate;
 		// Fill per second is 1/time, so a 2-second cast adds 0.5 per second, about 0.008 per frame
 		// at 60 fps.
