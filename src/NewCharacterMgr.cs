@@ -70,23 +70,23 @@ public class NewCharacterMgr : MonoBehaviour {
 			
 		}
 		
-		// Walks the whole weapon table. A code that is not in the table leaves the stats as they
-		// were.
+		// Walks the whole weapon table. A code that is not in the table adds nothing.
+		ResetWeaponStat(c_CharacterEquip[ServerData.party1_pos]);
 		for(int t = 0; t < ItemData.Instance._item_weapon.Count; t++)
 		{
-			// The first weapon assigns its stats, replacing earlier values.
+			// The first weapon adds its stats to the freshly cleared values.
 			if(c_CharacterEquip[ServerData.party1_pos].weapon_1_code == ItemData.Instance._item_weapon[t].Code)
 			{
-				c_CharacterEquip[ServerData.party1_pos].w_atkspeed = ItemData.Instance._item_weapon[t].AtkSpeed;
+				c_CharacterEquip[ServerData.party1_pos].w_atkspeed += ItemData.Instance._item_weapon[t].AtkSpeed;
 				
-				c_CharacterEquip[ServerData.party1_pos].w_statStr = ItemData.Instance._item_weapon[t].Stat_Str;
-				c_CharacterEquip[ServerData.party1_pos].w_statDex = ItemData.Instance._item_weapon[t].Stat_Dex;
-				c_CharacterEquip[ServerData.party1_pos].w_statInt = ItemData.Instance._item_weapon[t].Stat_Int;
-				c_CharacterEquip[ServerData.party1_pos].w_statHp = ItemData.Instance._item_weapon[t].Stat_HP;
-				c_CharacterEquip[ServerData.party1_pos].w_statDef = ItemData.Instance._item_weapon[t].Stat_Def;
-				c_CharacterEquip[ServerData.party1_pos].w_statCtr = ItemData.Instance._item_weapon[t].Stat_Ctr;
-				c_CharacterEquip[ServerData.party1_pos].w_statAcc = ItemData.Instance._item_weapon[t].Stat_Acc;
-				c_CharacterEquip[ServerData.party1_pos].w_statDodge = ItemData.Instance._item_weapon[t].Stat_Dodge;
+				c_CharacterEquip[ServerData.party1_pos].w_statStr += ItemData.Instance._item_weapon[t].Stat_Str;
+				c_CharacterEquip[ServerData.party1_pos].w_statDex += ItemData.Instance._item_weapon[t].Stat_Dex;
+				c_CharacterEquip[ServerData.party1_pos].w_statInt += ItemData.Instance._item_weapon[t].Stat_Int;
+				c_CharacterEquip[ServerData.party1_pos].w_statHp += ItemData.Instance._item_weapon[t].Stat_HP;
+				c_CharacterEquip[ServerData.party1_pos].w_statDef += ItemData.Instance._item_weapon[t].Stat_Def;
+				c_CharacterEquip[ServerData.party1_pos].w_statCtr += ItemData.Instance._item_weapon[t].Stat_Ctr;
+				c_CharacterEquip[ServerData.party1_pos].w_statAcc += ItemData.Instance._item_weapon[t].Stat_Acc;
+				c_CharacterEquip[ServerData.party1_pos].w_statDodge += ItemData.Instance._item_weapon[t].Stat_Dodge;
 			}
 			
 			// The second weapon adds its stats on top of the first. When both slots hold the same
@@ -128,6 +128,22 @@ public class NewCharacterMgr : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// Clears the summed weapon stats of one slot before the weapon table is walked again.
+	/// </summary>
+	private void ResetWeaponStat(CharacterEquip equip)
+	{
+		equip.w_atkspeed = 0f;
+		equip.w_statStr = 0f;
+		equip.w_statDex = 0f;
+		equip.w_statInt = 0f;
+		equip.w_statHp = 0f;
+		equip.w_statDef = 0f;
+		equip.w_statCtr = 0f;
+		equip.w_statAcc = 0f;
+		equip.w_statDodge = 0f;
+	}
+	
+	/// <summary>
 	/// Same as Party1EquipChk, for the party 2 slot.
 	/// </summary>
 	private void Party2EquipChk(int i)
@@ -160,20 +176,21 @@ public class NewCharacterMgr : MonoBehaviour {
 			
 		}
 		
+		ResetWeaponStat(c_CharacterEquip[ServerData.party2_pos]);
 		for(int t = 0; t < ItemData.Instance._item_weapon.Count; t++)
 		{
 			if(c_CharacterEquip[ServerData.party2_pos].weapon_1_code == ItemData.Instance._item_weapon[t].Code)
 			{
-				c_CharacterEquip[ServerData.party2_pos].w_atkspeed = ItemData.Instance._item_weapon[t].AtkSpeed;
+				c_CharacterEquip[ServerData.party2_pos].w_atkspeed += ItemData.Instance._item_weapon[t].AtkSpeed;
 				
-				c_CharacterEquip[ServerData.party2_pos].w_statStr = ItemData.Instance._item_weapon[t].Stat_Str;
-				c_CharacterEquip[ServerData.party2_pos].w_statDex = ItemData.Instance._item_weapon[t].Stat_Dex;
-				c_CharacterEquip[ServerData.party2_pos].w_statInt = ItemData.Instance._item_weapon[t].Stat_Int;
-				c_CharacterEquip[ServerData.party2_pos].w_statHp = ItemData.Instance._item_weapon[t].Stat_HP;
-				c_CharacterEquip[ServerData.party2_pos].w_statDef = ItemData.Instance._item_weapon[t].Stat_Def;
-				c_CharacterEquip[ServerData.party2_pos].w_statCtr = ItemData.Instance._item_weapon[t].Stat_Ctr;
-				c_CharacterEquip[ServerData.party2_pos].w_statAcc = ItemData.Instance._item_weapon[t].Stat_Acc;
-				c_CharacterEquip[ServerData.party2_pos].w_statDodge = ItemData.Instance._item_weapon[t].Stat_Dodge;
+				c_CharacterEquip[ServerData.party2_pos].w_statStr += ItemData.Instance._item_weapon[t].Stat_Str;
+				c_CharacterEquip[ServerData.party2_pos].w_statDex += ItemData.Instance._item_weapon[t].Stat_Dex;
+				c_CharacterEquip[ServerData.party2_pos].w_statInt += ItemData.Instance._item_weapon[t].Stat_Int;
+				c_CharacterEquip[ServerData.party2_pos].w_statHp += ItemData.Instance._item_weapon[t].Stat_HP;
+				c_CharacterEquip[ServerData.party2_pos].w_statDef += ItemData.Instance._item_weapon[t].Stat_Def;
+				c_CharacterEquip[ServerData.party2_pos].w_statCtr += ItemData.Instance._item_weapon[t].Stat_Ctr;
+				c_CharacterEquip[ServerData.party2_pos].w_statAcc += ItemData.Instance._item_weapon[t].Stat_Acc;
+				c_CharacterEquip[ServerData.party2_pos].w_statDodge += ItemData.Instance._item_weapon[t].Stat_Dodge;
 			}
 			
 			// The second weapon adds on top of the first, and only when its code differs from the
@@ -243,20 +260,21 @@ public class NewCharacterMgr : MonoBehaviour {
 			}
 		}
 		
+		ResetWeaponStat(c_CharacterEquip[ServerData.party3_pos]);
 		for(int t = 0; t < ItemData.Instance._item_weapon.Count; t++)
 		{
 			if(c_CharacterEquip[ServerData.party3_pos].weapon_1_code == ItemData.Instance._item_weapon[t].Code)
 			{
-				c_CharacterEquip[ServerData.party3_pos].w_atkspeed = ItemData.Instance._item_weapon[t].AtkSpeed;
+				c_CharacterEquip[ServerData.party3_pos].w_atkspeed += ItemData.Instance._item_weapon[t].AtkSpeed;
 				
-				c_CharacterEquip[ServerData.party3_pos].w_statStr = ItemData.Instance._item_weapon[t].Stat_Str;
-				c_CharacterEquip[ServerData.party3_pos].w_statDex = ItemData.Instance._item_weapon[t].Stat_Dex;
-				c_CharacterEquip[ServerData.party3_pos].w_statInt = ItemData.Instance._item_weapon[t].Stat_Int;
-				c_CharacterEquip[ServerData.party3_pos].w_statHp = ItemData.Instance._item_weapon[t].Stat_HP;
-				c_CharacterEquip[ServerData.party3_pos].w_statDef = ItemData.Instance._item_weapon[t].Stat_Def;
-				c_CharacterEquip[ServerData.party3_pos].w_statCtr = ItemData.Instance._item_weapon[t].Stat_Ctr;
-				c_CharacterEquip[ServerData.party3_pos].w_statAcc = ItemData.Instance._item_weapon[t].Stat_Acc;
-				c_CharacterEquip[ServerData.party3_pos].w_statDodge = ItemData.Instance._item_weapon[t].Stat_Dodge;
+				c_CharacterEquip[ServerData.party3_pos].w_statStr += ItemData.Instance._item_weapon[t].Stat_Str;
+				c_CharacterEquip[ServerData.party3_pos].w_statDex += ItemData.Instance._item_weapon[t].Stat_Dex;
+				c_CharacterEquip[ServerData.party3_pos].w_statInt += ItemData.Instance._item_weapon[t].Stat_Int;
+				c_CharacterEquip[ServerData.party3_pos].w_statHp += ItemData.Instance._item_weapon[t].Stat_HP;
+				c_CharacterEquip[ServerData.party3_pos].w_statDef += ItemData.Instance._item_weapon[t].Stat_Def;
+				c_CharacterEquip[ServerData.party3_pos].w_statCtr += ItemData.Instance._item_weapon[t].Stat_Ctr;
+				c_CharacterEquip[ServerData.party3_pos].w_statAcc += ItemData.Instance._item_weapon[t].Stat_Acc;
+				c_CharacterEquip[ServerData.party3_pos].w_statDodge += ItemData.Instance._item_weapon[t].Stat_Dodge;
 			}
 			
 			// The second weapon adds on top of the first, and only when its code differs from the
