@@ -125,7 +125,7 @@ public class NewEnemyMgr : MonoBehaviour {
 								Enemy_List.Add(i);
 								CenterBoss = true;
 							}
-							else if(Enemy_List.Count > 0 && EpisodeData.Instance._stage_monster_1[i].solo ==  _gameSceneMgr._Wave 
+							else if(EpisodeData.Instance._stage_monster_1[i].solo ==  _gameSceneMgr._Wave 
 								&& EpisodeData.Instance._stage_monster_1[i].wave_count == 1)
 							{
 								Enemy_List.Clear();
@@ -156,6 +156,11 @@ public class NewEnemyMgr : MonoBehaviour {
 								centerenemyadd(j);
 								CenterBossAdd = true;
 							}
+						}
+						
+						if(!Enemy_List.Exists(e => EpisodeData.Instance._stage_monster_1[e].solo <= 0))
+						{
+							break;
 						}
 						
 						int random_index = 0;
@@ -199,7 +204,7 @@ public class NewEnemyMgr : MonoBehaviour {
 							Enemy_List.Add(i);
 							CenterBoss = true;
 						}
-						else if(Enemy_List.Count > 0 && EpisodeData.Instance._stage_monster_2[i].solo ==  _gameSceneMgr._Wave 
+						else if(EpisodeData.Instance._stage_monster_2[i].solo ==  _gameSceneMgr._Wave 
 							&& EpisodeData.Instance._stage_monster_2[i].wave_count == 1)
 						{
 							Enemy_List.Clear();
@@ -230,6 +235,11 @@ public class NewEnemyMgr : MonoBehaviour {
 							centerenemyadd(j);
 							CenterBossAdd = true;
 						}
+					}
+					
+					if(!Enemy_List.Exists(e => EpisodeData.Instance._stage_monster_2[e].solo <= 0))
+					{
+						break;
 					}
 					
 					int random_index = 0;
@@ -272,7 +282,7 @@ public class NewEnemyMgr : MonoBehaviour {
 							Enemy_List.Add(i);
 							CenterBoss = true;
 						}
-						else if(Enemy_List.Count > 0 && EpisodeData.Instance._stage_monster_3[i].solo ==  _gameSceneMgr._Wave 
+						else if(EpisodeData.Instance._stage_monster_3[i].solo ==  _gameSceneMgr._Wave 
 							&& EpisodeData.Instance._stage_monster_3[i].wave_count == 1)
 						{
 							Enemy_List.Clear();
@@ -303,6 +313,11 @@ public class NewEnemyMgr : MonoBehaviour {
 							centerenemyadd(j);
 							CenterBossAdd = true;
 						}
+					}
+					
+					if(!Enemy_List.Exists(e => EpisodeData.Instance._stage_monster_3[e].solo <= 0))
+					{
+						break;
 					}
 					
 					int random_index = 0;
