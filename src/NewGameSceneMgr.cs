@@ -414,6 +414,10 @@ public class NewGameSceneMgr : SceneClass
                     ServerData.user_exp = User_Level_Exp.need_exp;
                 }
 
+                MyCharacter_Data = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party1));
+                MyCharacter_Data2 = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party2));
+                MyCharacter_Data3 = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party3));
+
                 user.Set_Lv_Exp_Update(ServerData.party1, MyCharacter_Data == null ? null : MyCharacter_Data.lv.ToString(), MyCharacter_Data == null ? null : MyCharacter_Data.exp.ToString(), //1
                                        ServerData.party2, MyCharacter_Data2 == null ? null : MyCharacter_Data2.lv.ToString(), MyCharacter_Data2 == null ? null : MyCharacter_Data2.exp.ToString(), //2
                                        ServerData.party3, MyCharacter_Data3 == null ? null : MyCharacter_Data3.lv.ToString(), MyCharacter_Data3 == null ? null : MyCharacter_Data3.exp.ToString(), //3
@@ -431,6 +435,8 @@ public class NewGameSceneMgr : SceneClass
                 MyCharacter_Data = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party1));
                 MyCharacter_Data2 = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party2));
                 MyCharacter_Data3 = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party3));
+
+                ItemRewardSet(Stage_Reward_Data);
             }
             else
             {
@@ -814,7 +820,7 @@ public class NewGameSceneMgr : SceneClass
         }
         if (data.weapon_name.Contains("random"))
         {
-            FirstRandomNumber = UnityEngine.Random.Range(1f, 11f);
+            FirstRandomNumber = UnityEngine.Random.Range(0f, 10f);
             string[] WeaponNames = data.weapon_name.Split('_');
             int SecRamdomNumber = 0;
             List<ItemData.item_weapon> TempWeapon = new List<ItemData.item_weapon>();
@@ -834,7 +840,7 @@ public class NewGameSceneMgr : SceneClass
             }
             if (WeaponNames.Length.Equals(3))
             {
-                FirstRandomNumber = UnityEngine.Random.Range(1f, 11f);
+                FirstRandomNumber = UnityEngine.Random.Range(0f, 10f);
                 if (FirstRandomNumber <= float.Parse(WeaponArray[1]) / 10f)
                 {
                     if (ServerData.inventory_weapon_max_count >= ServerData.inventory_weapon_count + 1)
@@ -876,7 +882,7 @@ public class NewGameSceneMgr : SceneClass
         }
         if (data.armor_name.Contains("random"))
         {
-            FirstRandomNumber = UnityEngine.Random.Range(1f, 11f);
+            FirstRandomNumber = UnityEngine.Random.Range(0f, 10f);
             string[] ArmorNames = data.armor_name.Split('_');
             int SecRamdomNumber = 0;
             List<ItemData.item_armor> TempArmor = new List<ItemData.item_armor>();
@@ -896,7 +902,7 @@ public class NewGameSceneMgr : SceneClass
             }
             if (ArmorNames.Length.Equals(3))
             {
-                FirstRandomNumber = UnityEngine.Random.Range(1f, 11f);
+                FirstRandomNumber = UnityEngine.Random.Range(0f, 10f);
                 if (FirstRandomNumber <= float.Parse(ArmorArray[1]) / 10f)
                 {
                     if (ServerData.inventory_armor_max_count >= ServerData.inventory_armor_count + 1)
@@ -1116,7 +1122,7 @@ public class NewGameSceneMgr : SceneClass
                     if (int.Parse(TempStage_Spl[1]) <= _iStagenum)
                     {
                         PlayerPrefs.SetInt("MaxStKey", _iStagenum);
-                        Constants.MAX_EP_STAGE = TempStage_Spl[0] + "_" + PlayerPrefs.GetInt("MaxStKey").ToString();
+                        Constants.MAX_EP_STAGE = PlayerPrefs.GetInt("MaxEpKey").ToString() + "_" + PlayerPrefs.GetInt("MaxStKey").ToString();
                     }
                 }
             }
@@ -1256,6 +1262,7 @@ public class NewGameSceneMgr : SceneClass
             }
             ResultState = 2;
             GotoResult();
+            return;
         }
         if (!_Enemy[0].activeSelf && !_Enemy[1].activeSelf && !_Enemy[2].activeSelf && !_Enemy[3].activeSelf && !_Enemy[4].activeSelf && !_Enemy[5].activeSelf)
         {
