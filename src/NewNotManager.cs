@@ -565,7 +565,7 @@ public class NewNotManager : MonoBehaviour
                             // Pair below, this pair, and the next note counted 2: this note joins
                             // the lower pair to make three, and the next note is reset to a
                             // single. Example: GroupCont 2, 2, 2 at i-1, i, i+1 becomes 3, 3, 1.
-                            if (i + 1 < Center_Note.Count && Center_Note[i].PreNote.GroupCont.Equals(2) && Center_Note[i + 1].GroupCont.Equals(2))
+                            if (i + 1 < Center_Note.Count && Center_Note[i].PreNote.PreNote != null && Center_Note[i].PreNote.GroupCont.Equals(2) && Center_Note[i + 1].GroupCont.Equals(2))
                             {//난 2개 뒤에꺼도 2개 전에것이 2개면 셋으로 합쳐진다 성립조건(i를 fadeout 시킴)                                                          
                                 Center_Note[i].GroupImg.enabled = false;
 
@@ -720,7 +720,7 @@ public class NewNotManager : MonoBehaviour
                         }
                         else
                         {//꼭대기 노트 합쳐 3개 되고
-                            if (i + 1 < Left_Note.Count && Left_Note[i].PreNote.GroupCont.Equals(2) && Left_Note[i + 1].GroupCont.Equals(2))
+                            if (i + 1 < Left_Note.Count && Left_Note[i].PreNote.PreNote != null && Left_Note[i].PreNote.GroupCont.Equals(2) && Left_Note[i + 1].GroupCont.Equals(2))
                             {//난 2개 뒤에꺼도 2개 전에것이 2개면 셋으로 합쳐진다 성립조건(i를 fadeout 시킴)                                                          
                                 Left_Note[i].GroupImg.enabled = false;
 
@@ -867,7 +867,7 @@ public class NewNotManager : MonoBehaviour
                         }
                         else
                         {//꼭대기 노트 합쳐 3개 되고
-                            if (i + 1 < Right_Note.Count && Right_Note[i].PreNote.GroupCont.Equals(2) && Right_Note[i + 1].GroupCont.Equals(2))
+                            if (i + 1 < Right_Note.Count && Right_Note[i].PreNote.PreNote != null && Right_Note[i].PreNote.GroupCont.Equals(2) && Right_Note[i + 1].GroupCont.Equals(2))
                             {//난 2개 뒤에꺼도 2개 전에것이 2개면 셋으로 합쳐진다 성립조건(i를 fadeout 시킴)                                                          
                                 Right_Note[i].GroupImg.enabled = false;
 
