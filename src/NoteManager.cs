@@ -25,16 +25,16 @@ public class NoteManager : MonoBehaviour {
 	private List<GameObject> list_Center_Long_Note = new List<GameObject> ();
 	private List<GameObject> list_Right_Long_Note = new List<GameObject> ();
 
-	GameObject L_Skill_0= new GameObject ();
-	GameObject L_Skill_1= new GameObject ();
-	GameObject C_Skill_0= new GameObject ();
-	GameObject C_Skill_1= new GameObject ();
-	GameObject R_Skill_0= new GameObject ();
-	GameObject R_Skill_1= new GameObject ();
+	GameObject L_Skill_0;
+	GameObject L_Skill_1;
+	GameObject C_Skill_0;
+	GameObject C_Skill_1;
+	GameObject R_Skill_0;
+	GameObject R_Skill_1;
 
 	/// <summary>
 	/// Builds each lane's pools only when that party slot string is non-empty. Lanes with no member
-	/// keep empty lists and bare skill objects.
+	/// keep empty lists and null skill fields.
 	/// </summary>
 	public void Init(GameSceneManager mgr){
 		gameMgr = mgr;
@@ -56,7 +56,7 @@ public class NoteManager : MonoBehaviour {
 	/// </summary>
 	void LeftNotePool(){
 		// A skill gets a block only when it has a name and a cooldown above zero. Otherwise
-		// L_Skill_0 keeps the empty GameObject from its field initializer.
+		// L_Skill_0 stays null.
 		if (gameMgr.characterMgr.c_Character [Constants.CharPos_0].Skill_0 != null && gameMgr.characterMgr.c_Character [Constants.CharPos_0].SkillCollTime_0 > 0) {
 			DefineClass.Log ("gameMgr.characterMgr.c_Character[Constants.CharPos_0].Skill_0_Type = " + gameMgr.characterMgr.c_Character [Constants.CharPos_0].Skill_0_Type);
 			// "캐스팅" skills use the casting prefab, which has the hold gauge that L_LongInvokeOn
@@ -64,7 +64,7 @@ public class NoteManager : MonoBehaviour {
 			if (gameMgr.characterMgr.c_Character [Constants.CharPos_0].Skill_0_Type == "캐스팅") {
 				DefineClass.Log ("gameMgr.characterMgr.c_Character[Constants.CharPos_0].Skill_0_Type = " + gameMgr.characterMgr.c_Character [Constants.CharPos_0].Skill_0_Type);
 				// The prefab is chosen only for CharType "ATK", "DEF" or "SUP". Any other value
-				// leaves L_Skill_0 as the placeholder object, which has no Note component.
+				// leaves L_Skill_0 without a block.
 				if (gameMgr.characterMgr.c_Character [Constants.CharPos_0].CharType == "ATK") {
 					L_Skill_0 = (GameObject)Instantiate (Resources.Load ("Prefabs/ATK_Skill_casting"));
 				}
@@ -692,9 +692,9 @@ public class NoteManager : MonoBehaviour {
 					L_Skill_0.SetActive (true);
 					gameMgr.left_Note_location [z] = L_Skill_0;
 					// A casting skill fills two slots, z and z + 1, so the next block lands below
-					// it. The second slot is written only when z < 4. At index 4 the casting block
-					// takes one slot, and that slot is not checked for being empty.
-					if(gameMgr.characterMgr.c_Character[Constants.CharPos_0].Skill_0_Type == "캐스팅" && z < 4)gameMgr.left_Note_location[z + 1] = L_Skill_0;
+					// it. The second slot is written only when z < 4 and that slot is empty. At index 4
+					// the casting block takes one slot.
+					if(gameMgr.characterMgr.c_Character[Constants.CharPos_0].Skill_0_Type == "캐스팅" && z < 4 && gameMgr.left_Note_location[z + 1] == null)gameMgr.left_Note_location[z + 1] = L_Skill_0;
 				}
 			}else if(Note_Type == 4){
 				int z = -1;
@@ -708,7 +708,7 @@ public class NoteManager : MonoBehaviour {
 					L_Skill_1.GetComponent<Note>().IndexNum = z;
 					L_Skill_1.SetActive(true);
 					gameMgr.left_Note_location[z] = L_Skill_1;
-					if(gameMgr.characterMgr.c_Character[Constants.CharPos_0].Skill_1_Type == "캐스팅" && z < 4)gameMgr.left_Note_location[z + 1] = L_Skill_1;
+					if(gameMgr.characterMgr.c_Character[Constants.CharPos_0].Skill_1_Type == "캐스팅" && z < 4 && gameMgr.left_Note_location[z + 1] == null)gameMgr.left_Note_location[z + 1] = L_Skill_1;
 				}
 			}
 		}else if(Down_Pos == 1){
@@ -792,7 +792,7 @@ public class NoteManager : MonoBehaviour {
 					C_Skill_0.GetComponent<Note>().IndexNum = z;
 					C_Skill_0.SetActive(true);
 					gameMgr.center_Note_location[z] = C_Skill_0;
-					if(gameMgr.characterMgr.c_Character[Constants.CharPos_1].Skill_0_Type == "캐스팅" && z < 4)gameMgr.center_Note_location[z + 1] = C_Skill_0;
+					if(gameMgr.characterMgr.c_Character[Constants.CharPos_1].Skill_0_Type == "캐스팅" && z < 4 && gameMgr.center_Note_location[z + 1] == null)gameMgr.center_Note_location[z + 1] = C_Skill_0;
 				}
 			}else if(Note_Type == 4){
 				int z = -1;
@@ -806,7 +806,7 @@ public class NoteManager : MonoBehaviour {
 					C_Skill_1.GetComponent<Note>().IndexNum = z;
 					C_Skill_1.SetActive(true);
 					gameMgr.center_Note_location[z] = C_Skill_1;
-					if(gameMgr.characterMgr.c_Character[Constants.CharPos_1].Skill_1_Type == "캐스팅" && z < 4)gameMgr.center_Note_location[z + 1] = C_Skill_1;
+					if(gameMgr.characterMgr.c_Character[Constants.CharPos_1].Skill_1_Type == "캐스팅" && z < 4 && gameMgr.center_Note_location[z + 1] == null)gameMgr.center_Note_location[z + 1] = C_Skill_1;
 				}
 			}
 		}else if(Down_Pos == 2){
@@ -886,7 +886,7 @@ public class NoteManager : MonoBehaviour {
 					R_Skill_0.GetComponent<Note>().IndexNum = z;
 					R_Skill_0.SetActive(true);
 					gameMgr.right_Note_location[z] = R_Skill_0;
-					if(gameMgr.characterMgr.c_Character[Constants.CharPos_2].Skill_0_Type == "캐스팅" && z < 4)gameMgr.right_Note_location[z + 1] = R_Skill_0;
+					if(gameMgr.characterMgr.c_Character[Constants.CharPos_2].Skill_0_Type == "캐스팅" && z < 4 && gameMgr.right_Note_location[z + 1] == null)gameMgr.right_Note_location[z + 1] = R_Skill_0;
 				}
 			}else if(Note_Type == 4){
 				int z = -1;
@@ -900,7 +900,7 @@ public class NoteManager : MonoBehaviour {
 					R_Skill_1.GetComponent<Note>().IndexNum = z;
 					R_Skill_1.SetActive(true);
 					gameMgr.right_Note_location[z] = R_Skill_1;
-					if(gameMgr.characterMgr.c_Character[Constants.CharPos_2].Skill_1_Type == "캐스팅" && z < 4)gameMgr.right_Note_location[z + 1] = R_Skill_1;
+					if(gameMgr.characterMgr.c_Character[Constants.CharPos_2].Skill_1_Type == "캐스팅" && z < 4 && gameMgr.right_Note_location[z + 1] == null)gameMgr.right_Note_location[z + 1] = R_Skill_1;
 				}
 			}
 
