@@ -56,8 +56,7 @@ public class PopUpManager : MonoBehaviour
 		// another pop-up sets it.
 		setPopupState( null );
 
-		// Kept until replaced; ChoiceYes calls it with true every time it runs, not only after
-		// this pop-up.
+		// Kept until ChoiceYes next runs, which calls it once with true and then clears it.
 		show_introOk = _ok;
 
 	}
@@ -241,7 +240,9 @@ public class PopUpManager : MonoBehaviour
 
 		// No handler is registered until show_intro has been called once.
 		if( show_introOk != null ){
-			show_introOk(true);
+			Action<bool> introOk = show_introOk;
+			show_introOk = null;
+			introOk(true);
 		}
 
 	}
