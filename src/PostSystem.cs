@@ -220,22 +220,24 @@ public class PostSystem : Page
     {
         // Local balances change only after the server call returns. Only the first positive field
         // among gold, dia and summoner is added.
-        yield return StartCoroutine(user.Set_Post_My(selectNode));
+        JSONNode node = selectNode;
+        GameObject obj = selectObject;
+        yield return StartCoroutine(user.Set_Post_My(node));
 
-        if (selectNode["gold"].AsInt > 0)
+        if (node["gold"].AsInt > 0)
         {
-            ServerData.gold += selectNode["gold"].AsInt;
+            ServerData.gold += node["gold"].AsInt;
         }
-        else if (selectNode["dia"].AsInt > 0)
+        else if (node["dia"].AsInt > 0)
         {
-            ServerData.dia += selectNode["dia"].AsInt;
+            ServerData.dia += node["dia"].AsInt;
         }
-        else if (selectNode["summoner"].AsInt > 0)
+        else if (node["summoner"].AsInt > 0)
         {
-            ServerData.summoner += selectNode["summoner"].AsInt;
+            ServerData.summoner += node["summoner"].AsInt;
         }
 
-        Destroy(selectObject);
+        Destroy(obj);
 
         // Destroy takes effect at the end of the frame. Waiting lets Reposition leave out the
         // removed row.
