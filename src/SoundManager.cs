@@ -135,10 +135,12 @@ public class SoundManager : MonoBehaviour
             sfxListId = PreloadSFX(soundName);
         }
 
-        // Searches forward for an idle source and wraps at 100. If all 100 are playing, this never
-        // ends.
-        while (sfxSource[sfxIndex].GetComponent<AudioSource>().isPlaying == true)
+        // Searches forward for an idle source and wraps at 100. If all 100 are playing, it stops
+        // after one full pass and reuses the source it ends on.
+        int searched = 0;
+        while (sfxSource[sfxIndex].GetComponent<AudioSource>().isPlaying == true && searched < SFX_BUFFER_COUNT)
         {
+            searched++;
             sfxIndex++;
             if (sfxIndex >= SFX_BUFFER_COUNT) sfxIndex = 0;
         }
@@ -167,10 +169,9 @@ public class SoundManager : MonoBehaviour
 
     public void AllPlaySFX()
     {
-        // Calls Play on all 100 sources, so any source with a clip restarts from its start, not
-        // from where it paused.
+        // Unpauses all 100 sources, so paused effects continue from where they paused.
         for (int i = 0; i < sfxSource.Length; i++)
-            sfxSource[i].Play();
+            sfxSource[i].UnPause();
     }
 
     public void StopSFX(int _sfxIndex)
@@ -199,11 +200,10 @@ public class SoundManager : MonoBehaviour
     public void ResumeBGM()
     {
         if (isPaused == false) return;
-        isPaused = false;
 
-        // isPaused is cleared before the useBGM check, so a later ResumeBGM returns early even
-        // though music is still stopped.
+        // With music off, isPaused stays set, so a later ResumeBGM can still start the music.
         if (useBGM == false) return;
+        isPaused = false;
 
         bgmSource.time = bgmTime;
 
@@ -309,10 +309,10 @@ public class SoundManager : MonoBehaviour
         bgmSource.GetComponent<AudioSource>().clip = bgmList[bgmListId].audioClip;
 
         // If paused or music is off, only the clip is set; ResumeBGM plays it later.
+        bgmTime = 0f;
         if (isPaused == false && useBGM == true)
         {
             bgmSource.time = 0f;
-            bgmTime = 0f;
 
             isBGMPlaying = true;
             bgmSource.Play();

@@ -82,6 +82,11 @@ namespace UnityEngine
             playing = false;
         }
 
+        public void UnPause()
+        {
+            if (!playing && pausedTime > 0f) Play();
+        }
+
         public void Stop()
         {
             playing = false;
