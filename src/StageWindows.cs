@@ -637,9 +637,12 @@ public class StageWindows : SceneClass
                     }
                 }
             }
-            ItemGrid.AddChild(item);
-            item.localScale = Vector3.one;
-            item.localPosition = Vector3.zero;
+            if (item != null)
+            {
+                ItemGrid.AddChild(item);
+                item.localScale = Vector3.one;
+                item.localPosition = Vector3.zero;
+            }
         }
 
         // Each element reward shows a single icon at 95 by 95 whenever its count is nonzero,
