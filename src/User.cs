@@ -2659,6 +2659,7 @@ public class User : DefineClass
     IEnumerator _Get_inventory_puzzle()
     {
         string _url = DefineClass.PROJECT_URL + "/Inventory/Get_puzzle";
+        BeginsData.Instance._inventorData._character_puzzle.Clear();
         string _param = "user_id=" + userId;
         base.StartCoroutine(httpRequest._SendData(_url, _param, (string result) =>
         {
