@@ -74,6 +74,7 @@ public class BattleTests
         Game.Run("wait 120");
         string screen = Game.Screen;
         Assert.Contains("ResultPopup/back/EpStageNum_Label: 스테이지1", screen);
+        Assert.Contains("Top/Wave: 1 / 2", screen);
         Assert.Equal("STAGE FAIL", NewGameSceneMgr.instance.StageClearImg.spriteName);
         Assert.Equal(new[] { 0f, 0f, 0f }, Battle.c_BattleCharacter.Select(c => c.hp));
         Assert.Equal("0_0", Game.User.MaxEpStage);
@@ -116,6 +117,7 @@ public class BattleTests
         Assert.Contains("ResultItem/Exp: 20/150", screen);
         Assert.Contains("ResultItem/BoostGold: [ffc445]+ 150[-] Gold", screen);
         Assert.Contains("ResultItem/Char1/CharLv: Lv.2", screen);
+        Assert.Equal(15f / 50f, NewGameSceneMgr.instance._FirstChar.transform.Find("Exp_Bar").GetComponent<UISprite>().fillAmount, 3);
         Assert.Contains("ItemName: 골드 450", screen);
         var user = Game.User;
         Assert.Equal(new object[] { gold + 450, 2, 20, "0_1" }, new object[] { user.Gold, user.Level, user.Exp, user.MaxEpStage });
@@ -127,6 +129,19 @@ public class BattleTests
         Game.Run("send ResultInfoMgr NextStage", "wait 2");
         Assert.Equal("GameScene", Player.SceneName);
         Assert.Contains("StartPopup/EpStageInfoback/Stage: 스테이지2", Game.Screen);
+    }
+
+    [Fact]
+    public void J19_AtTheTopLevelAWinStillStoresHeroExpAndDrops()
+    {
+        EnterStage(1, u =>
+        {
+            u.Level = 30;
+            u.Character("character_001_D_N").Exp = 30;
+        });
+        string screen = Fight(60);
+        Assert.Contains("ItemName: 골드 300", screen);
+        Assert.Equal(new[] { 2, 15 }, new[] { Game.User.Character("character_001_D_N").Lv, Game.User.Character("character_001_D_N").Exp });
     }
 
     [Fact]
@@ -200,6 +215,15 @@ public class BattleTests
         float before = enemy.hp;
         Battle.shortCharAttack(Constants.CharLocation_0, 1);
         Assert.Equal(before, enemy.hp);
+    }
+
+    [Fact]
+    public void AnOffHandAddsItsStatsWhereverItStandsInTheWeaponTable()
+    {
+        var mgr = EnterStage(1, u => u.Character("character_002_S_N").Weapon2Code = "weapon_shield_01");
+        mgr.characterMgr.Init(mgr); // again, now that the scene's weapon table has arrived
+        var equip = mgr.characterMgr.c_CharacterEquip.First(e => e != null && e.weapon_2_code == "weapon_shield_01");
+        Assert.Equal(new[] { 50f, 10f, 2f }, new[] { equip.w_statHp, equip.w_statDef, equip.w_atkspeed });
     }
 
     [Fact]
@@ -284,6 +308,7 @@ public class BattleTests
     [Theory]
     [InlineData(Enums.ConditionType.Condition_Sturn, "c_stun")]
     [InlineData(Enums.ConditionType.Condition_Fear, "c_fear")]
+    [InlineData(Enums.ConditionType.Condition_Burns, "c_burn")]
     public void AnEnemyConditionShowsOnItsTargetUntilItsTimeRunsOut(Enums.ConditionType condition, string icon)
     {
         EnterStage();

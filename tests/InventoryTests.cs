@@ -226,6 +226,14 @@ public class InventoryTests
     }
 
     [Fact]
+    public void AShieldAloneInTheSecondSlotAddsToTheShownStats()
+    {
+        Enter("CharButton", u => GameServer.Equip(Hero(u, "character_010_D_R"), Game.Server.AddWeapon(u, "weapon_shield_02"), 2));
+        Game.Run(FirstCard, "send Character_Button Character_Card_Information_But", "wait 1");
+        Assert.Matches(@"health_label: \[ffb445\]\d+\[0B871AFF\]\(\+120\)", Game.Screen);
+    }
+
+    [Fact]
     public void APartyHeroIsNotDecomposedAndTheLastHeroIsNamedSo()
     {
         Enter("CharButton", u => { });
@@ -249,6 +257,10 @@ public class InventoryTests
             "send Character_Button Character_Card_Information_But", "send Character_Button Character_Card_Disintegration_But", "wait 0.5");
         Assert.DoesNotContain("_label", Game.Screen.ToLower());
         Assert.Contains("char_name: 레온", Game.Screen);
+
+        Game.Run(FirstCard, "send Character_Button Character_Card_Information_But", "wait 1", "send Character_Button Inventory_But", "wait 0.5",
+            "send Character_Button Item_Add_But");
+        Assert.DoesNotContain("현재 장비를 장착하시겠습니까?", Game.Screen);
     }
 
     [Fact]

@@ -119,6 +119,8 @@ public class LobbyTests
         var sound = GameManager.Instance.bdFramework.soundManager;
         Assert.False(sound.useBGM || sound.useSound);
         Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { "BGM", "SFX", "NOTICE", "EVENT" }.Select(k => PlayerPrefs.GetInt(k)));
+        Game.Run("send LobbyManager OnApplicationPause true", "send LobbyManager OnApplicationPause false", "send OptionPopup BtnBGMOn");
+        Assert.True(sound.isBGMPlaying);
         Game.Run("send OptionPopup help", "wait 0.5");
         Assert.True(Shown("help_1"));
         Game.Run("send Help end", "send CoinDataManager BtnOption", "wait 0.5", "send OptionPopup OnClickLogout", "wait 0.5");
