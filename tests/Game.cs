@@ -58,6 +58,11 @@ public static class Game
 
     public static string Screen { get { return Commands.Show(); } }
 
+    static int users;
+
+    /// <summary>A number no other user of this run has, to make nicknames that the server takes.</summary>
+    public static int Serial { get { return ++users; } }
+
     /// <summary>Past the splash, agrees to the terms and signs in as a guest.</summary>
     public static string SignInAsGuest()
     {

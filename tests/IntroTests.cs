@@ -77,7 +77,7 @@ public class IntroTests
     [Fact]
     public void NicknameChecksGiveTheirMessages()
     {
-        Game.EnterLobby("선배" + System.DateTime.Now.Ticks % 100000);
+        Game.EnterLobby("선배" + Game.Serial);
         string taken = Game.User.Nickname;
         Game.Start();
         Game.SignInAsGuest();
@@ -97,7 +97,7 @@ public class IntroTests
     [Fact]
     public void AGoodNicknameIsStoredAndTheLobbyShowsTheUser()
     {
-        string nick = "용사" + System.DateTime.Now.Ticks % 100000;
+        string nick = "용사" + Game.Serial;
         Game.EnterLobby(nick);
         Assert.Equal("LobbyScene", Player.SceneName);
         var user = Game.User;
@@ -116,7 +116,7 @@ public class IntroTests
     [Fact]
     public void ATapReachesWhatTheScenePlacesNeverTheFrameworkTheCodeMakes()
     {
-        Game.EnterLobby("탭" + System.DateTime.Now.Ticks % 100000);
+        Game.EnterLobby("탭" + Game.Serial);
         int dia = Game.User.Dia;
         Assert.Equal("no object User", Game.Run("send User Set_MyGold 0 1000 0", "wait 1"));
         Assert.Equal(dia, Game.User.Dia);

@@ -11,7 +11,7 @@ public class InventoryTests
     /// <summary>A new user in the lobby, given what setup adds on the server, then taken to a scene by a lobby button.</summary>
     static void Enter(string button, Action<UserState> setup)
     {
-        Game.EnterLobby("가방" + DateTime.Now.Ticks % 100000);
+        Game.EnterLobby("가방" + Game.Serial);
         lock (Game.Server.Sync) setup(Game.User);
         Game.Run("send LobbyManager " + button, "wait 3");
     }

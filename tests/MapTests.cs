@@ -11,7 +11,7 @@ public class MapTests
     /// <summary>A new user in the lobby, with these friends (nickname, seconds of rest left) made on the server.</summary>
     static UserState Lobby(params object[] friends)
     {
-        Game.EnterLobby("지도" + DateTime.Now.Ticks % 100000);
+        Game.EnterLobby("지도" + Game.Serial);
         UserState u = Game.User;
         lock (Game.Server.Sync)
         {

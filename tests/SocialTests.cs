@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>J35-J38: friends and mail (social), the player market (Market) and the PvP list (pvpScene).</summary>
 public class SocialTests
 {
-    static string Nick(string prefix) { return prefix + DateTime.Now.Ticks % 100000; }
+    static string Nick(string prefix) { return prefix + Game.Serial; }
 
     /// <summary>A tap on a button that carries a SubEventTrigger: press, release, click, then its tween.</summary>
     static string[] Tap(string button)
