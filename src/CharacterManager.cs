@@ -253,15 +253,7 @@ public class CharacterManager : MonoBehaviour
         // The weapon totals are cleared first, then weapon_1 values are assigned and weapon_2
         // values are added in a second loop, so table order does not matter. If both codes are
         // equal, the off-hand is skipped so the same weapon is not counted twice.
-        c_CharacterEquip[ServerData.party1_pos].w_atkspeed = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statStr = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statDex = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statInt = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statHp = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statDef = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statCtr = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statAcc = 0;
-        c_CharacterEquip[ServerData.party1_pos].w_statDodge = 0;
+        ResetWeaponStat(c_CharacterEquip[ServerData.party1_pos]);
         for( int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
         {
             if( c_CharacterEquip[ServerData.party1_pos].weapon_1_code == ItemData.Instance._item_weapon[j].Code)
@@ -338,6 +330,22 @@ public class CharacterManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Clears the summed weapon stats of one slot before the weapon table is walked again.
+    /// </summary>
+    private void ResetWeaponStat(CharacterEquip equip)
+    {
+        equip.w_atkspeed = 0;
+        equip.w_statStr = 0;
+        equip.w_statDex = 0;
+        equip.w_statInt = 0;
+        equip.w_statHp = 0;
+        equip.w_statDef = 0;
+        equip.w_statCtr = 0;
+        equip.w_statAcc = 0;
+        equip.w_statDodge = 0;
+    }
+
     private void Party2EquipChk(int i)
     {
         if (BeginsData.Instance._inventorData._character[i].code == c_Character[ServerData.party2_pos].code)
@@ -364,15 +372,7 @@ public class CharacterManager : MonoBehaviour
                 Debug.Log("c_CharacterEquip[ServerData.party2_pos].a_statDef =" + c_CharacterEquip[ServerData.party2_pos].a_statDef);
             }
         }
-        c_CharacterEquip[ServerData.party2_pos].w_atkspeed = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statStr = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statDex = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statInt = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statHp = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statDef = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statCtr = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statAcc = 0;
-        c_CharacterEquip[ServerData.party2_pos].w_statDodge = 0;
+        ResetWeaponStat(c_CharacterEquip[ServerData.party2_pos]);
         for (int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
         {
             if (c_CharacterEquip[ServerData.party2_pos].weapon_1_code == ItemData.Instance._item_weapon[j].Code)
@@ -471,15 +471,7 @@ public class CharacterManager : MonoBehaviour
                 Debug.Log("c_CharacterEquip[ServerData.party3_pos].a_statDef =" + c_CharacterEquip[ServerData.party3_pos].a_statDef);
             }
         }
-        c_CharacterEquip[ServerData.party3_pos].w_atkspeed = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statStr = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statDex = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statInt = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statHp = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statDef = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statCtr = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statAcc = 0;
-        c_CharacterEquip[ServerData.party3_pos].w_statDodge = 0;
+        ResetWeaponStat(c_CharacterEquip[ServerData.party3_pos]);
         for (int j = 0; j < ItemData.Instance._item_weapon.Count; j++)
         {
             if (c_CharacterEquip[ServerData.party3_pos].weapon_1_code == ItemData.Instance._item_weapon[j].Code)
