@@ -541,11 +541,6 @@ public class GameSceneManager : SceneClass {
 				UserDataText[3].text = string.Format("{0}{1}{2}", "[ffc445]+ ", stagedata.user_exp, "[-] EXP");
 				UserDataText[4].text = string.Format("{0}{1}{2}", "[ffc445]+ ", stagedata.gold, "[-] Gold");
 
-
-				myfirstChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party1));
-				mysecondChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party2));
-				mythirdChar = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party3));
-
 				ItemRewardSet(stagedata);
 
 			} else {

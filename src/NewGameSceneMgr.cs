@@ -432,10 +432,6 @@ public class NewGameSceneMgr : SceneClass
                 UserDataText[3].text = "[ffc445]+ " + Stage_Reward_Data.user_exp + "[-] " + "EXP";
                 UserDataText[4].text = "[ffc445]+ " + Stage_Reward_Data.gold + "[-] " + "Gold";
 
-                MyCharacter_Data = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party1));
-                MyCharacter_Data2 = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party2));
-                MyCharacter_Data3 = BeginsData.Instance._inventorData._character.Find(item => item.code.Equals(ServerData.party3));
-
                 ItemRewardSet(Stage_Reward_Data);
             }
             else
