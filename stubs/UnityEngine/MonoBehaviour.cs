@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.MonoBehaviour (coroutines, Invoke) and the yield instructions a coroutine waits on.
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,7 +12,7 @@ namespace UnityEngine
         /// <summary>Starts the named coroutine method of this script; StopCoroutine(name) stops it.</summary>
         public Coroutine StartCoroutine(string methodName)
         {
-            Coroutine co = StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+            Coroutine co = StartCoroutine(Messages.Call(this, methodName) as IEnumerator);
             if (co != null) co.methodName = methodName;
             return co;
         }
