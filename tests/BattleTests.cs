@@ -17,12 +17,10 @@ public class BattleTests
             "wait 1", "send MapControl StageInfoButtons Next_Button", "wait 8" };
     }
 
-    static int players;
-
     /// <summary>A new user (its stored state changed by seed, then signed in again) in battle on stage 1-n.</summary>
     static NewGameSceneMgr EnterStage(int stage = 1, Action<UserState> seed = null)
     {
-        Game.EnterLobby("용병" + ++players);
+        Game.EnterLobby("용병" + Game.Serial);
         if (seed != null)
         {
             lock (Game.Server.Sync) seed(Game.User);
