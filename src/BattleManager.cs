@@ -2356,6 +2356,8 @@ public class BattleManager : MonoBehaviour {
                         } else {
                             C_HPrecovery();
                         }
+                    } else {
+                        R_HPrecovery();
                     }
                 }
             }

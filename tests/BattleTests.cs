@@ -296,6 +296,18 @@ public class BattleTests
         leon.recovery_type_0 = 0;
         Battle.UseSkill(Constants.CharLocation_0, 0);
         Assert.True(leon.hp > 100);
+
+        // With the first hero gone, the lowest-hp heal goes to the third hero when its bar is below the centre's.
+        var mgr = NewGameSceneMgr.instance;
+        mgr._Character[Constants.CharPos_0].SetActive(false);
+        mgr._Character[Constants.CharPos_1].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 0.8f;
+        mgr._Character[Constants.CharPos_2].transform.Find("Hp").GetComponent<UISprite>().fillAmount = 0.5f;
+        var kyle = Battle.c_BattleCharacter[2];
+        kyle.hp = 100;
+        kyle.recovery_0 = 30;
+        kyle.recovery_type_0 = 2;
+        Battle.UseSkill(Constants.CharLocation_2, 0);
+        Assert.True(kyle.hp > 100);
     }
 
     static GameObject Icon(string name)
