@@ -2800,8 +2800,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100f);
                     }
                 }
-                // The crit buff ends through the accuracy end handler.
-                _gameSceneMgr.accbuffEnd(-1, buffTime);
+                _gameSceneMgr.cribuffEnd(-1, buffTime);
                 break;
         }
 
