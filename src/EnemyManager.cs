@@ -176,15 +176,14 @@ public class EnemyManager : MonoBehaviour
 					Debug.Log("CenterBossAdd = " + CenterBossAdd);
 					Debug.Log("Enemy_List.Count = " + Enemy_List.Count);
 
-					// This finds the solo entry and places it first, in the centre slot. Remove(j)
-					// then removes the value j, not the position j, so the list may keep the boss
-					// entry.
+					// This finds the solo entry, places it first, in the centre slot, and takes it
+					// out of the list.
 					for (int j = 0; j < Enemy_List.Count; j++)
 					{
 						if(EpisodeData.Instance._stage_monster_1 [Enemy_List[j]].solo > 0 && !CenterBossAdd)
 						{
 							centerenemyadd(j);
-							Enemy_List.Remove(j);
+							Enemy_List.RemoveAt(j);
 							CenterBossAdd = true;
 							break;
 						}
@@ -254,7 +253,7 @@ public class EnemyManager : MonoBehaviour
 						if(EpisodeData.Instance._stage_monster_2 [Enemy_List[j]].solo > 0 && !CenterBossAdd)
 						{
 							centerenemyadd(j);
-							Enemy_List.Remove(j);
+							Enemy_List.RemoveAt(j);
 							CenterBossAdd = true;
 							break;
 						}
@@ -320,7 +319,7 @@ public class EnemyManager : MonoBehaviour
 						if(EpisodeData.Instance._stage_monster_3 [Enemy_List[j]].solo > 0 && !CenterBossAdd)
 						{
 							centerenemyadd(j);
-							Enemy_List.Remove(j);
+							Enemy_List.RemoveAt(j);
 							CenterBossAdd = true;
 							break;
 						}
