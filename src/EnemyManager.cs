@@ -346,17 +346,17 @@ public class EnemyManager : MonoBehaviour
 
 	/// <summary>
 	/// Ranks the three EnemyPos slots and writes each one's rank (0 to 2) into EnemyLocation_0..2.
-	/// A slot counts as lower only when both slots compared are 0 or more, so -1 slots drop to the
-	/// later branches. Example: positions 4, 0, 2 give locations 2, 0, 1.
+	/// An empty slot (-1) ranks after every filled one, so filled slots take the ranks from 0 up.
+	/// Example: positions 4, 0, 2 give locations 2, 0, 1; positions 4, 0, -1 give 1, 0, 2.
 	/// </summary>
 	void EnemyPosSort()
 	{
-		if (Constants.EnemyPos_0 >= 0 && Constants.EnemyPos_1 >= 0 && Constants.EnemyPos_0 < Constants.EnemyPos_1)
+		if (Constants.EnemyPos_0 >= 0 && (Constants.EnemyPos_1 < 0 || Constants.EnemyPos_0 < Constants.EnemyPos_1))
 		{
-			if (Constants.EnemyPos_0 >= 0 && Constants.EnemyPos_2 >= 0 && Constants.EnemyPos_0 < Constants.EnemyPos_2)
+			if (Constants.EnemyPos_0 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_0 < Constants.EnemyPos_2))
 			{
 				Constants.EnemyLocation_0 = 0;
-				if (Constants.EnemyPos_1 >= 0 && Constants.EnemyPos_2 >=0 && Constants.EnemyPos_1 < Constants.EnemyPos_2)
+				if (Constants.EnemyPos_1 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_1 < Constants.EnemyPos_2))
 				{
 					Constants.EnemyLocation_1 = 1;
 					Constants.EnemyLocation_2 = 2;
@@ -375,10 +375,10 @@ public class EnemyManager : MonoBehaviour
 			}
 		}
 		
-		else if (Constants.EnemyPos_1 >= 0 && Constants.EnemyPos_2 >= 0 && Constants.EnemyPos_1 < Constants.EnemyPos_2)
+		else if (Constants.EnemyPos_1 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_1 < Constants.EnemyPos_2))
 		{
 			Constants.EnemyLocation_1 = 0;
-			if (Constants.EnemyPos_0 >= 0 && Constants.EnemyPos_2 >= 0 && Constants.EnemyPos_0 < Constants.EnemyPos_2)
+			if (Constants.EnemyPos_0 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_0 < Constants.EnemyPos_2))
 			{
 				Constants.EnemyLocation_0 = 1;
 				Constants.EnemyLocation_2 = 2;

@@ -346,13 +346,13 @@ public class NewEnemyMgr : MonoBehaviour {
 	
 	private void EnemyPosSort()
 	{
-		if(Constants.EnemyPos_0 >= 0 && Constants.EnemyPos_1 >= 0 && Constants.EnemyPos_0 < Constants.EnemyPos_1)
+		if(Constants.EnemyPos_0 >= 0 && (Constants.EnemyPos_1 < 0 || Constants.EnemyPos_0 < Constants.EnemyPos_1))
 		{
-			if(Constants.EnemyPos_0 >= 0 && Constants.EnemyPos_2 >= 0 && Constants.EnemyPos_0 < Constants.EnemyPos_2)
+			if(Constants.EnemyPos_0 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_0 < Constants.EnemyPos_2))
 			{
 				Constants.EnemyLocation_0 = 0;
 				
-				if(Constants.EnemyPos_1 >= 0 && Constants.EnemyPos_2 >= 0 && Constants.EnemyPos_1 < Constants.EnemyPos_2)
+				if(Constants.EnemyPos_1 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_1 < Constants.EnemyPos_2))
 				{
 					Constants.EnemyLocation_1 = 1;
 					Constants.EnemyLocation_2 = 2;
@@ -370,11 +370,11 @@ public class NewEnemyMgr : MonoBehaviour {
 				Constants.EnemyLocation_2 = 0;
 			}
 		}
-		else if(Constants.EnemyPos_1 >= 0 && Constants.EnemyPos_2 >= 0 && Constants.EnemyPos_1 < Constants.EnemyPos_2)
+		else if(Constants.EnemyPos_1 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_1 < Constants.EnemyPos_2))
 		{
 			Constants.EnemyLocation_1 = 0;
 			
-			if(Constants.EnemyPos_0 >= 0 && Constants.EnemyPos_2 >= 0 && Constants.EnemyPos_0 < Constants.EnemyPos_2)
+			if(Constants.EnemyPos_0 >= 0 && (Constants.EnemyPos_2 < 0 || Constants.EnemyPos_0 < Constants.EnemyPos_2))
 			{
 				Constants.EnemyLocation_0 = 1;
 				Constants.EnemyLocation_2 = 2;

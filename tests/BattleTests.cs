@@ -258,6 +258,26 @@ public class BattleTests
     }
 
     [Fact]
+    public void AWaveOfTwoEnemiesTakesTheFirstTwoBattleSlots()
+    {
+        EnterStage(3, u => u.MaxEpStage = "0_2");
+        var rows = EpisodeData.Instance._stage_monster_1.FindAll(m => m.stage == 3);
+        try
+        {
+            rows.ForEach(m => m.wave_count = 2);
+            foreach (var enemy in Battle.c_BattleEnemy) enemy.hp = 0;
+            Battle.EnemyDieCheck();
+            Game.Run("wait 0.5");
+            Assert.Contains("Top/Wave: 2 / 2", Game.Screen);
+            int[] pos = { Constants.EnemyPos_0, Constants.EnemyPos_1, Constants.EnemyPos_2 };
+            int[] location = { Constants.EnemyLocation_0, Constants.EnemyLocation_1, Constants.EnemyLocation_2 };
+            Assert.Equal(2, pos.Count(p => p >= 0));
+            Assert.Equal(new[] { 0, 1 }, Enumerable.Range(0, 3).Where(x => pos[x] >= 0).OrderBy(x => pos[x]).Select(x => location[x]));
+        }
+        finally { rows.ForEach(m => m.wave_count = 3); }
+    }
+
+    [Fact]
     public void SkillBuffsUnderAHundredPercentRaiseTheirOwnStatAndEndOnTime()
     {
         EnterStage();
