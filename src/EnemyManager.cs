@@ -431,11 +431,11 @@ public class EnemyManager : MonoBehaviour
 			Constants.EnemyPos_0 = EnemyPosCheck(num);
 			// Slots that differ by 3 count as a clash, so a second enemy is never put on the same
 			// slot or on the slot 3 away from the first. On a clash the method calls itself with
-			// the same table entry and rolls again; wavecnt is unchanged, so the retry lands in
-			// this case again.
+			// a new random table entry, since an entry with a fixed slot would clash again;
+			// wavecnt is unchanged, so the retry lands in this case again.
 			if(Constants.EnemyPos_0 == Constants.EnemyPos_1 || Constants.EnemyPos_0 == Constants.EnemyPos_1 - 3 || Constants.EnemyPos_0 == Constants.EnemyPos_1 + 3)
 			{
-				centerenemyadd(num);
+				centerenemyadd(UnityEngine.Random.Range (0, Enemy_List.Count));
 			}
 			else
 			{
@@ -457,7 +457,7 @@ public class EnemyManager : MonoBehaviour
 			        || Constants.EnemyPos_2 == Constants.EnemyPos_0 - 3 || Constants.EnemyPos_2 == Constants.EnemyPos_0 + 3
 			        || Constants.EnemyPos_2 == Constants.EnemyPos_1 - 3 || Constants.EnemyPos_2 == Constants.EnemyPos_1 + 3)
 			{
-				centerenemyadd(num);
+				centerenemyadd(UnityEngine.Random.Range (0, Enemy_List.Count));
 			}
 			else
 			{
@@ -488,7 +488,7 @@ public class EnemyManager : MonoBehaviour
 			if(Constants.EnemyPos_1 == Constants.EnemyPos_0 || Constants.EnemyPos_1 == Constants.EnemyPos_0 - 3 
 			   || Constants.EnemyPos_1 == Constants.EnemyPos_0 + 3)
 			{
-				enemyadd(num);
+				enemyadd(UnityEngine.Random.Range (0, Enemy_List.Count));
 			}
 			else
 			{
@@ -507,7 +507,7 @@ public class EnemyManager : MonoBehaviour
 			        || Constants.EnemyPos_2 == Constants.EnemyPos_0 - 3 || Constants.EnemyPos_2 == Constants.EnemyPos_0 + 3
 			        || Constants.EnemyPos_2 == Constants.EnemyPos_1 - 3 || Constants.EnemyPos_2 == Constants.EnemyPos_1 + 3)
 			{
-				enemyadd(num);
+				enemyadd(UnityEngine.Random.Range (0, Enemy_List.Count));
 			}
 			else
 			{
