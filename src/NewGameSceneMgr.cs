@@ -2228,7 +2228,9 @@ public class NewGameSceneMgr : SceneClass
         Ts.animationCurve = animationCurve;
         IsShowPopup = false;
 
-
+        // Only a cleared stage moves the current stage on to the next episode.
+        if (StageClearImg.spriteName.Equals("STAGE FAIL"))
+            return;
         if (_iEpisodenum.Equals(1) && _iStagenum.Equals(35))
         {
             

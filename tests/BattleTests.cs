@@ -67,9 +67,11 @@ public class BattleTests
     [Fact]
     public void J17_AStageIsLostWhenAllHeroesFall()
     {
-        EnterStage();
+        EnterStage()._iStagenum = 35; // played as the last stage of episode 1, on stage 1's rewards
+        var rewards = EpisodeData.Instance._stage_rewards_1.Find(r => r.stage == 1);
         int gold = Game.User.Gold;
-        Game.Run("wait 120");
+        rewards.stage = 35;
+        try { Game.Run("wait 120"); } finally { rewards.stage = 1; }
         string screen = Game.Screen;
         Assert.Contains("ResultPopup/back/EpStageNum_Label: 스테이지1", screen);
         Assert.Contains("Top/Wave: 1 / 2", screen);
@@ -77,6 +79,7 @@ public class BattleTests
         Assert.Equal(new[] { 0f, 0f, 0f }, Battle.c_BattleCharacter.Select(c => c.hp));
         Assert.Equal("0_0", Game.User.MaxEpStage);
         Assert.Equal(gold, Game.User.Gold);
+        Assert.Equal(1, PlayerPrefs.GetInt("EpisodeNum")); // a lost 1-35 does not move on to episode 2
         Game.Run("send ResultInfoMgr GoToLobby", "wait 3");
         Assert.Equal("LobbyScene", Player.SceneName);
     }
