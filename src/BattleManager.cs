@@ -2636,6 +2636,12 @@ public class BattleManager : MonoBehaviour {
                 break;
         }
     }
+    // Each end handler restores one hero, so a party-wide buff is ended for every hero in the party.
+    private void AllBuffEnd(System.Action<int, int> buffEnd, int buffTime) {
+        int[] pos = { Constants.CharPos_0, Constants.CharPos_1, Constants.CharPos_2 };
+        for (int i = 0; i < 3; i++)
+            if (pos[i] >= 0) buffEnd(i, buffTime);
+    }
     //전체버프 함수
     public void AllBuff(int type, int buffValue, int buffTime, int exCheck = 0)
     {
@@ -2680,9 +2686,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].atk = c_BattleCharacter[i].str + c_BattleCharacter[i].str * (buffValue / 100f);
                     }
                 }
-                // -1 tells the end handler that the buff covers the whole party and not a single
-                // hero.
-                _gameSceneMgr.strbuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.strbuffEnd, buffTime);
                 break;
 
             case 1:
@@ -2695,7 +2699,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].atk = c_BattleCharacter[i].dex + c_BattleCharacter[i].dex * (buffValue / 100f);
                     }
                 }
-                _gameSceneMgr.dexbuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.dexbuffEnd, buffTime);
                 break;
             case 2:
                 for (int i = 0; i < 3; i++) {
@@ -2707,7 +2711,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].atk = c_BattleCharacter[i].intel + c_BattleCharacter[i].intel * (buffValue / 100f);
                     }
                 }
-                _gameSceneMgr.intelbuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.intelbuffEnd, buffTime);
                 break;
             //체력증가
             case 3:
@@ -2745,7 +2749,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].def = c_BattleCharacter[i].def + c_BattleCharacter[i].def * (buffValue / 100f);
                     }
                 }
-                _gameSceneMgr.defbuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.defbuffEnd, buffTime);
                 break;
             //회피
             case 5:
@@ -2758,7 +2762,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].evade = c_BattleCharacter[i].evade + c_BattleCharacter[i].evade * (buffValue / 100f);
                     }
                 }
-                _gameSceneMgr.evadebuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.evadebuffEnd, buffTime);
                 break;
             // 모자
             case 6:
@@ -2771,7 +2775,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].hat = c_BattleCharacter[i].hat + c_BattleCharacter[i].hat * (buffValue / 100f);
                     }
                 }
-                _gameSceneMgr.hatbuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.hatbuffEnd, buffTime);
                 break;
             //명중
             case 7:
@@ -2787,7 +2791,7 @@ public class BattleManager : MonoBehaviour {
                     c_BattleCharacter[i].accuracy + c_BattleCharacter[i].accuracy * (buffValue / 100f);
                     }
                 }
-                _gameSceneMgr.accbuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.accbuffEnd, buffTime);
                 break;
             //치명
             case 8:
@@ -2800,7 +2804,7 @@ public class BattleManager : MonoBehaviour {
                         c_BattleCharacter[i].cri = c_BattleCharacter[i].cri + c_BattleCharacter[i].cri * (buffValue / 100f);
                     }
                 }
-                _gameSceneMgr.cribuffEnd(-1, buffTime);
+                AllBuffEnd(_gameSceneMgr.cribuffEnd, buffTime);
                 break;
         }
 

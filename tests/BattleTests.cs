@@ -100,6 +100,8 @@ public class BattleTests
         Assert.Equal(0, Battle.c_BattleCharacter[0].FeverGauge);
         Assert.Equal(def * 1.5f, Battle.c_BattleCharacter[0].def);
         Assert.False(cutIn.gameObject.activeSelf);
+        Game.Run("wait 8.5"); // the party-wide buff ends on time
+        Assert.Equal(def, Battle.c_BattleCharacter[0].def);
     }
 
     [Fact]
