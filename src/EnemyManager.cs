@@ -155,10 +155,10 @@ public class EnemyManager : MonoBehaviour
 						else if (Enemy_List.Count > 0 && EpisodeData.Instance._stage_monster_1 [i].solo == _gameSceneMgr._Wave&& 
 						    EpisodeData.Instance._stage_monster_1 [i].wave_count == 1)
 						{
-							// Entries matched later in the loop are still added after this reset,
-							// so the lone entry stays alone only if it comes last for the stage.
+							// The loop stops here, so no later entry joins the lone one.
 							Enemy_List.Clear();
 							Enemy_List.Add(i);
+							break;
 						}
 						else
 							Enemy_List.Remove (i);
@@ -237,6 +237,7 @@ public class EnemyManager : MonoBehaviour
 							Enemy_List.Clear();
 							Enemy_List.Add(i);
 							Debug.Log("해당 웨이브에 딱 한마리만 나온다.");
+							break;
 						}
 						else
 							Enemy_List.Remove (i);
@@ -303,6 +304,7 @@ public class EnemyManager : MonoBehaviour
 							Enemy_List.Clear();
 							Enemy_List.Add(i);
 							Debug.Log("해당 웨이브에 딱 한마리만 나온다.");
+							break;
 						}
 						else
 							Enemy_List.Remove (i);
