@@ -304,6 +304,16 @@ public class BattleTests
         Assert.Equal(kyleDef, kyle.def);
         Game.Run("wait 3.5");
         Assert.Equal(kyle.dex, kyle.atk);
+
+        // The second skill's set reads its own second and third buffs.
+        leon.buff1_1 = (int)SkillManager.CharBuff.c_Gauge;
+        leon.buff1_value_1 = 0;
+        leon.buff2_1 = leon.buff3_1 = (int)SkillManager.CharBuff.c_Dex;
+        leon.buff2_value_1 = leon.buff3_value_1 = 50;
+        leon.buff_type_1 = 0;
+        Battle.UseSkill(Constants.CharLocation_0, 1);
+        Assert.Equal(leon.dex * 1.5f, leon.atk);
+        Assert.Equal(def, leon.def);
     }
 
     [Fact]
